@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Removes its GameObject on the first frame it becomes active.
+/// </summary>
+public class DestroySelf : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Destroy(gameObject);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
