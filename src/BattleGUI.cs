@@ -168,6 +168,10 @@ public class BattleGUI : UFEScreen
     {
         Share = this;
 
+        if (GameConstants.TagButton == null)
+        {
+            GameConstants.TagButton = GameObject.FindGameObjectWithTag("TagBtn");
+        }
         GameConstants.TagButton.SetActive(false);
 
         Debug.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx ON game begin");
@@ -202,11 +206,6 @@ public class BattleGUI : UFEScreen
         PlayerPartnerPosB = new GameObject("PlayerPartnerPosB");
         EnemyPartnerPosB = new GameObject("EnemyPartnerPosB");
 
-        if (GameConstants.TagButton == null)
-        {
-            GameConstants.TagButton = GameObject.FindGameObjectWithTag("TagBtn");
-        }
-        
         // When the tag gauge was already full, the button comes back after 1 s. Otherwise it is
         // hidden first and only reappears after 6 s.
         if (GameConstants.TagFull)
@@ -336,7 +335,7 @@ public class BattleGUI : UFEScreen
                         if ((player.currentLifePoints / player.lifePoints) * 100 < 20)
                         {
                            
-                                if(ControlsScript.Share.currentMove == null )
+                                if(ControlsScript.Share1.currentMove == null )
                                 {
                             // Characters whose prefabs are named 15 and 16 never tag out.
                             if(player.characterPrefab.name != "15" && player.characterPrefab.name != "16")
