@@ -101,7 +101,7 @@ public class HeaderMenuListener : MonoBehaviour {
 	public void moreGamesButtonClicked(){
 		GameObject UI = GameObject.FindGameObjectWithTag ("UI");
 		if (UI != null) {
-			AdConstants.currentState = AdConstants.States.OnRewarded;
+			AdConstants.currentState = AdConstants.States.OnMoreGames;
 			GameObject.FindGameObjectWithTag ("UI").GetComponent<AdController> ().ChangeState ();
 		}
 
