@@ -123,21 +123,35 @@ public class Purchaser : MonoBehaviour, IStoreListener
     }
 
 
+    void AddCoins(int coins)
+    {
+        GameConstants.updateCoins(GameConstants.getCoins() + coins);
+        HeaderMenuListener.Share.updateCoins();
+    }
+
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
     {
         Debug.Log("////////////////// 2   " + args.purchasedProduct.definition.id + "  " + IAPGameConstants.unlockAllCharacters);
         if (String.Equals(args.purchasedProduct.definition.id, IAPGameConstants.consumableIAPKeys[0], StringComparison.Ordinal))
         {
             Debug.Log("you have purchased 100 coins...");
+            AddCoins(100);
         }
       
         else if (String.Equals(args.purchasedProduct.definition.id, IAPGameConstants.consumableIAPKeys[1], StringComparison.Ordinal))
         {
             Debug.Log("you have purchased 200 coins...");
+            AddCoins(200);
         }
         else if (String.Equals(args.purchasedProduct.definition.id, IAPGameConstants.consumableIAPKeys[2], StringComparison.Ordinal))
         {
             Debug.Log("you have purchased 500 coins...");
+            AddCoins(500);
+        }
+        else if (String.Equals(args.purchasedProduct.definition.id, IAPGameConstants.consumableIAPKeys[3], StringComparison.Ordinal))
+        {
+            Debug.Log("you have purchased 1000 coins...");
+            AddCoins(1000);
         }
         else if (String.Equals(args.purchasedProduct.definition.id, IAPGameConstants.noAdsKey, StringComparison.Ordinal))
         {
