@@ -352,12 +352,12 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
         {
             // Outside the listed modes, the outcome comes from comparing winnerName with
             // getTempPlayerName(), not from Category.
-            GameConstants.MatchesWon = GameConstants.getMatchesWon() + 1;
-            GameConstants.setMatchesWon(GameConstants.MatchesWon);
             nextBattleButton.SetActive(true);
             repeatBattleButton.SetActive(true);
             if (UFEBridgeScript.instance.winnerName == GameConstants.getTempPlayerName())
             {
+                GameConstants.MatchesWon = GameConstants.getMatchesWon() + 1;
+                GameConstants.setMatchesWon(GameConstants.MatchesWon);
                 instruction.text = "Well done, you just smashed " + UFEBridgeScript.instance.looserName;
                 instruction.GetComponent<Localize>().SetTerm("Well done, you just smashed ");
                 instruction.GetComponent<LocalizationParamsManager>().SetParameterValue("Loser", UFEBridgeScript.instance.looserName + "", true);
