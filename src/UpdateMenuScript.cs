@@ -110,7 +110,7 @@ public class UpdateMenuScript : MonoBehaviour
 
         }
         Debug.Log("Rowan..........................." + GameConstants.playerLife);
-        ownPower.fillAmount = (float)GameConstants.playerLife / 1600f;
+        ownPower.fillAmount = (float)GameConstants.playerLife / 1750f;
         ownGauge.fillAmount = (float)GameConstants.playerStamina / 70f;
         animStamina = ownGauge.GetComponent<Animator>();
         animPower = ownPower.GetComponent<Animator>();
@@ -163,7 +163,7 @@ public class UpdateMenuScript : MonoBehaviour
                         {
                             GameConstants.setStaminaPartner(GameConstants.getCurrentPlayer2(), GameConstants.playerStamina);
                             ownGauge.fillAmount = ((float)GameConstants.getStaminaPartner(GameConstants.getCurrentPlayer2()) / 70f);
-                            VersusMenuListener.Share.ownGauge.fillAmount = (GameConstants.getStaminaPartner(GameConstants.getCurrentPlayer2()) / 70f);
+                            VersusMenuListener.Share.ownPartnerGauge.fillAmount = (GameConstants.getStaminaPartner(GameConstants.getCurrentPlayer2()) / 70f);
                         }
                     }
                     else
@@ -172,7 +172,6 @@ public class UpdateMenuScript : MonoBehaviour
                         {
                             GameConstants.setStamina(GameConstants.getCurrentPlayer(), GameConstants.playerStamina);
                             ownGauge.fillAmount = ((float)GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 70f);
-                            VersusMenuListener.Share.ownGauge.fillAmount = ((float)GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 70f);
                         }
                         else
                         {
@@ -180,13 +179,11 @@ public class UpdateMenuScript : MonoBehaviour
                             {
                                 GameConstants.setStaminaPartner(UserProfileData.Share.buttonNumber + 16, GameConstants.playerStamina);
                                 ownGauge.fillAmount = ((float)GameConstants.getStaminaPartner(UserProfileData.Share.buttonNumber + 16) / 70f);
-                                VersusMenuListener.Share.ownGauge.fillAmount = ((float)GameConstants.getStaminaPartner(UserProfileData.Share.buttonNumber + 16) / 70f);
                             }
                             else
                             {
                                 GameConstants.setStamina(UserProfileData.Share.buttonNumber + 16, GameConstants.playerStamina);
                                 ownGauge.fillAmount = ((float)GameConstants.getStamina(UserProfileData.Share.buttonNumber + 16) / 70f);
-                                VersusMenuListener.Share.ownGauge.fillAmount = ((float)GameConstants.getStamina(UserProfileData.Share.buttonNumber + 16) / 70f);
                             }
                         }
 
@@ -228,7 +225,7 @@ public class UpdateMenuScript : MonoBehaviour
                         {
                             GameConstants.setHealthPartner(GameConstants.getCurrentPlayer2(), GameConstants.playerLife);
                             ownPower.fillAmount = ((float)GameConstants.getHealthPartner(GameConstants.getCurrentPlayer2()) / 1750f);
-                            VersusMenuListener.Share.ownhealth.fillAmount = (float)(GameConstants.getHealthPartner(GameConstants.getCurrentPlayer2()) / 1750f); ;
+                            VersusMenuListener.Share.ownPartnerhealth.fillAmount = (float)(GameConstants.getHealthPartner(GameConstants.getCurrentPlayer2()) / 1750f); ;
                         }
                     }
                     else
@@ -237,7 +234,6 @@ public class UpdateMenuScript : MonoBehaviour
                         {
                             GameConstants.setHealth(GameConstants.getCurrentPlayer(), GameConstants.playerLife);
                             ownPower.fillAmount = ((float)GameConstants.getHealth(GameConstants.getCurrentPlayer()) / 1750f);
-                            VersusMenuListener.Share.ownhealth.fillAmount = (float)(GameConstants.getHealth(GameConstants.getCurrentPlayer()) / 1750f); ;
                         }
                         else
                         {
@@ -245,13 +241,11 @@ public class UpdateMenuScript : MonoBehaviour
                             {
                                 GameConstants.setHealthPartner(UserProfileData.Share.buttonNumber + 16, GameConstants.playerLife);
                                 ownPower.fillAmount = ((float)GameConstants.getHealthPartner(UserProfileData.Share.buttonNumber + 16) / 1750f);
-                                VersusMenuListener.Share.ownhealth.fillAmount = (float)(GameConstants.getHealthPartner(UserProfileData.Share.buttonNumber + 16) / 1750f); ;
                             }
                             else
                             {
                                 GameConstants.setHealth(UserProfileData.Share.buttonNumber + 16, GameConstants.playerLife);
                                 ownPower.fillAmount = ((float)GameConstants.getHealth(UserProfileData.Share.buttonNumber + 16) / 1750f);
-                                VersusMenuListener.Share.ownhealth.fillAmount = (float)(GameConstants.getHealth(UserProfileData.Share.buttonNumber + 16) / 1750f); ;
                             }
                         }
                     }
