@@ -313,7 +313,7 @@ public class EpisodeMenuScript : MonoBehaviour
             dailyChallengeButton.GetComponent<Image>().color = new Color32(200, 200, 200, 255);
             layer.GetComponent<Image>().color = new Color32(200, 200, 200, 255);
             remainingTime.GetComponent<Animator>().enabled = false;
-            remainingTime.text = time.Hours.ToString("f00") + ":" + time.Minutes.ToString("f00") + ":" + time.Seconds.ToString("f00");
+            remainingTime.text = time.Hours.ToString("00") + ":" + time.Minutes.ToString("00") + ":" + time.Seconds.ToString("00");
 
         }
     }
