@@ -1,0 +1,104 @@
+// Stands in for Unity's engine API: MonoBehaviour (coroutines, Invoke) and the yield instructions.
+// The messages (Awake, OnEnable, Start, Update, ...) are found by name and called by Engine.
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, live, started;
+
+		/// <summary>Runs the routine up to its first yield now; later steps run in the frame loop.</summary>
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			if (routine == null) return null;
+			if (!go.inScene || !go.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			Coroutine c = new Coroutine(this, routine);
+			Engine.routines.Add(c);
+			Engine.Step(c);
+			return c;
+		}
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		/// <summary>By name: an IEnumerator method is started, any other method is just called.</summary>
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			MethodInfo m = Engine.FindMethod(GetType(), methodName, 1) ?? Engine.FindMethod(GetType(), methodName, 0);
+			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			object r = Engine.Call(this, m, value);
+			Coroutine c = r is IEnumerator ? StartCoroutine((IEnumerator)r) : null;
+			if (c != null) c.method = methodName;
+			return c;
+		}
+		public void StopCoroutine(IEnumerator routine) { Stop(c => c.root == routine); }
+		public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
+		public void StopCoroutine(string methodName) { Stop(c => c.method == methodName); }
+		public void StopAllCoroutines() { Stop(c => true); }
+		void Stop(System.Predicate<Coroutine> match)
+		{
+			foreach (Coroutine c in Engine.routines.ToArray()) if (c.owner == this && match(c)) c.done = true;
+			Engine.routines.RemoveAll(c => c.done);
+		}
+
+		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = repeatRate });
+		}
+		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
+		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
+		public bool IsInvoking() { return Engine.invokes.Exists(i => i.owner == this); }
+		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.owner == this && i.method == methodName); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly MonoBehaviour owner;
+		internal readonly IEnumerator root;
+		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
+		internal string method;
+		internal bool done, endOfFrame;
+		internal int frame;
+		internal double resumeAt, resumeAtUnscaled;
+		internal Coroutine waitFor;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator root) { this.owner = owner; this.root = root; stack.Push(root); }
+
+		internal void Wait(object y)
+		{
+			frame = Time.frameCount;
+			endOfFrame = y is WaitForEndOfFrame;
+			waitFor = y as Coroutine;
+			resumeAt = y is WaitForSeconds ? Time.timeD + ((WaitForSeconds)y).seconds : 0;
+			resumeAtUnscaled = y is WaitForSecondsRealtime ? Time.unscaledTimeD + ((WaitForSecondsRealtime)y).seconds : 0;
+		}
+
+		internal bool Ready(bool endOfFramePhase)
+		{
+			if (endOfFrame) return endOfFramePhase;
+			return !endOfFramePhase && frame < Time.frameCount && (waitFor == null || waitFor.done)
+				&& Time.timeD + 1E-6 >= resumeAt && Time.unscaledTimeD + 1E-6 >= resumeAtUnscaled;
+		}
+	}
+
+	/// <summary>Waits this many seconds of scaled game time (stalls while Time.timeScale is 0).</summary>
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+	public sealed class WaitForSecondsRealtime : YieldInstruction
+	{
+		internal readonly float seconds;
+		public WaitForSecondsRealtime(float time) { seconds = time; }
+	}
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+}
