@@ -39,6 +39,7 @@ namespace UnityEngine
 		public static readonly List<Exception> Errors = new List<Exception>();
 
 		internal static int BuildingAssets;
+		static int buildingScene;
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
@@ -53,7 +54,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); Errors.Clear();
-			BuildingAssets = 0;
+			BuildingAssets = buildingScene = 0;
 			Time.Reset();
 			Random.InitState(0);
 			Input.Reset();
@@ -210,9 +211,19 @@ namespace UnityEngine
 				if (t.gameObject.activeSelf) ActiveChanged(t.gameObject, nowActive);
 		}
 
+		/// <summary>Runs a scene builder as Unity loads a scene: Awake / OnEnable only once every object is in place.</summary>
+		internal static void BuildScene(Action builder)
+		{
+			buildingScene++;
+			try { builder(); }
+			finally { buildingScene--; }
+			if (buildingScene > 0) return;
+			foreach (MonoBehaviour mb in behaviours.ToArray()) if (!mb.destroyed && mb.gameObject.activeInHierarchy) Enable(mb);
+		}
+
 		internal static void Enable(MonoBehaviour mb)
 		{
-			if (mb.destroyed) return;
+			if (mb.destroyed || buildingScene > 0) return;
 			if (!mb.awoken)
 			{
 				mb.awoken = true;

@@ -174,7 +174,7 @@ namespace UnityEngine
 			}
 			set { this = Euler(value); }
 		}
-		static float Norm(float a) { a %= 360f; if (a < 0) a += 360f; return a >= 359.9999f ? 0f : a; }
+		static float Norm(float a) { a %= 360f; if (a < 0) a += 360f; return a >= 359.9999f ? 0f : a + 0f; }
 
 		public static Quaternion Inverse(Quaternion q)
 		{

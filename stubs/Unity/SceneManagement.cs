@@ -1,7 +1,8 @@
 // Stands in for Unity's engine API: UnityEngine.SceneManagement. A scene is a builder the host
 // registered (stand-in only RegisterScene); LoadScene, at the end of the frame as in Unity (or at the
 // start of the next frame when called between frames), destroys every object not kept by
-// DontDestroyOnLoad and runs the builder.
+// DontDestroyOnLoad and runs the builder; as in a scene load, the built objects get Awake / OnEnable
+// only after the builder returns (so the builder can set their fields first).
 using System;
 using System.Collections.Generic;
 
@@ -42,7 +43,7 @@ namespace UnityEngine.SceneManagement
 			pending = -1;
 			Engine.DestroySceneObjects();
 			active = new Scene { name = scenes[index].Key, buildIndex = index };
-			scenes[index].Value();
+			Engine.BuildScene(scenes[index].Value);
 		}
 
 		internal static void Reset()
