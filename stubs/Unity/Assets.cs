@@ -5,45 +5,26 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-	}
+	public class Texture : Object { }
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Texture { }
 
-	public class Sprite : Object
-	{
-		public Texture2D texture { get; set; }
-	}
+	public class Sprite : Object { }
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>(), scales = new Dictionary<string, Vector2>();
 		public Material(Material source) { mainTexture = source.mainTexture; color = source.color; name = source.name; }
 		public Material() { color = Color.white; }
 		public Texture mainTexture { get; set; }
 		public Color color { get; set; }
-		public void SetTextureOffset(string propertyName, Vector2 value) { offsets[propertyName] = value; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-		public void SetTextureScale(string propertyName, Vector2 value) { scales[propertyName] = value; }
-		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
+		/// <summary>Nothing is drawn, so the texture placement is not kept.</summary>
+		public void SetTextureOffset(string propertyName, Vector2 value) { }
+		public void SetTextureScale(string propertyName, Vector2 value) { }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length { get; set; }
-	}
+	public class AudioClip : Object { }
 
-	public class AnimationClip : Object
-	{
-		public float length { get; set; }
-		public WrapMode wrapMode { get; set; }
-	}
+	public class AnimationClip : Object { }
 
 	public class Avatar : Object { }
 

@@ -11,8 +11,7 @@ namespace UnityEngine
 	{
 		public float fieldOfView { get; set; }
 		public float nearClipPlane { get; set; }
-		public float farClipPlane { get; set; }
-		public Camera() { fieldOfView = 60f; nearClipPlane = 0.3f; farClipPlane = 1000f; }
+		public Camera() { fieldOfView = 60f; nearClipPlane = 0.3f; }
 
 		/// <summary>The enabled Camera on the first active object tagged "MainCamera".</summary>
 		public static Camera main
@@ -42,7 +41,6 @@ namespace UnityEngine
 		public string PlayedState { get; private set; }
 
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime) { PlayedState = stateName; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
@@ -50,26 +48,19 @@ namespace UnityEngine
 		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		/// <summary>A trigger stays set (GetBool reads it) until ResetTrigger.</summary>
+		/// <summary>A trigger stays set (GetBool reads it).</summary>
 		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters[name] = false; }
 	}
 
 	/// <summary>Legacy animation: remembers its clips, wrap mode and what it plays.</summary>
-	public class Animation : Behaviour, System.Collections.IEnumerable
+	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-		public AnimationClip clip { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public bool isPlaying { get; private set; }
 		/// <summary>Stand-in only: name of the clip last played.</summary>
 		public string PlayedClip { get; private set; }
-		public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; if (this.clip == null) this.clip = clip; }
-		public AnimationClip GetClip(string name) { AnimationClip c; return clips.TryGetValue(name, out c) ? c : null; }
-		public bool Play() { if (clip == null) return false; isPlaying = true; PlayedClip = clip.name; return true; }
-		public bool Play(string animation) { if (!clips.ContainsKey(animation)) return false; isPlaying = true; PlayedClip = animation; return true; }
-		public void Stop() { isPlaying = false; }
-		public System.Collections.IEnumerator GetEnumerator() { return clips.Values.GetEnumerator(); }
+		public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
+		public bool Play(string animation) { if (!clips.ContainsKey(animation)) return false; PlayedClip = animation; return true; }
 	}
 
 	/// <summary>Play state, clip, volume, mute, loop; PlayOneShot remembers the clip. Clips never end by themselves.</summary>
@@ -80,13 +71,11 @@ namespace UnityEngine
 		public float volume { get; set; }
 		public bool mute { get; set; }
 		public bool loop { get; set; }
-		public bool playOnAwake { get; set; }
 		public bool isPlaying { get; private set; }
 		/// <summary>Stand-in only: the clip last given to PlayOneShot.</summary>
 		public AudioClip LastOneShot { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { LastOneShot = clip; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { LastOneShot = clip; }
 	}
@@ -98,8 +87,6 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger { get; set; }
-		public Vector2 offset { get; set; }
 	}
 
 	public class BoxCollider2D : Collider2D

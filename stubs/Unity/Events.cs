@@ -6,44 +6,24 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 
 	[Serializable]
-	public abstract class UnityEventBase
+	public class UnityEvent
 	{
-		internal readonly List<Delegate> listeners = new List<Delegate>();
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }
-		public int GetPersistentEventCount() { return 0; }
-		protected void Fire(params object[] args)
-		{
-			foreach (Delegate d in listeners.ToArray()) d.DynamicInvoke(args);
-		}
+		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 
-		internal object CloneFor(Dictionary<object, object> map)
+		internal UnityEvent CloneFor(Dictionary<object, object> map)
 		{
-			UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
-			foreach (Delegate d in listeners)
+			UnityEvent copy = (UnityEvent)Activator.CreateInstance(GetType(), true);
+			foreach (UnityAction a in listeners)
 			{
 				object target;
-				copy.listeners.Add(d.Target != null && map.TryGetValue(d.Target, out target) ? Delegate.CreateDelegate(d.GetType(), target, d.Method) : d);
+				copy.listeners.Add(a.Target != null && map.TryGetValue(a.Target, out target) ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, a.Method) : a);
 			}
 			return copy;
 		}
-	}
-
-	[Serializable]
-	public class UnityEvent : UnityEventBase
-	{
-		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void Invoke() { foreach (Delegate d in listeners.ToArray()) ((UnityAction)d)(); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-		public void Invoke(T0 arg0) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
 	}
 }

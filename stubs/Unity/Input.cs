@@ -1,10 +1,10 @@
-// Stands in for Unity's engine API: Input (mouse, touches, keys, axes). The device is the host:
+// Stands in for Unity's engine API: Input (mouse, touches, keys). The device is the host:
 // it sets the state through the stand-in-only setters; "Down"/"Up" hold for the frame after a change.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Mouse0 = 323 }
+	public enum KeyCode { None = 0, Escape = 27, Mouse0 = 323 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -17,18 +17,12 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<int> held = new HashSet<int>(), heldLastFrame = new HashSet<int>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touches = new Touch[0];
 
 		public static Vector3 mousePosition { get; private set; }
-		public static bool GetMouseButton(int button) { return held.Contains((int)KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return Down((int)KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return Up((int)KeyCode.Mouse0 + button); }
-		public static bool GetKey(KeyCode key) { return held.Contains((int)key); }
 		public static bool GetKeyDown(KeyCode key) { return Down((int)key); }
-		public static bool GetKeyUp(KeyCode key) { return Up((int)key); }
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 
@@ -45,8 +39,6 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] current) { touches = current ?? new Touch[0]; }
 		/// <summary>Stand-in only.</summary>
 		public static void SetKey(KeyCode key, bool isHeld) { if (isHeld) held.Add((int)key); else held.Remove((int)key); }
-		/// <summary>Stand-in only.</summary>
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
 		internal static void EndFrame()
 		{
@@ -55,7 +47,7 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
-			held.Clear(); heldLastFrame.Clear(); axes.Clear();
+			held.Clear(); heldLastFrame.Clear();
 			touches = new Touch[0];
 			mousePosition = Vector3.zero;
 		}

@@ -53,8 +53,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 		public bool IsInvoking() { return Engine.invokes.Exists(i => i.owner == this); }
 		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.owner == this && i.method == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -67,7 +65,7 @@ namespace UnityEngine
 		internal string method;
 		internal bool done, endOfFrame;
 		internal int frame;
-		internal double resumeAt, resumeAtUnscaled;
+		internal double resumeAt;
 		internal Coroutine waitFor;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator root) { this.owner = owner; this.root = root; stack.Push(root); }
@@ -78,14 +76,13 @@ namespace UnityEngine
 			endOfFrame = y is WaitForEndOfFrame;
 			waitFor = y as Coroutine;
 			resumeAt = y is WaitForSeconds ? Time.timeD + ((WaitForSeconds)y).seconds : 0;
-			resumeAtUnscaled = y is WaitForSecondsRealtime ? Time.unscaledTimeD + ((WaitForSecondsRealtime)y).seconds : 0;
 		}
 
 		internal bool Ready(bool endOfFramePhase)
 		{
 			if (endOfFrame) return endOfFramePhase;
 			return !endOfFramePhase && frame < Time.frameCount && (waitFor == null || waitFor.done)
-				&& Time.timeD + 1E-6 >= resumeAt && Time.unscaledTimeD + 1E-6 >= resumeAtUnscaled;
+				&& Time.timeD + 1E-6 >= resumeAt;
 		}
 	}
 
@@ -94,11 +91,6 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSecondsRealtime(float time) { seconds = time; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		string objName = "";
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
 		public override int GetHashCode() { return id; }
@@ -32,11 +31,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return o != null; }
 
 		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, null, null, false); }
-		public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-		{
-			return Cloner.Instantiate(original, parent, null, null, instantiateInWorldSpace);
-		}
+		public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, null, null, false); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Instantiate(original, null, position, rotation, true);
@@ -45,12 +40,7 @@ namespace UnityEngine
 		{
 			return Cloner.Instantiate(original, parent, position, rotation, true);
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation);
-		}
+
 
 		/// <summary>Removes the object at the end of the frame (or after t seconds of game time).</summary>
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -58,10 +48,6 @@ namespace UnityEngine
 		{
 			if (obj == null) return;
 			Engine.ScheduleDestroy(obj, t);
-		}
-		public static void DestroyImmediate(Object obj)
-		{
-			if (obj != null) Engine.DestroyNow(obj);
 		}
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -204,7 +190,7 @@ namespace UnityEngine
 				foreach (DictionaryEntry e in (IDictionary)v) n[e.Key] = CloneValue(e.Value, map, engine, depth + 1);
 				return n;
 			}
-			if (v is Events.UnityEventBase) return ((Events.UnityEventBase)v).CloneFor(map);
+			if (v is Events.UnityEvent) return ((Events.UnityEvent)v).CloneFor(map);
 			if (depth > 10) return null;
 			if (engine && !t.IsDefined(typeof(SerializableAttribute), false)) return v;
 			object copy = t.IsValueType ? v : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);

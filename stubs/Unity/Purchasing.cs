@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
+	public enum ProductType { Consumable, NonConsumable }
 	public enum PurchaseProcessingResult { Complete, Pending }
 	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
 	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
@@ -34,14 +34,12 @@ namespace UnityEngine.Purchasing
 		internal Product(ProductDefinition definition) { this.definition = definition; }
 		public ProductDefinition definition { get; private set; }
 		public bool availableToPurchase { get { return true; } }
-		public bool hasReceipt { get; internal set; }
 	}
 
 	public class ProductCollection
 	{
 		readonly List<Product> products = new List<Product>();
 		internal ProductCollection(IEnumerable<ProductDefinition> definitions) { foreach (ProductDefinition d in definitions) products.Add(new Product(d)); }
-		public Product[] all { get { return products.ToArray(); } }
 		public Product WithID(string id) { return products.Find(p => p.definition.id == id); }
 	}
 
@@ -67,8 +65,6 @@ namespace UnityEngine.Purchasing
 	{
 		ProductCollection products { get; }
 		void InitiatePurchase(Product product);
-		void InitiatePurchase(string productId);
-		void ConfirmPendingPurchase(Product product);
 	}
 
 	public interface IExtensionProvider { T GetExtension<T>() where T : IStoreExtension; }
@@ -108,7 +104,6 @@ namespace UnityEngine.Purchasing
 		}
 
 		public ProductCollection products { get { return collection; } }
-		public void InitiatePurchase(string productId) { InitiatePurchase(collection.WithID(productId)); }
 		public void InitiatePurchase(Product product)
 		{
 			if (product == null) return;
@@ -119,11 +114,9 @@ namespace UnityEngine.Purchasing
 				return;
 			}
 			payNext = false;
-			product.hasReceipt = true;
 			Debug.Log("[Store] purchase of " + product.definition.id + " paid");
 			listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
-		public void ConfirmPendingPurchase(Product product) { }
 		public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
 		public void RestoreTransactions(Action<bool> callback) { callback(true); }
 	}

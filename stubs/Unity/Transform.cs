@@ -1,12 +1,11 @@
 // Stands in for Unity's engine API: Transform and RectTransform (hierarchy, local and world
 // position / rotation / scale composed through the parents, Find by path, LookAt, siblings).
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parentT;
@@ -35,17 +34,12 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			return Vector3.Scale(Quaternion.Inverse(rotation) * (p - position), Inv(lossyScale));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		static Vector3 Inv(Vector3 s) { return new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z); }
 
 		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
@@ -53,7 +47,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -78,16 +71,13 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 
-		public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			if (parentT == null) return;
 			List<Transform> s = parentT.children;
 			s.Remove(this);
-			s.Insert(Mathf.Clamp(index, 0, s.Count), this);
+			s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		/// <summary>A child by name, or a descendant by a path such as "a/b".</summary>
 		public Transform Find(string path)
@@ -111,36 +101,18 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 1E-10f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
-		public void Translate(Vector3 t) { Translate(t, Space.Self); }
-		public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(t) : t; }
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) lr = lr * q;
-			else rotation = q * rotation;
-		}
 	}
 
 	public class RectTransform : Transform
 	{
-		internal RectTransform() { anchorMin = anchorMax = pivot = new Vector2(0.5f, 0.5f); sizeDelta = new Vector2(100, 100); }
+		internal RectTransform() { sizeDelta = new Vector2(100, 100); }
 		public Vector2 sizeDelta { get; set; }
-		public Vector2 anchorMin { get; set; }
-		public Vector2 anchorMax { get; set; }
-		public Vector2 pivot { get; set; }
-		public Vector2 anchoredPosition
-		{
-			get { return localPosition; }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
 		internal override void CopyLocal(Transform src)
 		{
 			base.CopyLocal(src);
 			RectTransform r = src as RectTransform;
 			if (r == null) return;
-			sizeDelta = r.sizeDelta; anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot;
+			sizeDelta = r.sizeDelta;
 		}
 	}
 }
