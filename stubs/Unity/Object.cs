@@ -41,7 +41,6 @@ namespace UnityEngine
 			return Cloner.Instantiate(original, parent, position, rotation, true);
 		}
 
-
 		/// <summary>Removes the object at the end of the frame (or after t seconds of game time).</summary>
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
@@ -172,6 +171,7 @@ namespace UnityEngine
 			if (v is Object) return map.TryGetValue(v, out mapped) ? mapped : v;
 			if (v is Delegate) return engine ? v : null;
 			Type t = v.GetType();
+			if (t.IsValueType && IsEngineType(t)) return v;
 			if (t.IsArray)
 			{
 				Array a = (Array)v, n = Array.CreateInstance(t.GetElementType(), a.Length);
