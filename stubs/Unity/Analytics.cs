@@ -11,7 +11,6 @@ namespace UnityEngine.Analytics
 		/// <summary>Stand-in only: every CustomEvent sent, in order.</summary>
 		public static readonly List<(string name, IDictionary<string, object> data)> Events = new List<(string name, IDictionary<string, object> data)>();
 
-		public static AnalyticsResult CustomEvent(string customEventName) { return CustomEvent(customEventName, null); }
 		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
 			Events.Add((customEventName, eventData));

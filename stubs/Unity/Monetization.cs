@@ -11,7 +11,6 @@ namespace UnityEngine.Monetization
 	public class PlacementContent
 	{
 		internal string placementId;
-		public bool ready { get { return MonetizationStandIn.ready.ContainsKey(placementId); } }
 	}
 
 	public class ShowAdPlacementContent : PlacementContent
