@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
 
-using ValbeNo.DataTypes;
 
-using UFE3D;
 
 
 /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using ValbeNo.DataTypes;
-using UFE3D;
 using UnityEngine.Analytics;
 using UnityEngine.SceneManagement;
 

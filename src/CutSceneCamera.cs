@@ -1,5 +1,4 @@
 using UnityEngine;
-using AForge.Fuzzy;
 
 /// <summary>
 /// Follow camera driven by a shared static state; PLAYING switches to OWN_FOCUS on the next

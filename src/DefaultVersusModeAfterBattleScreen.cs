@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using I2.Loc;
-using com.ootii.Messages;
 
 public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
 {
