@@ -66,7 +66,12 @@ public class BasicMoveInfo
 public class MoveInfo : ScriptableObject
 {
 	public int movenumber;
+	public AnimationClip animationClip;
+	/// <summary>The moves the opponent plays in reaction (empty when none).</summary>
+	public OpponentOverride[] opponentOverride = new OpponentOverride[0];
 }
+
+[Serializable] public class OpponentOverride { public MoveInfo move; }
 
 [Serializable]
 public class StageOptions
