@@ -11,14 +11,18 @@
 //   "UFE/StoryModeContinueScreen", "UFE/StoryModeCongratulationsScreen", and "UFE/BattleGUI" for
 //   the battle screen), calls OnHide on the current screen and destroys it, instantiates the new
 //   one and calls OnShow on its UFEScreen. An unregistered screen logs a warning and shows nothing.
-// - Match: StartGame (also reached by StageSelectionScreen.TrySelectStage) builds the root
+// - Picks: SetPlayer1/2 (and CharacterSelectionScreen.TrySelectCharacter) store a copy of the
+//   roster entry in config.player1Character / player2Character; the match runs on those copies.
+// - Match: StartGame(fadeTime) (also reached by StageSelectionScreen.TrySelectStage, at once;
+//   after fadeTime real seconds of frames otherwise) builds the root
 //   "Game" with children "Player1" and "Player2" (a ControlsScript each, the character's prefab
 //   instantiated as child 0), sets ControlsScript.Share1/Share, shows "UFE/BattleGUI" unless it
 //   is already the current screen, then fires OnGameBegin(player1, player2, stage) and
-//   OnRoundBegins(1). Any other Start*Screen ends the match (destroys "Game").
+//   OnRoundBegins(1). ControlsScript.EndGame / DontPinUp fire OnGameEnds(winner, loser). Any
+//   other Start*Screen ends the match (destroys "Game").
 // - Events: public static delegate fields; the host or a test fires them as the engine would,
 //   e.g. UFE.OnMove(move, ControlsScript.Share1.myInfo).
-// - UFE.Reset() (stand-in only) forgets all of the above between tests.
+// - UFE.Reset() (stand-in only) forgets all of the above; tests call it after Engine.Reset().
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -91,6 +95,7 @@ public static class UFE
 		touchControllerBridge = null;
 		cpu[1] = cpu[2] = false;
 		gameRoot = null;
+		if (runner != null) UnityEngine.Object.Destroy(runner.gameObject);
 		runner = null;
 		ControlsScript.Share = ControlsScript.Share1 = null;
 		OnGameBegin = null; OnGameEnds = null; OnGamePaused = null; OnRoundBegins = null; OnRoundEnds = null;
@@ -119,7 +124,6 @@ public static class UFE
 	public static void EnableCanvasScaler() { isCanvasScalerEnabled = true; }
 	public static void DisableCanvasScaler() { isCanvasScalerEnabled = false; }
 	public static void PauseTimer() { isTimerPaused = true; }
-	public static void ResumeTimer() { isTimerPaused = false; }
 
 	// Music and sound, on the engine's own audio sources.
 	public static void SetMusic(bool on)
@@ -176,6 +180,7 @@ public static class UFE
 
 	static void ShowScreen(string screenName)
 	{
+		Runner();
 		if (currentScreen != null)
 		{
 			currentScreen.OnHide();
