@@ -292,7 +292,7 @@ namespace UnityEngine
 		{
 			o.destroyed = true;
 			GameObject go = o as GameObject;
-			if (go != null)
+			if ((object)go != null)
 			{
 				objects.Remove(go);
 				foreach (Component c in go.components.ToArray()) Forget(c);
@@ -300,7 +300,7 @@ namespace UnityEngine
 				return;
 			}
 			MonoBehaviour mb = o as MonoBehaviour;
-			if (mb == null) return;
+			if ((object)mb == null) return;
 			behaviours.Remove(mb);
 			invokes.RemoveAll(i => i.owner == mb);
 			routines.RemoveAll(r => { if (r.owner == mb) r.done = true; return r.owner == mb; });
