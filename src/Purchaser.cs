@@ -184,9 +184,9 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             Debug.Log("////////////////// 3");
             AdConstants.UnlockCharClicked();
-            if (PlayerSelectionMenuListener.Share != null)
+            if (UserProfileData.Share != null)
             {
-                PlayerSelectionMenuListener.Share.UnlockAllPlayer();
+                UserProfileData.Share.UnlockAllChars();
             }
             else
             {
