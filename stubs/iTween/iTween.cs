@@ -16,7 +16,7 @@ public class iTween : MonoBehaviour
 
 	Kind kind;
 	Hashtable args;
-	bool isLocal, ignoreTimeScale, reverse, started;
+	bool isLocal, ignoreTimeScale, reverse, begun;
 	float delay, time, elapsed;
 	string easeType;
 	Vector3 from, to;
@@ -56,11 +56,11 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		if (!started)
+		if (!begun)
 		{
 			if (elapsed < delay) return;
 			elapsed -= delay;
-			started = true;
+			begun = true;
 			StopOthers();
 			from = Current();
 			if (!reverse) to = Target(from);
@@ -79,7 +79,7 @@ public class iTween : MonoBehaviour
 	void StopOthers()
 	{
 		foreach (iTween other in GetComponents<iTween>())
-			if (other != this && other.kind == kind && other.started) Destroy(other);
+			if (other != this && other.kind == kind && other.begun) Destroy(other);
 	}
 
 	Vector3 Current()
