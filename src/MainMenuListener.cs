@@ -224,9 +224,9 @@ public class MainMenuListener : MonoBehaviour
     public void multiEnemiesButtonClicked()
     {
 
-        // This gate uses the per-player "LEVELSUNLOCKED" key rather than the unlocked-item count
-        // used by the mode menu.
-        if (PlayerPrefs.GetInt("LEVELSUNLOCKED" + GameConstants.getCurrentPlayer(),0) >= 5)
+        // The same gate as the mode menu: the levels unlocked in Level Mode (nothing stores a
+        // per-player "LEVELSUNLOCKED" count).
+        if (GameConstants.getUnlockedItems() >= 5)
         {
             GameConstants.PlayerStamina = GameConstants.getStamina(GameConstants.getCurrentPlayer());
             GameConstants.Totalwins = 0;
