@@ -1,0 +1,222 @@
+using System.Linq;
+using Xunit;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Analytics;
+
+/// <summary>Jobs 2–8: the main menu, the header, sound, navigation, infinite battle, reset, links.</summary>
+public class MainMenuTests
+{
+	/// <summary>Boots with the stores setUp leaves (a first run when none) and the menus the main menu opens.</summary>
+	static MainMenuListener Open(System.Action setUp = null)
+	{
+		TestScene.Reset();
+		if (setUp != null) setUp();
+		global::Boot.RegisterAssets();
+		Resources.Register("SubMenus/AlertDialog", () =>
+		{
+			GameObject dialog = new GameObject("AlertDialog");
+			dialog.AddComponent<AlertDialogManager>().descriptionLabel = dialog.AddComponent<Text>();
+			return dialog;
+		});
+		foreach (string path in new[] { "Menus/MapMenu", "Menus/SuddenDeathTournament", "Menus/PlayerSelectionMenu", "Menus/StatsMenu", "UFE/OptionsScreen", "SubMenus/SettingsMenu" })
+		{
+			string name = path.Substring(path.IndexOf('/') + 1);
+			Resources.Register(path, () => new GameObject(name));
+		}
+		global::Boot.BuildScene();
+		Engine.Run(1f);
+		return MainMenuListener.Share;
+	}
+
+	static GameObject Find(string name) { return GameObject.Find(name); }
+
+	[Fact]
+	public void MainMenuShowsCoinsNamePreviewMusicAndTheTutorialOnFirstPlay()
+	{
+		MainMenuListener menu = Open(() => GameConstants.updateCoins(250));
+		HeaderMenuListener header = HeaderMenuListener.Share;
+		Assert.Equal("250", header.coinsLabel.text);
+		Assert.Equal("You", header.playerName.text);
+		Assert.Equal("Avatar1", header.PlayerAvatar.sprite.name);
+		Transform preview = menu.PlayerPostion.transform.GetChild(0);
+		Assert.Equal("Player1(Clone)", preview.name);
+		Assert.Equal("Idle", preview.GetComponent<Animator>().PlayedState);
+		Assert.Equal("Karatte", preview.GetComponent<Animator>().runtimeAnimatorController.name);
+		AudioSource music = BackgroundMusicController.instance.GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+		Assert.Equal("MenuMusic", music.clip.name);
+		Assert.True(menu.TutorialImage.activeSelf);
+		Assert.Same(menu.TutorialImage.transform, menu.PlayButton.transform.parent);
+		Assert.True(menu.DisableAdButton.activeSelf);
+		Assert.False(HeaderMenuListener.Share.Stage.activeSelf);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void ReturningPlayerWhoRatedWithoutAdsGetsNoDialogNoTutorialNoAdButton()
+	{
+		MainMenuListener menu = Open(() =>
+		{
+			PlayerPrefs.SetInt("FirstPlay", 2);
+			PlayerPrefs.SetInt("UserRatedApp", 1);
+			AdConstants.disableAds();
+		});
+		Assert.Null(Find("5StarRatingDialog(Clone)"));
+		Assert.False(menu.TutorialImage.activeSelf);
+		Assert.False(menu.DisableAdButton.activeSelf);
+		TestScene.NoErrors();
+	}
+
+	[Theory]
+	[InlineData("Rocky", "Rocky")]
+	[InlineData("", "You")]
+	public void HeaderNameEntryStoresTheNameOrYou(string typed, string stored)
+	{
+		Open();
+		HeaderMenuListener header = HeaderMenuListener.Share;
+		header.mainInputField.text = typed;
+		header.LockInput(header.mainInputField);
+		Assert.Equal(stored, GameConstants.getPlayerName());
+		Assert.Equal(stored, header.mainInputField.text);
+	}
+
+	[Fact]
+	public void HeaderFreeCoinsSettingsAndProfileButtons()
+	{
+		Open(() => GameConstants.updateCoins(250));
+		HeaderMenuListener header = HeaderMenuListener.Share;
+		header.addCoinsButtonClicked();
+		Assert.Equal(350, GameConstants.getCoins());
+		Assert.Equal("350", header.coinsLabel.text);
+		header.settingsButtonClicked();
+		header.updateProfileButtonClicked();
+		Assert.NotNull(Find("SettingsMenu(Clone)"));
+		Assert.NotNull(Find("PlayerSelectionMenu(Clone)"));
+		TestScene.NoErrors();
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void HomeButtonReopensTheMainMenuUnlessCharactersLoad(bool loading)
+	{
+		Open().editPlayerButtonClicked();
+		Engine.RunFrame();
+		Assert.Null(Find("MainMenu(Clone)"));
+		if (loading) MenuManager.state = MenuManager.MenuState.LOADING_CHARACTERS;
+		HeaderMenuListener.Share.homeButtonClicked();
+		Engine.Run(1f);
+		Assert.Equal(!loading, Find("MainMenu(Clone)") != null);
+		Assert.Equal(loading, Find("PlayerSelectionMenu(Clone)") != null);
+		MenuManager.state = MenuManager.MenuState.MAIN_MENU;
+		TestScene.NoErrors();
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void SoundToggleStoresTheSettingAndSettingsShowsIt(bool muted)
+	{
+		MainMenuListener menu = Open();
+		menu.SoundOnOff(muted);
+		Assert.Equal(!muted, ControllerScript.isSoundOn());
+		Assert.Equal(!muted, UFE.config.music);
+		Assert.Equal(!muted, UFE.config.soundfx);
+		menu.Settings();
+		Assert.True(menu.settingsCanvas.activeSelf);
+		Assert.False(menu.menuCanvas.activeSelf);
+		Assert.False(UFEBridgeScript.instance.HeaderMenu.activeSelf);
+		Assert.Equal(!muted, menu.musicToggle.transform.GetChild(1).GetComponent<Image>().enabled);
+		menu.Menu();
+		Assert.True(menu.menuCanvas.activeSelf);
+		Assert.False(menu.settingsCanvas.activeSelf);
+		Assert.True(UFEBridgeScript.instance.HeaderMenu.activeSelf);
+		TestScene.NoErrors();
+	}
+
+	[Theory]
+	[InlineData("quickStartButtonClicked", "MapMenu", GameMode.MapMode)]
+	[InlineData("GoToCareerModeScreen", "SuddenDeathTournament", GameMode.KnockoutMode)]
+	[InlineData("editPlayerButtonClicked", "PlayerSelectionMenu", GameMode.VersusMode)]
+	[InlineData("PressPlay", "PlayerSelectionMenu", GameMode.VersusMode)]
+	[InlineData("PressStats", "StatsMenu", GameMode.VersusMode)]
+	[InlineData("settingButtonClicked", "OptionsScreen", GameMode.VersusMode)]
+	public void MainMenuButtonsOpenTheirMenu(string handler, string opened, GameMode mode)
+	{
+		Open().SendMessage(handler);
+		Engine.RunFrame();
+		Assert.Equal(handler == "PressPlay", Find("MainMenu(Clone)") != null);
+		Engine.Run(0.6f);
+		Assert.NotNull(Find(opened + "(Clone)"));
+		Assert.Null(Find("MainMenu(Clone)"));
+		Assert.Equal(mode, UFE.gameMode);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void InfiniteBattleIsLockedBelowFiveLevels()
+	{
+		Open(() => GameConstants.setUnlockedItems(4)).multiEnemiesButtonClicked();
+		Engine.RunFrame();
+		Assert.Equal("You have to first complete 5 levels in Level Mode to unlock Infinite Battle", Find("AlertDialog(Clone)").GetComponent<Text>().text);
+		Assert.Null(Find("Game"));
+		Assert.NotNull(Find("MainMenu(Clone)"));
+	}
+
+	[Fact]
+	public void InfiniteBattleStartsTheFightAndCountsTheBestLevel()
+	{
+		Open(() =>
+		{
+			GameConstants.setUnlockedItems(5);
+			GameConstants.saveMaximumInfinteLevelPlayed(3);
+		}).multiEnemiesButtonClicked();
+		Engine.RunFrame();
+		Assert.NotNull(Find("Game"));
+		Assert.Equal(GameMode.MultiEnimies, UFE.gameMode);
+		Assert.Equal("Fighter 1", UFE.config.player1Character.characterName);
+		Assert.Null(Find("MainMenu(Clone)"));
+		Assert.False(UFEBridgeScript.instance.HeaderMenu.activeSelf);
+		Assert.Equal(4, GameConstants.getMaximumInfinteLevelPlayed());
+		var sent = Analytics.Events.Single(e => e.name == "InfiniteEnemies");
+		Assert.Equal(4, sent.data["InfiniteEnemieslevel"]);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void ResetGameDataShowsTheAlertAndForgetsEverything()
+	{
+		MainMenuListener menu = Open(() =>
+		{
+			GameConstants.updateCoins(900);
+			PlayerPrefs.SetString("playerName", "Rocky");
+			GameConstants.setUnlockedItems(7);
+		});
+		menu.clearAllClicked();
+		Engine.RunFrame();
+		Assert.Equal("Game Data Restored!", Find("AlertDialog(Clone)").GetComponent<Text>().text);
+		foreach (string key in new[] { "coins", "playerName", "UnlockedItems", "FirstPlay", "RateUs", "KickOutPlay" })
+			Assert.False(PlayerPrefs.HasKey(key), key);
+		Assert.Equal(500, GameConstants.getCoins());
+		Assert.Equal("You", GameConstants.getPlayerName());
+		TestScene.NoErrors();
+	}
+
+	[Theory]
+	[InlineData("MainMenu(Clone)", "RateUsButtonClicked", "https://play.google.com/store/apps/details?id=com.example.tagteamboxing", "RateUs")]
+	[InlineData("MainMenu(Clone)", "moreGames", "https://play.google.com/store/apps/developer?id=ExampleStudio", "MoreGames")]
+	[InlineData("MainMenu(Clone)", "YoutubeLink", "https://www.youtube.com/channel/EXAMPLE_CHANNEL_ID", null)]
+	[InlineData("MainMenu(Clone)", "FacebookLink", "https://www.facebook.com/examplestudio/", null)]
+	[InlineData("Header", "moreGamesButtonClicked", "https://play.google.com/store/apps/developer?id=ExampleStudio", null)]
+	[InlineData("StoreLink", "OnClick", "https://play.google.com/store/apps/details?id=com.example.other", null)]
+	public void LinksOpenTheirUrlAndLogTheEvent(string holder, string handler, string url, string analyticsEvent)
+	{
+		Open();
+		new GameObject("StoreLink").AddComponent<OpenUrlOnButtonClick>().androidURL = "com.example.other";
+		Find(holder).SendMessage(handler);
+		Assert.Equal(url, Application.LastOpenedURL);
+		Assert.Equal(analyticsEvent, Analytics.Events.Select(e => e.name).SingleOrDefault());
+		TestScene.NoErrors();
+	}
+}
