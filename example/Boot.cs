@@ -83,7 +83,8 @@ public static class Boot
 		camera.transform.position = new Vector3(0f, 8f, -32f);
 		camera.AddComponent<Camera>();
 
-		GameObject header = Child(null, "Header", typeof(Canvas));
+		// The header is the bridge's own child, so it lives as long as the bridge (DontDestroyOnLoad).
+		GameObject header = Child(camera, "Header", typeof(Canvas));
 		header.tag = "Header";
 		HeaderMenuListener h = header.AddComponent<HeaderMenuListener>();
 		h.coinsLabel = Child(header, "Coins", typeof(Text)).GetComponent<Text>();

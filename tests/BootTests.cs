@@ -17,11 +17,7 @@ public class BootTests
 	[Fact]
 	public void ReturningPlayerGetsTheMainMenuThroughMainMenuCalled()
 	{
-		TestScene.Reset();
-		PlayerPrefs.SetString("tempPlayerName", "Rocky");
-		global::Boot.RegisterAssets();
-		global::Boot.BuildScene();
-		Engine.Run(1f);
+		TestScene.Boot(() => PlayerPrefs.SetString("tempPlayerName", "Rocky"));
 		Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
 		Assert.False(PlayerPrefs.HasKey("FirstPlay"));
 		Assert.NotNull(GameObject.Find("MainMenu(Clone)"));

@@ -10,22 +10,21 @@ public class MainMenuTests
 	/// <summary>Boots with the stores setUp leaves (a first run when none) and the menus the main menu opens.</summary>
 	static MainMenuListener Open(System.Action setUp = null)
 	{
-		TestScene.Reset();
-		if (setUp != null) setUp();
-		global::Boot.RegisterAssets();
-		Resources.Register("SubMenus/AlertDialog", () =>
+		TestScene.Boot(() =>
 		{
-			GameObject dialog = new GameObject("AlertDialog");
-			dialog.AddComponent<AlertDialogManager>().descriptionLabel = dialog.AddComponent<Text>();
-			return dialog;
+			if (setUp != null) setUp();
+			Resources.Register("SubMenus/AlertDialog", () =>
+			{
+				GameObject dialog = new GameObject("AlertDialog");
+				dialog.AddComponent<AlertDialogManager>().descriptionLabel = dialog.AddComponent<Text>();
+				return dialog;
+			});
+			foreach (string path in new[] { "Menus/MapMenu", "Menus/SuddenDeathTournament", "Menus/PlayerSelectionMenu", "Menus/StatsMenu", "UFE/OptionsScreen", "SubMenus/SettingsMenu" })
+			{
+				string name = path.Substring(path.IndexOf('/') + 1);
+				Resources.Register(path, () => new GameObject(name));
+			}
 		});
-		foreach (string path in new[] { "Menus/MapMenu", "Menus/SuddenDeathTournament", "Menus/PlayerSelectionMenu", "Menus/StatsMenu", "UFE/OptionsScreen", "SubMenus/SettingsMenu" })
-		{
-			string name = path.Substring(path.IndexOf('/') + 1);
-			Resources.Register(path, () => new GameObject(name));
-		}
-		global::Boot.BuildScene();
-		Engine.Run(1f);
 		return MainMenuListener.Share;
 	}
 

@@ -14,10 +14,11 @@ static class TestScene
 		PlayerPrefs.DeleteAll();
 	}
 
-	/// <summary>A fresh boot: the example's assets and boot scene, one second of frames.</summary>
-	public static void Boot()
+	/// <summary>A fresh boot: the stores and prefabs setUp leaves, the example's assets and boot scene, one second of frames.</summary>
+	public static void Boot(System.Action setUp = null)
 	{
 		Reset();
+		if (setUp != null) setUp();
 		global::Boot.RegisterAssets();
 		global::Boot.BuildScene();
 		Engine.Run(1f);
