@@ -17,9 +17,12 @@ namespace UnityEngine
 		public Material() { color = Color.white; }
 		public Texture mainTexture { get; set; }
 		public Color color { get; set; }
-		/// <summary>Nothing is drawn, so the texture placement is not kept.</summary>
-		public void SetTextureOffset(string propertyName, Vector2 value) { }
-		public void SetTextureScale(string propertyName, Vector2 value) { }
+		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>(), scales = new Dictionary<string, Vector2>();
+		public void SetTextureOffset(string propertyName, Vector2 value) { offsets[propertyName] = value; }
+		public void SetTextureScale(string propertyName, Vector2 value) { scales[propertyName] = value; }
+		/// <summary>stand-in only (src sets, tests read): the placement last set, else offset 0 and scale 1.</summary>
+		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : new Vector2(0f, 0f); }
+		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f); }
 	}
 
 	public class AudioClip : Object { }
