@@ -79,8 +79,7 @@ public class FighterTests
 	/// <summary>Boots, then opens the profile from the main menu as the edit-player button does.</summary>
 	static UserProfileData OpenProfile()
 	{
-		TestScene.Boot();
-		RegisterMenus();
+		TestScene.Boot(RegisterMenus);
 		GameObject.Find("MainMenu(Clone)").GetComponent<MainMenuListener>().editPlayerButtonClicked();
 		Engine.RunFrame();
 		return UserProfileData.Share;
@@ -267,8 +266,7 @@ public class FighterTests
 	[Fact]
 	public void UpgradeMenuFromTheVersusMenuDrawsOnTheTabsOwnBars()
 	{
-		TestScene.Boot();
-		RegisterMenus();
+		TestScene.Boot(RegisterMenus);
 		VersusMenuListener v = ((GameObject)Object.Instantiate(Resources.Load("SubMenus/VersusMenu"))).GetComponent<VersusMenuListener>();
 		v.UpdateBtnPartner();
 		Engine.RunFrame();
