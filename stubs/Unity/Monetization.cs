@@ -1,6 +1,7 @@
 // Stands in for Unity's engine API: UnityEngine.Monetization (the ads service, not rebuilt).
 // No placement is ready unless a test's MonetizationStandIn.MakeReady(placementId, result) makes
-// it ready; showing it reports that result to the game's callback and uses the readiness up.
+// it ready; showing it uses the readiness up and reports that result to the game's callback on the
+// next frame (the player watches the ad in between).
 using System.Collections.Generic;
 
 namespace UnityEngine.Monetization
@@ -23,8 +24,16 @@ namespace UnityEngine.Monetization
 			MonetizationStandIn.ready.Remove(placementId);
 			Debug.Log("[Ads] " + placementId + " shown: " + result);
 			MonetizationStandIn.Shown.Add(placementId);
-			if (finishCallback != null) finishCallback(result);
+			// The player watches the ad over the game: its result comes back on the next frame, not inside Show.
+			if (finishCallback != null) new GameObject("[Ad]").AddComponent<AdView>().finish = () => finishCallback(result);
 		}
+	}
+
+	/// <summary>The ad on screen: reports its result on the next frame and goes.</summary>
+	class AdView : MonoBehaviour
+	{
+		internal System.Action finish;
+		void Update() { Destroy(gameObject); finish(); }
 	}
 
 	public static class Monetization
