@@ -25,6 +25,8 @@ public static class Boot
 		{
 			int art = id > 16 ? id - 16 : id;
 			roster[id].characterName = "Fighter " + art;
+			// The player's own fighters (17..30) are marked "me", as the battle and result screens test.
+			roster[id].characterDescription = id > 16 ? "me" : "";
 			roster[id].characterPrefab = Resources.Load<GameObject>("Players/" + art);
 			roster[id].moves[0].basicMoves.idle.clip1 = new AnimationClip { name = "Idle" };
 			roster[id].animationType = CharacterInfoEditor.AnimationType.Mecanim;

@@ -196,12 +196,14 @@ public class FighterTests
 
 		MonetizationStandIn.MakeReady(AdConstants.unityRewardedVideoID, ShowResult.Finished);
 		u.BuyButton();
+		Engine.RunFrame();
 		Assert.Equal(1, GameConstants.getAddNumber("TotalAdds3"));
 		Assert.Equal("1", u.NumberOfAdds[1].text);
 		Assert.False(GameConstants.isItemUnlocked("Player19"));
 
 		MonetizationStandIn.MakeReady(AdConstants.unityRewardedVideoID, ShowResult.Finished);
 		u.BuyButton();
+		Engine.RunFrame();
 		Assert.Equal("0", u.NumberOfAdds[1].text);
 		Assert.True(GameConstants.isItemUnlocked("Player19"));
 		Assert.False(u.buyButton.activeSelf);
