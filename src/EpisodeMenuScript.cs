@@ -229,7 +229,7 @@ public class EpisodeMenuScript : MonoBehaviour
             {
                 Instantiate(Resources.Load("Menus/LevelsMenu"));
             }
-            else if (modeNum == 2)
+            else if (modeNum == 2 || modeNum == 3)
             {
                 Instantiate(Resources.Load("Menus/ComboSelectionMenu"));
             }
