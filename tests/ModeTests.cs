@@ -20,8 +20,12 @@ public class ModeTests
 		PlayerPrefs.SetInt("FirstPlay", 2);
 		GameConstants.setUnlockedItems(levels);
 		// Combo n's move; combo 3 has a reaction of the opponent.
-		moves = Enumerable.Range(1, 4).Select(n => ScriptableObject.CreateInstance<MoveInfo>()).ToArray();
-		for (int i = 0; i < 4; i++) { moves[i].name = "Combo" + (i + 1); moves[i].animationClip = new AnimationClip { name = "Clip" + (i + 1) }; }
+		moves = new MoveInfo[4];
+		for (int i = 0; i < 4; i++)
+		{
+			moves[i] = ScriptableObject.CreateInstance<MoveInfo>();
+			moves[i].animationClip = new AnimationClip { name = "Combo" + (i + 1) };
+		}
 		moves[2].opponentOverride = new[] { new OpponentOverride { move = moves[0] } };
 		Resources.Register("Menus/EpisodeMenu", EpisodeMenu);
 		Resources.Register("Menus/LevelsMenu", LevelsMenu);
@@ -461,6 +465,7 @@ public class ModeTests
 		Assert.Equal("Fighter 4", p2.characterName);
 		Assert.Equal(450, p2.lifePoints);
 		Assert.Same(p2, ControlsScript.Share.myInfo);
+		Assert.NotNull(GameObject.Find("Game"));
 		TestScene.NoErrors();
 	}
 
