@@ -77,7 +77,8 @@ namespace UnityEngine
 	/// The copy behind Instantiate: a new hierarchy with new components whose serialized fields (public or
 	/// [SerializeField], as Unity serializes them) are copied; references into the original hierarchy
 	/// point into the copy, also inside arrays, lists, [Serializable] classes and UnityEvent listeners.
-	/// Fields Unity does not serialize keep the values the new component's constructor gave them.
+	/// Fields Unity does not serialize keep the values the new component's constructor gave them; a
+	/// serialized string left null comes out "", as Unity's serializer has no null string.
 	/// </summary>
 	static class Cloner
 	{
@@ -140,7 +141,8 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (engine ? f.IsDefined(typeof(NonSerializedAttribute), false) : !IsSerialized(f)) continue;
-					f.SetValue(dst, CloneValue(f.GetValue(src), map, engine, 0));
+					object v = CloneValue(f.GetValue(src), map, engine, 0);
+					f.SetValue(dst, v == null && !engine && f.FieldType == typeof(string) ? "" : v);
 				}
 			}
 		}
