@@ -202,13 +202,13 @@ public class FightTests
 		me.currentMove = Move("PunchStandingLight");
 		UFE.OnLifePointsChange(300f, ai.myInfo);
 		Engine.Run(1f);
-		Assert.Null(ai.currentMove);
+		Assert.Null(ai.currentMove);   // player 1 (Share1) is mid-move: no tag-out
 		me.currentMove = null;
 		UFE.OnLifePointsChange(300f, ai.myInfo);
 		Engine.Run(0.6f);
 		Assert.Equal("TagStart", ai.currentMove.name);
 
-		UFE.OnMove(Move("DashBackTag"), ai.myInfo);
+		UFE.OnMove(Move("DashBackTag"), ai.myInfo);   // the engine goes on from TagStart to the tag run
 		Assert.True(UFE.config.lockMovements);
 		Engine.Run(3.2f);
 		Assert.Equal("Fighter 10", ControlsScript.Share.myInfo.characterName);
