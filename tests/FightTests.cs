@@ -384,6 +384,7 @@ public class FightTests
 		Assert.Equal(0f, Time.timeScale);
 		MonetizationStandIn.MakeReady(AdConstants.unityRewardedVideoID, ShowResult.Finished);
 		dialog.StandUp();
+		Engine.RunFrame();
 		Assert.False(ControlsScript.Share1.isPinned);
 		Assert.Equal(1f, Time.timeScale);
 		Engine.RunFrame();
