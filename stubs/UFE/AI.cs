@@ -21,7 +21,6 @@ public class AICondition
 /// <summary>A CPU behaviour set assigned to a fighter.</summary>
 public class AIInstructionsSet : ScriptableObject
 {
-	public string instructionsName;
 }
 
 public static class CloneObject

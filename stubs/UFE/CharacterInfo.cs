@@ -76,13 +76,12 @@ public class MoveInfo : ScriptableObject
 [Serializable]
 public class StageOptions
 {
-	public string stageName;
 	public GameObject prefab;
 	public AudioClip music;
 	public string musicResourcePath;
 }
 
-[Serializable] public class HitBox { public string bodyPart; public Transform position; }
-[Serializable] public class BodyPartVisibilityChange { public string bodyPart; public bool visible; }
-[Serializable] public class MoveParticleEffect { public GameObject prefab; public float duration; }
-[Serializable] public class InputReferences { public string inputButtonName; public ButtonPress engineRelatedButton; }
+[Serializable] public class HitBox { public Transform position; }
+[Serializable] public class BodyPartVisibilityChange { public bool visible; }
+[Serializable] public class MoveParticleEffect { public GameObject prefab; }
+[Serializable] public class InputReferences { }

@@ -23,7 +23,6 @@ public class ControlsScript : MonoBehaviour
 	public PossibleStates currentState;
 	public SubStates currentSubState;
 	public BasicMoveReference currentBasicMove;
-	public bool isBlocking;
 	public bool isDead;
 	/// <summary>True while the fighter is pinned down (set by the host as the engine would).</summary>
 	public bool isPinned;

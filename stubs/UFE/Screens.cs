@@ -42,10 +42,7 @@ public class VersusModeScreen : UFEScreen
 public class VersusModeAfterBattleScreen : UFEScreen
 {
 	public virtual void GoToMainMenu() { UFE.StartMainMenuScreen(); }
-	public virtual void GoToCharacterSelectionScreen() { UFE.StartCharacterSelectionScreen(); }
-	public virtual void GoToStageSelectionScreen() { UFE.StartStageSelectionScreen(); }
 	/// <summary>The same fighters again.</summary>
-	public virtual void RepeatBattle() { UFE.StartGame(); }
 }
 
 public class CharacterSelectionScreen : UFEScreen

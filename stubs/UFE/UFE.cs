@@ -156,7 +156,6 @@ public static class UFE
 	public static void StartMainMenuScreen() { StartScreen("MainMenuScreen"); }
 	public static void StartOptionsScreen() { StartScreen("OptionsScreen"); }
 	public static void StartCharacterSelectionScreen() { StartScreen("CharacterSelectionScreen"); }
-	public static void StartStageSelectionScreen() { StartScreen("StageSelectionScreen"); }
 	public static void StartVersusModeScreen() { StartScreen("VersusModeScreen"); }
 	public static void StartVersusModeAfterBattleScreen() { StartScreen("VersusModeAfterBattleScreen"); }
 	public static void StartStoryModeOpeningScreen() { StartScreen("StoryModeOpeningScreen"); }

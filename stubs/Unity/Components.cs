@@ -43,12 +43,9 @@ namespace UnityEngine
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime) { PlayedState = stateName; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		/// <summary>A trigger stays set (GetBool reads it).</summary>
+		/// <summary>A trigger stays set.</summary>
 		public void SetTrigger(string name) { parameters[name] = true; }
 	}
 
@@ -57,19 +54,16 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		public WrapMode wrapMode { get; set; }
-		/// <summary>Stand-in only: name of the clip last played.</summary>
-		public string PlayedClip { get; private set; }
 		public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
-		public bool Play(string animation) { if (!clips.ContainsKey(animation)) return false; PlayedClip = animation; return true; }
+		public bool Play(string animation) { return clips.ContainsKey(animation); }
 	}
 
-	/// <summary>Play state, clip, volume, mute, loop; PlayOneShot remembers the clip. Clips never end by themselves.</summary>
+	/// <summary>Play state, clip, volume, loop; PlayOneShot remembers the clip. Clips never end by themselves.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioSource() { volume = 1f; }
 		public AudioClip clip { get; set; }
 		public float volume { get; set; }
-		public bool mute { get; set; }
 		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 		/// <summary>Stand-in only: the clip last given to PlayOneShot.</summary>

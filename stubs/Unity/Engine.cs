@@ -112,9 +112,8 @@ namespace UnityEngine
 				if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 				else Call(i.owner, m, null);
 			}
-			ResumeRoutines(false);
+			ResumeRoutines();
 			Broadcast("LateUpdate");
-			ResumeRoutines(true);
 
 			foreach (KeyValuePair<Object, double> d in doomed.ToArray())
 				if (d.Value <= Time.timeD + 1E-6) { doomed.Remove(d); DestroyNow(d.Key); }
@@ -128,13 +127,13 @@ namespace UnityEngine
 				if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Call(mb, message);
 		}
 
-		static void ResumeRoutines(bool endOfFrame)
+		static void ResumeRoutines()
 		{
 			foreach (Coroutine c in routines.ToArray())
 			{
 				if (c.done) continue;
 				if (c.owner.destroyed) { c.done = true; routines.Remove(c); continue; }
-				if (c.owner.isActiveAndEnabled && c.Ready(endOfFrame)) Step(c);
+				if (c.owner.isActiveAndEnabled && c.Ready()) Step(c);
 			}
 		}
 

@@ -49,10 +49,6 @@ namespace UnityEngine
 		{
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = repeatRate });
 		}
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return Engine.invokes.Exists(i => i.owner == this); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.owner == this && i.method == methodName); }
 	}
 
 	public class YieldInstruction { }
@@ -63,7 +59,7 @@ namespace UnityEngine
 		internal readonly IEnumerator root;
 		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
 		internal string method;
-		internal bool done, endOfFrame;
+		internal bool done;
 		internal int frame;
 		internal double resumeAt;
 		internal Coroutine waitFor;
@@ -73,15 +69,13 @@ namespace UnityEngine
 		internal void Wait(object y)
 		{
 			frame = Time.frameCount;
-			endOfFrame = y is WaitForEndOfFrame;
 			waitFor = y as Coroutine;
 			resumeAt = y is WaitForSeconds ? Time.timeD + ((WaitForSeconds)y).seconds : 0;
 		}
 
-		internal bool Ready(bool endOfFramePhase)
+		internal bool Ready()
 		{
-			if (endOfFrame) return endOfFramePhase;
-			return !endOfFramePhase && frame < Time.frameCount && (waitFor == null || waitFor.done)
+			return frame < Time.frameCount && (waitFor == null || waitFor.done)
 				&& Time.timeD + 1E-6 >= resumeAt;
 		}
 	}
@@ -92,5 +86,4 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

@@ -76,7 +76,7 @@ namespace UnityEngine
 	/// <summary>
 	/// The copy behind Instantiate: a new hierarchy with new components whose serialized fields (public or
 	/// [SerializeField], as Unity serializes them) are copied; references into the original hierarchy
-	/// point into the copy, also inside arrays, lists, [Serializable] classes and UnityEvent listeners.
+	/// point into the copy, also inside arrays, lists and [Serializable] classes.
 	/// Fields Unity does not serialize keep the values the new component's constructor gave them; a
 	/// serialized string left null comes out "", as Unity's serializer has no null string.
 	/// </summary>
@@ -192,7 +192,6 @@ namespace UnityEngine
 				foreach (DictionaryEntry e in (IDictionary)v) n[e.Key] = CloneValue(e.Value, map, engine, depth + 1);
 				return n;
 			}
-			if (v is Events.UnityEvent) return ((Events.UnityEvent)v).CloneFor(map);
 			if (depth > 10) return null;
 			if (engine && !t.IsDefined(typeof(SerializableAttribute), false)) return v;
 			object copy = t.IsValueType ? v : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);

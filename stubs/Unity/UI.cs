@@ -1,7 +1,6 @@
 // Stands in for Unity's engine API: UnityEngine.UI. The components hold what the game sets;
-// nothing is drawn. A tap is the host's or a test's call (Button.onClick.Invoke()).
+// nothing is drawn. A tap is the host's or a test's call (the handler the button would call).
 using System;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -38,9 +37,6 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable
 	{
-		[Serializable] public class ButtonClickedEvent : UnityEvent { }
-		public Button() { onClick = new ButtonClickedEvent(); }
-		public ButtonClickedEvent onClick { get; set; }
 	}
 
 	public class Toggle : Selectable
