@@ -39,8 +39,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
 		/// <summary>Stand-in only: the last URL given to OpenURL.</summary>
 		public static string LastOpenedURL { get; private set; }
-		/// <summary>Stand-in only: true once the game called Quit.</summary>
-		public static bool QuitRequested { get; private set; }
 
 		public static void OpenURL(string url)
 		{
@@ -51,7 +49,6 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Debug.Log("[Application] Quit");
-			QuitRequested = true;
 			foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>()) Engine.Call(mb, "OnApplicationQuit");
 			PlayerPrefs.Save();
 		}
@@ -61,7 +58,6 @@ namespace UnityEngine
 			platform = RuntimePlatform.Android;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			LastOpenedURL = null;
-			QuitRequested = false;
 		}
 		static Application() { Reset(); }
 	}
@@ -121,7 +117,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Store[key] = value; }
 		public static void SetString(string key, string value) { Store[key] = value ?? ""; }
 		public static bool HasKey(string key) { return Store.ContainsKey(key); }
-		public static void DeleteKey(string key) { Store.Remove(key); }
 		public static void DeleteAll() { Store.Clear(); }
 
 		public static void Save()
