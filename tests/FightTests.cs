@@ -40,9 +40,6 @@ static class Build
 		TestScene.Boot();
 		GameConstants.MapLevelNo = level;
 		UFE.gameMode = mode;
-		GameConstants.TagButton = null;
-		GameConstants.TagFull = GameConstants.TagOp = GameConstants.tutorialOn = false;
-		GameConstants.TagCounter = GameConstants.TagCounterOp = GameConstants.MeterCounter = 0;
 		UFEBridgeScript.instance.enemyIndex = 3;
 		UFEBridgeScript.instance.enemy2Index = 10;
 		HeaderMenuListener.Share.Stage.SetActive(true);

@@ -309,7 +309,6 @@ public class FighterTests
 	{
 		UserProfileData u = OpenProfile();
 		GameConstants.setStamina(17, 70f);
-		VersusMenuListener.Share = null;       // the versus menu was never opened
 		u.UpdateMenu();
 		Engine.RunFrame();
 		UpdateMenuScript m = UpdateMenuScript.Share;

@@ -18,12 +18,10 @@ public class StoreTests
 	static int Purchases => Analytics.Events.Count(e => e.name == "InAppPurchases");
 
 	/// <summary>The boot scene (header, the UI object with the ad scripts, Purchaser, main menu) and the
-	/// dialogs these jobs open; no reward context left over from another test.</summary>
+	/// dialogs these jobs open.</summary>
 	static void Boot()
 	{
 		TestScene.Boot();
-		GameConstants.PinUpCheck = GameConstants.CharacterUnlockButton = GameConstants.DoubleCoinsButton = false;
-		AdConstants.isRewardedAd = false;
 		Resources.Register("SubMenus/AlertDialog", () => Dialog<AlertDialogManager>("AlertDialog", (d, t) => d.descriptionLabel = t));
 		Resources.Register("SubMenus/CoinsAlertDialog", () => Dialog<CoinsAlertDialog>("CoinsAlertDialog", (d, t) => d.requiredCoinsLabel = t));
 	}
