@@ -194,6 +194,7 @@ public class ComboSelectionMenuListener : MonoBehaviour
             {
                 SelectCells[i].transform.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
                 locks[i].gameObject.SetActive(false);
+                SelectCells[i].GetComponent<DragAndDropCell>().enabled = true;
             }
         }
         GameConstants.SetAllCombosUnlocked();
@@ -210,9 +211,12 @@ public class ComboSelectionMenuListener : MonoBehaviour
         if (GameConstants.getCoins() >= 50)
         {
             GameConstants.updateCoins(GameConstants.getCoins() - 50);
+            HeaderMenuListener.Share.updateCoins();
             GameConstants.unlockItem("Combo" + number);
+            SelectCells[number - 1].transform.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             SelectCells[number - 1].transform.GetChild(1).gameObject.SetActive(false);
             SelectCells[number - 1].GetComponent<DragAndDropCell>().cellType = DragAndDropCell.CellType.DragOnly;
+            SelectCells[number - 1].GetComponent<DragAndDropCell>().enabled = true;
 
             var Event = new Dictionary<string, object>()
             {
@@ -301,7 +305,7 @@ public class ComboSelectionMenuListener : MonoBehaviour
         Destroy(gameObject.transform.root.gameObject);
     }
     /// <summary>
-    /// Only modes 1, 4 and 2 have a way back. Any other modeId leaves this menu open.
+    /// Only modes 1, 4, 2 and 3 have a way back. Any other modeId leaves this menu open.
     /// </summary>
     public void back()
     {
@@ -316,7 +320,7 @@ public class ComboSelectionMenuListener : MonoBehaviour
             UnityEngine.Object.Instantiate(Resources.Load("Menus/SuddenDeathTournament"));
             Destroy(gameObject.transform.root.gameObject);
         }
-        else if (GameConstants.modeId == 2)
+        else if (GameConstants.modeId == 2 || GameConstants.modeId == 3)
         {
             UnityEngine.Object.Instantiate(Resources.Load("Menus/EpisodeMenu"));
             Destroy(gameObject.transform.root.gameObject);

@@ -211,6 +211,8 @@ public class VersusMenuListener : MonoBehaviour
 	{
 		//instantiate to Next Match (Warm-Up Match)
 		GameObject menu= Instantiate(Resources.Load( "SubMenus/WarmUpPlayersMenuBoxing" )) as GameObject;
+		// The fight takes the health bought here or in the upgrade menu.
+		UFE.config.player1Character.lifePoints=GameConstants.getHealth (GameConstants.getCurrentPlayer ());
             // Set to 2 so the tutorial overlay does not show again.
             PlayerPrefs.SetInt("FirstPlay", 2);
             PlayerPrefs.Save();
@@ -241,13 +243,13 @@ public void changeEnemyIndexDown()
 		if (ownhealth.fillAmount >= 1) {
 			return;		
 		}
-		// Costs 50 coins for 100 health, capped at 5000; the bar here is scaled to 5000, not 1750.
+		// Costs 50 coins for 100 health, capped at 5000; the bar is scaled to 1750 as in Awake.
 		if (GameConstants.getCoins () >= 50 && UFE.config.player1Character.lifePoints<5000) {
 			UFE.config.player1Character.lifePoints += 100;
 			GameConstants.setHealth (GameConstants.getCurrentPlayer (), UFE.config.player1Character.lifePoints);
 			GameConstants.updateCoins (GameConstants.getCoins () - 50);
 			GameObject.FindGameObjectWithTag ("Header").GetComponent<HeaderMenuListener> ().updateCoins ();
-			ownhealth.fillAmount=myInfo.lifePoints/5000f;
+			ownhealth.fillAmount=myInfo.lifePoints/1750f;
 		} else {
 
 			Instantiate (Resources.Load ("SubMenus/CoinsAlertDialog"));
@@ -261,12 +263,13 @@ public void changeEnemyIndexDown()
 		if (ownhealth.fillAmount >= 1) {
 			return;		
 		}
+		GameConstants.playerLife=GameConstants.getHealth (GameConstants.getCurrentPlayer ());
 		if (GameConstants.getCoins () >= 50 && GameConstants.playerLife<5000) {
 			GameConstants.playerLife += 100;
 			GameConstants.setHealth (GameConstants.getCurrentPlayer (), GameConstants.playerLife);
 			GameConstants.updateCoins (GameConstants.getCoins () - 50);
 			GameObject.FindGameObjectWithTag ("Header").GetComponent<HeaderMenuListener> ().updateCoins ();
-			ownhealth.fillAmount=GameConstants.playerLife/5000f;
+			ownhealth.fillAmount=GameConstants.playerLife/1750f;
 		} else {
 			
 			Instantiate (Resources.Load ("SubMenus/CoinsAlertDialog"));
@@ -281,12 +284,9 @@ public void changeEnemyIndexDown()
 		// Price is a tenth of health before buying.
 		if (GameConstants.getCoins () >= (GameConstants.getHealth (GameConstants.getCurrentPlayer ()) / 10)) {
 			Debug.Log("GameConstants.getHealth (GameConstants.getCurrentPlayer ())    "+GameConstants.getHealth (GameConstants.getCurrentPlayer ()));
+			GameConstants.updateCoins (GameConstants.getCoins () - (GameConstants.getHealth (GameConstants.getCurrentPlayer ()) / 10));
 			GameConstants.setHealth (GameConstants.getCurrentPlayer (), GameConstants.getHealth (GameConstants.getCurrentPlayer ()) + 100);
 			ownhealth.fillAmount = GameConstants.getHealth (GameConstants.getCurrentPlayer ()) / 1750f;
-			
-			// Coins are charged after the raise, so the paid amount is 10 more than checked: 900
-			// health checks 90 but takes 100.
-			GameConstants.updateCoins (GameConstants.getCoins () - (GameConstants.getHealth (GameConstants.getCurrentPlayer ()) / 10));
 			
 			GameObject.FindGameObjectWithTag ("Header").GetComponent<HeaderMenuListener> ().updateCoins ();
 			UpdateCoinstatus.text = (GameConstants.getHealth (GameConstants.getCurrentPlayer ()) / 10).ToString ();
@@ -306,9 +306,8 @@ public void changeEnemyIndexDown()
 	
 		if (GameConstants.getCoins() >= 50)
 		{
-			GameConstants.setStamina(GameConstants.getCurrentPlayer(), GameConstants.getStamina(GameConstants.getCurrentPlayer())+100);
-			// Stamina is raised by 100 but drawn against 1750, unlike the 70 used in Awake.
-			ownGauge.fillAmount = GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 1750f;
+			GameConstants.setStamina(GameConstants.getCurrentPlayer(), GameConstants.getStamina(GameConstants.getCurrentPlayer())+10);
+			ownGauge.fillAmount = GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 70f;
 			
 			GameConstants.updateCoins (GameConstants.getCoins () - 50);
 			

@@ -78,6 +78,7 @@ public class ModeTests
 		for (int i = 0; i < 4; i++)
 		{
 			m.SelectCells[i] = Go(root, "Cell" + (i + 1), typeof(Image), typeof(DragAndDropCell));
+			m.SelectCells[i].GetComponent<DragAndDropCell>().enabled = false; // Start enables the unlocked
 			Go(m.SelectCells[i], "" + (i + 1), typeof(DragAndDropItem));
 			m.locks[i] = Go(m.SelectCells[i], "Lock");
 		}
@@ -296,6 +297,9 @@ public class ModeTests
 		Assert.Equal(450, GameConstants.getCoins());
 		Assert.True(GameConstants.isComboUnlocked("Combo2"));
 		Assert.False(menu.locks[1].activeSelf);
+		Assert.Equal("450", HeaderMenuListener.Share.coinsLabel.text);
+		Assert.True(menu.SelectCells[1].GetComponent<DragAndDropCell>().enabled);
+		Assert.Equal(Color.white, menu.SelectCells[1].GetComponent<Image>().color);
 
 		menu.DoneButtonClicked();
 		Engine.RunFrame();
@@ -321,6 +325,7 @@ public class ModeTests
 		Assert.All(menu.finalCells, c => Assert.Equal(1, c.transform.childCount));
 		menu.UnlockAllCombos();
 		Assert.All(menu.locks, l => Assert.False(l.activeSelf));
+		Assert.All(menu.SelectCells, c => Assert.True(c.GetComponent<DragAndDropCell>().enabled));
 		Assert.False(menu.unlockAllBtn.activeSelf);
 		TestScene.NoErrors();
 	}
@@ -328,6 +333,7 @@ public class ModeTests
 	[Theory]
 	[InlineData(1, "LevelsMenu")]
 	[InlineData(2, "EpisodeMenu")]
+	[InlineData(3, "EpisodeMenu")]
 	[InlineData(4, "SuddenDeathTournament")]
 	public void LoadoutBackGoesToTheModesMenu(int mode, string screen)
 	{
@@ -394,7 +400,7 @@ public class ModeTests
 
 		v.addPower();
 		Assert.Equal(1100, GameConstants.getHealth(17));
-		Assert.Equal(390, GameConstants.getCoins());
+		Assert.Equal(400, GameConstants.getCoins());
 		Assert.Equal("110", v.UpdateCoinstatus.text);
 
 		PlayerPrefs.SetInt("FirstPlay", 1);
@@ -403,6 +409,20 @@ public class ModeTests
 		Assert.NotNull(Find("WarmUpPlayersMenuBoxing"));
 		Assert.Equal(2, PlayerPrefs.GetInt("FirstPlay"));
 		Assert.Null(Find("VersusMenu"));
+		Assert.Equal(1100, UFE.config.player1Character.lifePoints);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void VersusMenuHealthAndStaminaBuysFromTheStoredValuesOnAwakesBars()
+	{
+		Start();
+		VersusMenuListener v = Open<VersusMenuListener>("SubMenus/VersusMenu");
+		v.addHealth();
+		v.addStamina();
+		Assert.Equal((1100 / 1750f, 40f, 40 / 70f), (v.ownhealth.fillAmount, GameConstants.getStamina(17), v.ownGauge.fillAmount));
+		v.addHealth2();
+		Assert.Equal((1200, 1200 / 1750f), (GameConstants.getHealth(17), v.ownhealth.fillAmount));
 		TestScene.NoErrors();
 	}
 
