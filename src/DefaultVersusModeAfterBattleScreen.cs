@@ -233,7 +233,8 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
                     multipleCoinLabel.text = "" + 40;
                     starsSpawner.GetComponent<StarSpawnManager>().StarsToSpawn = starsAchieved;
                     starsSpawner.SetActive(true);
-                    UFEGameConstants.setKnockoutMatchNumber(UFEGameConstants.getKnockoutMatchNumber() + 1);
+                    // The final won, the next knockout starts the tournament over from match 0.
+                    UFEGameConstants.setKnockoutMatchNumber(0);
                     nextBattleButton.SetActive(false);
                     Debug.Log("ko menu");
                 }
@@ -243,14 +244,14 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
         {
             nextBattleButton.SetActive(true);
             // Levels up to 20 are logged as LEVEL_ENDED and higher ones as HIGH_LEVEL_ENDED.
-            if (LevelsMenuListener.Share.CurrentbuttonClicked <= 20)
+            if (GameConstants.MapLevelNo <= 20)
             {
-                GenericSingletonClass<AnalyticsManager>.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_ENDED, LevelsMenuListener.Share.CurrentbuttonClicked);
+                GenericSingletonClass<AnalyticsManager>.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_ENDED, GameConstants.MapLevelNo);
 
             }
             else
             {
-                GenericSingletonClass<AnalyticsManager>.Instance.LevelStatus(AnalyticsManager.levelState.HIGH_LEVEL_ENDED, LevelsMenuListener.Share.CurrentbuttonClicked);
+                GenericSingletonClass<AnalyticsManager>.Instance.LevelStatus(AnalyticsManager.levelState.HIGH_LEVEL_ENDED, GameConstants.MapLevelNo);
             }
 
 
@@ -261,7 +262,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
 
                 // Only clearing the highest unlocked level unlocks the next one. With 5 unlocked,
                 // clearing level 5 makes it 6, while replaying level 3 leaves it at 5.
-                if (LevelsMenuListener.Share.CurrentbuttonClicked == GameConstants.getUnlockedItems())
+                if (GameConstants.MapLevelNo == GameConstants.getUnlockedItems())
                 {
                     GameConstants.setUnlockedItems(GameConstants.getUnlockedItems() + 1);
                 }
@@ -280,8 +281,8 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
                     levelSuccessButtons.transform.GetChild(3).gameObject.SetActive(true);
                 }
 
-                // Stars are stored against the clicked level button, not against MapLevelNo.
-                GameConstants.SetStarsCount(LevelsMenuListener.Share.CurrentbuttonClicked, starsAchieved);
+                // Stars are stored against the level played.
+                GameConstants.SetStarsCount(GameConstants.MapLevelNo, starsAchieved);
                 starsSpawner.GetComponent<StarSpawnManager>().StarsToSpawn = starsAchieved;
                 starsSpawner.SetActive(true);
             }
@@ -349,11 +350,10 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
         }
         else
         {
-            // Outside the listed modes, the outcome comes from comparing winnerName with
-            // getTempPlayerName(), not from Category.
+            // Outside the listed modes, Category "me" also selects the win branch.
             nextBattleButton.SetActive(true);
             repeatBattleButton.SetActive(true);
-            if (UFEBridgeScript.instance.winnerName == GameConstants.getTempPlayerName())
+            if (UFEBridgeScript.instance.Category == "me")
             {
                 GameConstants.MatchesWon = GameConstants.getMatchesWon() + 1;
                 GameConstants.setMatchesWon(GameConstants.MatchesWon);
@@ -367,6 +367,9 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
                 nextBattleButton.SetActive(false);
                 GameConstants.MatchesLost = GameConstants.getMatchesLost() + 1;
                 GameConstants.setMatchesLost(GameConstants.MatchesLost);
+                MainButtons.SetActive(true);
+                coinButton.SetActive(false);
+                levelSuccessButtons.SetActive(false);
                 instruction.text = "You lost, better luck next time!";
                 instruction.GetComponent<Localize>().SetTerm("You lost, better luck next time!");
             }

@@ -129,6 +129,17 @@ public class ResultTests
 	}
 
 	[Fact]
+	public void MapWinFromQuickStartGoesByTheLevelPlayed()
+	{
+		Begin(GameMode.MapMode);
+		GameConstants.setUnlockedItems(2);
+		GameConstants.MapLevelNo = 2;
+		Win();
+		Assert.Equal((3, 580, 3), (PlayerPrefs.GetInt("Stars2"), GameConstants.getCoins(), GameConstants.getUnlockedItems()));
+		TestScene.NoErrors();
+	}
+
+	[Fact]
 	public void KnockoutWinPaysTwentyAndGoesOnToTheNextMatch()
 	{
 		Begin(GameMode.KnockoutMode);
@@ -155,7 +166,7 @@ public class ResultTests
 		Assert.Equal("Congrats, you beat Everyone!!!", s.instruction.text);
 		Assert.Equal("WINNER !!!", KnockoutSummaryManager.Share.descriptionLabel.text);
 		Assert.Equal((520, "20"), (GameConstants.getCoins(), s.coinLabel.text));
-		Assert.Equal(9, UFEGameConstants.getKnockoutMatchNumber());
+		Assert.Equal(0, UFEGameConstants.getKnockoutMatchNumber());
 		Assert.False(s.nextBattleButton.activeSelf);
 		Assert.Equal(1, GameConstants.getMatchesWon());
 		TestScene.NoErrors();
@@ -213,6 +224,7 @@ public class ResultTests
 	public void VersusWinCountsAWin()
 	{
 		Begin(GameMode.VersusMode);
+		PlayerPrefs.SetString("tempPlayerName", ""); // no profile OK yet
 		DefaultVersusModeAfterBattleScreen s = Win();
 		Assert.Equal("Well done, you just smashed ", s.instruction.text);
 		Assert.True(s.nextBattleButton.activeSelf && s.repeatBattleButton.activeSelf);
@@ -227,7 +239,8 @@ public class ResultTests
 		DefaultVersusModeAfterBattleScreen s = Lose();
 		Assert.Equal("You lost, better luck next time!", s.instruction.text);
 		Assert.False(s.nextBattleButton.activeSelf);
-		Assert.True(s.repeatBattleButton.activeSelf);
+		Assert.True(s.repeatBattleButton.activeSelf && s.MainButtons.activeSelf);
+		Assert.False(s.levelSuccessButtons.activeSelf);
 		Assert.Equal((0, 1, 1), (GameConstants.getMatchesWon(), GameConstants.getMatchesLost(), GameConstants.getTotalMatches()));
 		TestScene.NoErrors();
 	}
