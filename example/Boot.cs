@@ -43,6 +43,29 @@ public static class Boot
 		});
 		Resources.Register("Menus/MainMenu", MainMenu);
 		Resources.Register("SubMenus/5StarRatingDialog", () => new GameObject("5StarRatingDialog"));
+		// The engine's main-menu screen, and what infinite battle opens between and after its fights.
+		Resources.Register("UFE/MainMenuScreen", () => new GameObject("MainMenuScreen", typeof(DefaultMainMenuScreen)));
+		Resources.Register("SubMenus/MiniWarmUpMenu", WarmUp);
+		Resources.Register("SubMenus/InfiniteEndDialog", EndDialog);
+	}
+
+	/// <summary>The warm-up: the spots the next enemy and partner walk in on, the resume button of its ad pause.</summary>
+	static GameObject WarmUp()
+	{
+		MiniWarmUpMenuListener w = new GameObject("MiniWarmUpMenu").AddComponent<MiniWarmUpMenuListener>();
+		w.PlayerPosition = Child(w.gameObject, "PlayerPosition");
+		w.PartnerPosition = Child(w.gameObject, "PartnerPosition");
+		w.ResumeButton = Child(w.gameObject, "ResumeButton", typeof(Button));
+		return w.gameObject;
+	}
+
+	/// <summary>The end dialog: the run's wins and coins.</summary>
+	static GameObject EndDialog()
+	{
+		InfiniteEndDialog d = new GameObject("InfiniteEndDialog").AddComponent<InfiniteEndDialog>();
+		d.victories = Child(d.gameObject, "Wins", typeof(Text));
+		d.coins = Child(d.gameObject, "Coins", typeof(Text));
+		return d.gameObject;
 	}
 
 	static GameObject MainMenu()

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The game's battle screen: the scene objects the tag-team swap moves, the pin-meter labels, and
-/// the stars earned, worked out when the game ends for the result screen.
+/// the stars earned, worked out when the game ends for the result screen; in infinite battle the
+/// game's end leads to the next fight or to the end dialog instead.
 /// </summary>
 public class DefaultBattleGUI : BattleGUI
 {
@@ -46,6 +47,34 @@ public class DefaultBattleGUI : BattleGUI
 			float lifeLeft = (float)winner.currentLifePoints / winner.lifePoints;
 			starsAcheived = lifeLeft > 2f / 3f ? 3 : (lifeLeft > 1f / 3f ? 2 : 1);
 		}
+		// A running infinite-battle fight: a win counts and starts the next pair's fight under the
+		// warm-up, a loss opens the end dialog (its OK ends the game again, which goes to the base).
+		if (isRunning && UFE.gameMode == GameMode.MultiEnimies)
+		{
+			isRunning = false;
+			if (starsAcheived == 0)
+			{
+				Instantiate(Resources.Load("SubMenus/InfiniteEndDialog"));
+				return;
+			}
+			GameConstants.Totalwins++;
+			// Rows 0 to 6 in turn; row 7 only stands in for an enemy who clashes with the player's team.
+			GameConstants.enemyIndexUpdate = (GameConstants.enemyIndexUpdate + 1) % 7;
+			UFEBridgeScript.instance.enemyIndex = InfiniteEnemy(0);
+			UFEBridgeScript.instance.enemy2Index = InfiniteEnemy(1);
+			UFEBridgeScript.instance.selectMyPlayer();
+			UFEBridgeScript.instance.selectEnemy();
+			UFEBridgeScript.instance.fightMenuCalled();
+			Instantiate(Resources.Load("SubMenus/MiniWarmUpMenu"));
+			return;
+		}
 		base.OnGameEnd(winner, loser);
+	}
+
+	/// <summary>Enemy (slot 0) or partner (slot 1) of the current infinite pair; row 7's when he is the player's fighter or partner.</summary>
+	static int InfiniteEnemy(int slot)
+	{
+		int enemy = GameConstants.InfinitePairs[GameConstants.enemyIndexUpdate, slot];
+		return enemy == GameConstants.getCurrentPlayer() - 16 || enemy == GameConstants.getCurrentPlayer2() - 16 ? GameConstants.InfinitePairs[7, slot] : enemy;
 	}
 }

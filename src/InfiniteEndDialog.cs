@@ -25,8 +25,10 @@ public class InfiniteEndDialog : MonoBehaviour {
 		}
 
 		victories.GetComponent<Text> ().text = GameConstants.Totalwins.ToString();
-		// Each win is worth 20 coins, so 7 wins shows 140.
+		// Each win is worth 20 coins, so 7 wins shows and pays 140.
 		coins.GetComponent<Text> ().text =  (GameConstants.Totalwins * 20).ToString();
+		GameConstants.updateCoins (GameConstants.getCoins () + GameConstants.Totalwins * 20);
+		HeaderMenuListener.Share.updateCoins ();
 
         // The control buttons are cached in GameConstants so later screens can show them again
         // after this one hides them.

@@ -127,7 +127,6 @@ public class FightTests
 	[InlineData(GameMode.MapMode, true, "VersusModeAfterBattleScreen", 3)]
 	[InlineData(GameMode.StoryMode, true, "StoryModeCongratulationsScreen", 3)]
 	[InlineData(GameMode.StoryMode, false, "StoryModeContinueScreen", 0)]
-	[InlineData(GameMode.MultiEnimies, false, "MainMenuScreen", 0)]
 	public void GameEndOpensTheNextScreenByModeWithTheStarsWon(GameMode mode, bool playerWins, string screen, int stars)
 	{
 		DefaultBattleGUI gui = Fight(2, mode);

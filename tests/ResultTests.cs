@@ -229,6 +229,10 @@ public class ResultTests
 		Assert.False(s.nextBattleButton.activeSelf);
 		Assert.True(s.repeatBattleButton.activeSelf);
 		Assert.Equal((0, 1, 1), (GameConstants.getMatchesWon(), GameConstants.getMatchesLost(), GameConstants.getTotalMatches()));
+		MainMenuListener boot = MainMenuListener.Share;
+		s.GoToMainMenu();
+		Engine.RunFrame();
+		Assert.NotSame(boot, MainMenuListener.Share);
 		TestScene.NoErrors();
 	}
 
@@ -321,19 +325,14 @@ public class ResultTests
 
 	// ---- job 31: infinite mode ----
 
-	/// <summary>An infinite-mode match won (Totalwins wins so far): the engine puts up the warm-up (its Start runs on the next frame) with the next enemies 2 and 9.</summary>
+	/// <summary>An infinite-mode match won, the run's wins-th: the game starts the next fight, against row 1's 2 and 9, under the warm-up (its Start has run).</summary>
 	static MiniWarmUpMenuListener WarmUp(int wins)
 	{
 		Begin(GameMode.MultiEnimies);
-		GameConstants.Totalwins = wins;
-		UFEBridgeScript.instance.enemyIndex = 2;
-		UFEBridgeScript.instance.enemy2Index = 9;
-		MiniWarmUpMenuListener w = Obj(null, "MiniWarmUp").AddComponent<MiniWarmUpMenuListener>();
-		w.PlayerPosition = Obj(w.gameObject, "PlayerPosition");
-		w.PartnerPosition = Obj(w.gameObject, "PartnerPosition");
-		w.ResumeButton = Obj(w.gameObject, "Resume");
-		Engine.Run(0.5f);
-		return w;
+		GameConstants.Totalwins = wins - 1;
+		Win();
+		Engine.Run(0.3f);
+		return GameObject.FindObjectOfType<MiniWarmUpMenuListener>();
 	}
 
 	[Fact]
@@ -346,7 +345,7 @@ public class ResultTests
 		Assert.False(gui.victories.activeSelf || gui.tagButtonDummy.activeSelf || GameConstants.CFButtons.activeSelf);
 		Assert.Equal((1, 1), (GameConstants.getMatchesWon(), GameConstants.getTotalMatches()));
 		Engine.Run(4f);
-		Assert.Null(GameObject.Find("MiniWarmUp"));
+		Assert.Null(GameObject.Find("MiniWarmUpMenu(Clone)"));
 		Assert.True(gui.victories.activeSelf && gui.tagButtonDummy.activeSelf && GameConstants.TagButton.activeSelf && GameConstants.CFButtons.activeSelf);
 		Assert.False(w.ResumeButton.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
@@ -363,35 +362,42 @@ public class ResultTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(new[] { AdConstants.unityVideoID }, MonetizationStandIn.Shown);
 		Engine.Run(2f);
-		Assert.NotNull(GameObject.Find("MiniWarmUp"));
+		Assert.NotNull(GameObject.Find("MiniWarmUpMenu(Clone)"));
 		w.ResumePlay();
 		Engine.RunFrame();
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Null(GameObject.Find("MiniWarmUp"));
+		Assert.Null(GameObject.Find("MiniWarmUpMenu(Clone)"));
 		Assert.True(DefaultBattleGUI.Share.victories.activeSelf && GameConstants.TagButton.activeSelf);
 		TestScene.NoErrors();
 	}
 
 	[Fact]
-	public void InfiniteEndDialogCountsTheLossShowsWinsAndCoinsAndOkEndsTheMatch()
+	public void InfiniteRunGoesOnToTheNextPairsUntilALossPaysTheWinsAndOkOpensTheMainMenu()
 	{
 		Begin(GameMode.MultiEnimies);
-		GameConstants.Totalwins = 7;
+		GameConstants.setUnlockedItems(5);
+		MainMenuListener.Share.multiEnemiesButtonClicked();
+		for (int row = GameConstants.enemyIndexUpdate + 1, end = row + 2; row < end; row++)
+		{
+			Win();
+			Engine.Run(0.3f);
+			MiniWarmUpMenuListener w = GameObject.FindObjectOfType<MiniWarmUpMenuListener>();
+			int enemy = GameConstants.InfinitePairs[row, 0], partner = GameConstants.InfinitePairs[row, 1];
+			Assert.Equal(("Player" + enemy + "(Clone)", "Player" + partner + "(Clone)", "Fighter " + enemy), (w.Player.name, w.Partner.name, ControlsScript.Share.myInfo.characterName));
+			Engine.Run(4f);
+		}
+		Assert.Equal(2, GameConstants.Totalwins);
 		MonetizationStandIn.MakeReady(AdConstants.unityVideoID, ShowResult.Finished);
-		InfiniteEndDialog dialog = Obj(null, "InfiniteEndDialog").AddComponent<InfiniteEndDialog>();
-		dialog.victories = Label(dialog.gameObject, "Wins").gameObject;
-		dialog.coins = Label(dialog.gameObject, "Coins").gameObject;
-		Engine.RunFrame();
-		Assert.Equal(("7", "140"), (dialog.victories.GetComponent<Text>().text, dialog.coins.GetComponent<Text>().text));
-		Assert.Equal((1, 1, 0), (GameConstants.getMatchesLost(), GameConstants.getTotalMatches(), GameConstants.getMatchesWon()));
+		Lose();
+		InfiniteEndDialog dialog = GameObject.FindObjectOfType<InfiniteEndDialog>();
+		Assert.Equal(("2", "40", 540, "540"), (dialog.victories.GetComponent<Text>().text, dialog.coins.GetComponent<Text>().text, GameConstants.getCoins(), HeaderMenuListener.Share.coinsLabel.text));
+		Assert.Equal((1, 3), (GameConstants.getMatchesLost(), GameConstants.getTotalMatches()));
 		Assert.Equal(new[] { AdConstants.unityVideoID }, MonetizationStandIn.Shown);
 		Assert.False(GameConstants.CFButtons.activeSelf);
-		ControlsScript.Share1.myInfo.currentLifePoints = 0;
 		dialog.OnOKButtonClick();
 		Engine.RunFrame();
-		Assert.Equal("Fighter 1", UFEBridgeScript.instance.winnerName);
-		Assert.Equal("MainMenuScreen", UFE.currentScreenName);
-		Assert.Null(GameObject.Find("InfiniteEndDialog"));
+		Assert.NotNull(GameObject.Find("MainMenu(Clone)"));
+		Assert.Null(GameObject.FindObjectOfType<InfiniteEndDialog>());
 		Assert.Null(GameObject.Find("Game"));
 		TestScene.NoErrors();
 	}
