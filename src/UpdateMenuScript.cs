@@ -273,7 +273,11 @@ public class UpdateMenuScript : MonoBehaviour
             GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
         }
 
-        if (GameConstants.GetButtonNum() != 0)
+        if (GameConstants.GetVersus())
+        {
+            Invoke("backButtonClicked", 1f);
+        }
+        else if (GameConstants.GetButtonNum() != 0)
         {
             Debug.Log("///////////////////// " + GameConstants.GetButtonNum());
             if(GameConstants.GetButtonNum() > 7)

@@ -82,7 +82,7 @@ public class UserProfileData : MonoBehaviour
 
 	// Use this for initialization
 	void Start(){
-		buttonNumber = 1;
+		buttonNumber = GameConstants.getCurrentPlayer() - 16;
 
         // refresh avatar
         HeaderMenuListener.Share.ChangeAvatar ();
@@ -98,6 +98,7 @@ public class UserProfileData : MonoBehaviour
 		status.text = string.Empty;
 		buyButton.SetActive(false);
 		okButton.SetActive(true);
+		LOCK.SetActive(false);
 		// Must run before the lock loop below so time-limited unlocks are already reflected in the
 		// lock icons.
 		GameConstants.unlockLimitedItems();
@@ -118,6 +119,8 @@ public class UserProfileData : MonoBehaviour
 
 		SET.transform.GetChild (0).GetChild(0).gameObject.SetActive (true);
 		SET.transform.GetChild (1).GetChild(0).gameObject.SetActive (false);
+		PlayerClicked = true;
+		partnerClicked = false;
 		Player = Instantiate(Resources.Load("Players/" + current_player)) as GameObject;
         Player.transform.parent = PlayerPostion.transform;
         Player.transform.localPosition = new Vector3(0, 0, 0);
@@ -259,8 +262,7 @@ public class UserProfileData : MonoBehaviour
 			GameObject.FindGameObjectWithTag ("Header").GetComponent<HeaderMenuListener>().updateCoins();
 		}
 
-		// buttonNumber 8 means the partner panel is active; any other nonzero value saves the main
-		// fighter.
+		// partnerClicked saves the partner shown; otherwise the main fighter shown.
 		if (buttonNumber != 0) {
 			Debug.Log("///////////////////// "+buttonNumber);
 			if (partnerClicked) {
@@ -295,6 +297,7 @@ public class UserProfileData : MonoBehaviour
 			SET.transform.GetChild (1).GetChild(0).gameObject.SetActive (false);
 			current_player = playerNo;
 		}
+		buttonNumber = current_player;
         ownPower.fillAmount = GameConstants.getHealth(current_player + 16) / 1750f;
         ownGauge.fillAmount = GameConstants.getStamina(current_player + 16) / 70f;
 
@@ -302,6 +305,7 @@ public class UserProfileData : MonoBehaviour
 		{
 			buyButton.SetActive(false);
 			okButton.SetActive(true);
+			updateButton.SetActive(true);
 			LOCK.SetActive(false);
 			RAWIMAGE.GetComponent<RawImage> ().color = new Color32 (255,255,255, 255);
 		}else
@@ -310,6 +314,7 @@ public class UserProfileData : MonoBehaviour
 			LOCK.SetActive(true);
 		RAWIMAGE.GetComponent<RawImage> ().color = new Color32 (73,73,73, 255);
 			okButton.SetActive(false);
+			updateButton.SetActive(false);
 			buyButton.SetActive(true);
 			// itemPrice is indexed 0-based, so fighter n costs itemPrice[n - 1].
 			itemCost.text = string.Empty+ GameConstants.itemPrice[current_player-1];
@@ -343,9 +348,8 @@ public class UserProfileData : MonoBehaviour
 	{		
 		GenericSingletonClass<AnalyticsManager>.Instance.characterUnlock(buttonNumber);
 		int current_player;
-		// buttonNumber 1 means the main fighter slot; anything else is treated as the partner
-		// slot.
-		if(buttonNumber == 1)
+		// partnerClicked means the partner slot; otherwise the main fighter slot.
+		if(!partnerClicked)
 		{
 			current_player = playerNo;
 		}else
@@ -403,8 +407,7 @@ public class UserProfileData : MonoBehaviour
 	{
 		GenericSingletonClass<AnalyticsManager>.Instance.characterUnlock(buttonNumber);
 		Debug.Log (".............PPP");
-		// Unlocks by buttonNumber rather than the current swipe index, so buttonNumber must name
-		// the fighter being unlocked.
+		// buttonNumber names the fighter shown, the one being unlocked.
 		GameConstants.unlockItem ("Player" + (buttonNumber + 16));
 		if (GameConstants.isItemUnlocked("Player"+(buttonNumber+16)))
 		{
@@ -467,7 +470,7 @@ public class UserProfileData : MonoBehaviour
 	public void UnlockPlayerWithCoins(){
 		Debug.Log (buttonNumber);
 		int current_player;
-		if(buttonNumber == 1)
+		if(!partnerClicked)
 		{
 			current_player = playerNo;
 		}else
@@ -615,6 +618,7 @@ public class UserProfileData : MonoBehaviour
 			Debug.Log ("instantiateIndex"+current_player);
 			SET.transform.GetChild (1).GetChild (1).GetComponent<Image> ().sprite = Resources.Load<Sprite> ("CharacterAvatar/" + current_player);
 		}
+		buttonNumber = current_player;
 
 		
 		if (GameConstants.isItemUnlocked("Player"+(current_player+16)))
@@ -653,8 +657,6 @@ public class UserProfileData : MonoBehaviour
 		Player.transform.localRotation = Quaternion.Euler(0,90,0);
 			Animator playerAnimator = Player.GetComponent<Animator>();
 			playerAnimator.runtimeAnimatorController = Resources.Load("Players/Karatte") as RuntimeAnimatorController;
-		// Animation uses buttonNumber, not the swiped fighter, so the pose follows the last tapped
-		// button.
 		playerAnimator.SetFloat("Blend", buttonNumber);
 			if (buttonNumber <= 6) {
 				playerAnimator.SetFloat("Idle", buttonNumber);
@@ -710,9 +712,7 @@ public class UserProfileData : MonoBehaviour
 		Debug.Log ("Life:" + GameConstants.playerLife + " Coins:" + GameConstants.getCoins());
 		if (ownGauge.fillAmount < 1f) {
 			if (GameConstants.getCoins() >= 50) {
-				// Picks the partner by buttonNumber while addPower uses partnerClicked; both are
-				// set together in ItemButtonClicked.
-				if (buttonNumber == 8) {
+				if (partnerClicked) {
 					GameConstants.setStaminaPartner(partnerNo + 16, GameConstants.getStaminaPartner(partnerNo + 16) + 10f);
 					ownGauge.fillAmount = GameConstants.getStaminaPartner(partnerNo + 16) / 70f;
 				} else {

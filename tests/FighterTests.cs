@@ -77,9 +77,9 @@ public class FighterTests
 	}
 
 	/// <summary>Boots, then opens the profile from the main menu as the edit-player button does.</summary>
-	static UserProfileData OpenProfile()
+	static UserProfileData OpenProfile(System.Action prefs = null)
 	{
-		TestScene.Boot(RegisterMenus);
+		TestScene.Boot(() => { RegisterMenus(); prefs?.Invoke(); });
 		GameObject.Find("MainMenu(Clone)").GetComponent<MainMenuListener>().editPlayerButtonClicked();
 		Engine.RunFrame();
 		return UserProfileData.Share;
@@ -160,12 +160,23 @@ public class FighterTests
 		Assert.Equal(500, GameConstants.getCoins());
 		Assert.False(GameConstants.isItemUnlocked("Player30"));
 
+		// The player tab swiped to fighter 4 (even): sold for his own price, not partner 14's.
+		u.ItemButtonClicked(Tab(u, 0));
+		GameConstants.updateCoins(2000);
+		for (int i = 0; i < 3; i++) Swipe(600f, 100f);
+		u.BuyButton();
+		Assert.True(GameConstants.isItemUnlocked("Player20"));
+		u.DisableBg();
+		Engine.Run(1.1f);
+
+		u.ItemButtonClicked(Tab(u, 1));
 		Swipe(600f, 100f);
-		Swipe(600f, 100f);                 // wraps to 8, then partner 9 for 500
+		Swipe(600f, 100f);
+		Swipe(600f, 100f);                 // wraps to 8, then partner 10 for 800
 		u.BuyButton();
 		Assert.Equal(0, GameConstants.getCoins());
 		Assert.Equal("0", HeaderMenuListener.Share.coinsLabel.text);
-		Assert.True(GameConstants.isItemUnlocked("Player25"));
+		Assert.True(GameConstants.isItemUnlocked("Player26"));
 		Assert.False(u.LOCK.activeSelf);
 		Assert.True(u.characterUnlockedModule.activeSelf);
 		Assert.False(UFEBridgeScript.instance.HeaderMenu.activeSelf);
@@ -178,7 +189,7 @@ public class FighterTests
 
 		u.nameLabel.text = "Rocky";
 		u.okBtnClicked();
-		Assert.Equal(25, GameConstants.getCurrentPlayer2());
+		Assert.Equal(26, GameConstants.getCurrentPlayer2());
 		Assert.Equal(17, GameConstants.getCurrentPlayer());
 		Assert.Equal("Rocky", GameConstants.getPlayerName());
 		Assert.Equal("Rocky", GameConstants.getTempPlayerName());
@@ -191,7 +202,6 @@ public class FighterTests
 		UserProfileData u = OpenProfile();
 		Swipe(600f, 100f);
 		Swipe(600f, 100f);
-		u.ItemButtonClicked(u.locks[2].transform.parent.parent.gameObject);   // fighter 3's button: an odd one
 		Assert.True(u.buyButton.activeSelf);
 
 		MonetizationStandIn.MakeReady(AdConstants.unityRewardedVideoID, ShowResult.Finished);
@@ -220,6 +230,8 @@ public class FighterTests
 	public void UnlockAllFightersTakesAPaidPurchase()
 	{
 		UserProfileData u = OpenProfile();
+		u.ItemButtonClicked(Tab(u, 1));
+		Swipe(100f, 600f);                 // locked partner 14
 		u.UnlockAllChar2();
 		Assert.False(GameConstants.isItemUnlocked("Player18"));
 
@@ -230,13 +242,16 @@ public class FighterTests
 		Assert.All(u.locks, l => Assert.False(l.activeSelf));
 		Assert.False(u.unlockBtn.activeSelf);
 		Assert.Equal(1, u.PlayerPostion.transform.childCount);
+		Assert.False(u.LOCK.activeSelf);
+		Swipe(600f, 100f);                 // back on the player tab: fighter 2
+		Assert.Equal("Player2(Clone)", u.Player.name);
 		TestScene.NoErrors();
 	}
 
 	[Fact]
 	public void ProfilePowerAndStaminaCost50CoinsForTheShownTab()
 	{
-		UserProfileData u = OpenProfile();
+		UserProfileData u = OpenProfile(() => GameConstants.unlockItem("Player25"));
 		u.addPower();
 		u.addStamina();
 		Assert.Equal(1100, GameConstants.getHealth(17));
@@ -246,22 +261,23 @@ public class FighterTests
 		Assert.Equal("400", HeaderMenuListener.Share.coinsLabel.text);
 
 		u.ItemButtonClicked(Tab(u, 1));
+		Swipe(600f, 100f);                 // partner 9
 		u.addPower();
 		u.addStamina();
-		Assert.Equal(1100, GameConstants.getHealthPartner(24));
-		Assert.Equal(40f, GameConstants.getStaminaPartner(24));
+		Assert.Equal(1100, GameConstants.getHealthPartner(25));
+		Assert.Equal(40f, GameConstants.getStaminaPartner(25));
 		Assert.Equal(300, GameConstants.getCoins());
 
 		// A full bar sells nothing; short of coins the dialog shows how many are missing.
-		GameConstants.setStaminaPartner(24, 70f);
+		GameConstants.setStaminaPartner(25, 70f);
 		u.ItemButtonClicked(Tab(u, 1));
 		u.addStamina();
 		Assert.Equal(300, GameConstants.getCoins());
-		Assert.Equal(70f, GameConstants.getStaminaPartner(24));
+		Assert.Equal(70f, GameConstants.getStaminaPartner(25));
 		GameConstants.updateCoins(20);
 		u.addPower();
 		Assert.Equal("30", Dialog<CoinsAlertDialog>(d => d.requiredCoinsLabel));
-		Assert.Equal(1100, GameConstants.getHealthPartner(24));
+		Assert.Equal(1100, GameConstants.getHealthPartner(25));
 		TestScene.NoErrors();
 	}
 
@@ -269,6 +285,7 @@ public class FighterTests
 	public void UpgradeMenuFromTheVersusMenuDrawsOnTheTabsOwnBars()
 	{
 		TestScene.Boot(RegisterMenus);
+		GameConstants.SetButtonNum(3);     // left by an earlier profile visit
 		VersusMenuListener v = ((GameObject)Object.Instantiate(Resources.Load("SubMenus/VersusMenu"))).GetComponent<VersusMenuListener>();
 		v.UpdateBtnPartner();
 		Engine.RunFrame();
@@ -301,6 +318,10 @@ public class FighterTests
 		UpdateMenuScript.Share.addStamina();
 		Assert.Equal("60", Dialog<CoinsAlertDialog>(d => d.requiredCoinsLabel));
 		Assert.Equal(30f, GameConstants.getStamina(17));
+		UpdateMenuScript.Share.okBtnClicked();
+		Engine.Run(1.1f);
+		Assert.Equal(17, GameConstants.getCurrentPlayer());
+		Assert.Null(GameObject.Find("UpdateMenu(Clone)"));
 		TestScene.NoErrors();
 	}
 
@@ -329,6 +350,39 @@ public class FighterTests
 		Assert.Equal(17, GameConstants.getCurrentPlayer());
 		Assert.Null(GameObject.Find("UpdateMenu(Clone)"));
 		Assert.NotNull(GameObject.Find("PlayerSelectionMenu(Clone)"));
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void UpgradeButtonMenuAndPanelFollowTheFighterShown()
+	{
+		UserProfileData u = OpenProfile(() => { GameConstants.saveCurrentPlayer(19); GameConstants.unlockItem("Player19"); });
+		u.updateCanvas.SetActive(true);
+		u.updateCanvas.GetComponent<UpdatePlayerScript>().addPower();
+		Assert.Equal(1100, GameConstants.getHealth(19));
+		u.PlayerMenu();
+
+		Swipe(100f, 600f);                 // locked fighter 2: no Upgrade; owned partner 8: Upgrade
+		u.ItemButtonClicked(Tab(u, 1));
+		Assert.True(u.updateButton.activeSelf);
+		u.ItemButtonClicked(Tab(u, 0));
+		Assert.False(u.updateButton.activeSelf);
+		GameConstants.updateCoins(500);
+		u.BuyButton();
+		Assert.True(GameConstants.isItemUnlocked("Player18"));
+		u.DisableBg();
+		Engine.Run(1.1f);
+
+		u.UpdateMenu();
+		Engine.RunFrame();
+		UpdateMenuScript m = UpdateMenuScript.Share;
+		Assert.Equal("Player2(Clone)", m.Player.name);
+		GameConstants.updateCoins(50);
+		m.addPower();
+		Assert.Equal(1100, GameConstants.getHealth(18));
+		m.okBtnClicked();
+		Engine.Run(1.1f);
+		Assert.Equal(18, GameConstants.getCurrentPlayer());
 		TestScene.NoErrors();
 	}
 
