@@ -157,6 +157,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             IAPGameConstants.shouldDisplayAds = false;
             AdConstants.disableAds();
+            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().HideBannerAd();
             AlertDialogManager.descriptionText = "You Disabled All Ads!";
             Instantiate(Resources.Load("SubMenus/AlertDialog"));
             if(MainMenuListener.Share != null)
@@ -242,8 +243,15 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             Debug.Log("////////////////// 3");
             AdConstants.UnlockLevelClicked();
-            LevelsMenuListener.Share.UnlockAllLevels();
-            LevelsMenuListener.Share.unlockLevelBtn.SetActive(false);
+            if (LevelsMenuListener.Share != null)
+            {
+                LevelsMenuListener.Share.UnlockAllLevels();
+                LevelsMenuListener.Share.unlockLevelBtn.SetActive(false);
+            }
+            else
+            {
+                GameConstants.setUnlockedItems(30);
+            }
             Debug.Log(string.Format("LevelsPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
 
             string eventname = "InAppPurchases";
@@ -258,8 +266,15 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             Debug.Log("////////////////// 3");
             AdConstants.UnlockModeClicked();
-            EpisodeMenuScript.Share.UnlockAllModes();
-            EpisodeMenuScript.Share.unlockModesBtn.SetActive(false);
+            if (EpisodeMenuScript.Share != null)
+            {
+                EpisodeMenuScript.Share.UnlockAllModes();
+                EpisodeMenuScript.Share.unlockModesBtn.SetActive(false);
+            }
+            else
+            {
+                GameConstants.SetUnlockMode(1);
+            }
             Debug.Log(string.Format("ModesPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
 
             string eventname = "InAppPurchases";

@@ -102,6 +102,7 @@ public class StoreTests
 			MainMenuListener.Share.AdsBlock();
 			Engine.RunFrame();
 			Assert.False(MainMenuListener.Share.DisableAdButton.activeSelf);
+			Assert.Null(AdvertisementStandIn.Banner);
 			Assert.Equal("You Disabled All Ads!", Object.FindObjectOfType<AlertDialogManager>().descriptionLabel.text);
 			Assert.Contains(Analytics.Events, e => e.name == "InAppPurchases" && e.data.ContainsKey(IAPGameConstants.noAdsKey));
 
@@ -152,6 +153,20 @@ public class StoreTests
 		Assert.False(AdConstants.shouldDisplayUnlockChar());
 		Assert.False(AdConstants.shouldDisplayUnlockMode());
 		Assert.Equal(4, Purchases);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void PaidUnlockAllLevelsAndModesAreStoredWithNoMenuOfThemOpen()
+	{
+		Boot();
+		foreach (System.Action buy in new System.Action[] { IAPGameConstants.IAP_Unlevels, IAPGameConstants.IAP_UnlockModes })
+		{
+			StoreStandIn.PayNext();
+			buy();
+		}
+		Assert.Equal(30, GameConstants.getUnlockedItems());
+		Assert.Equal(1, GameConstants.GetUnlockMode());
 		TestScene.NoErrors();
 	}
 
