@@ -423,9 +423,8 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
         GameObject adController = GameObject.FindGameObjectWithTag("UI");
         if (adController !=null)
         { AdConstants.currentState = AdConstants.States.OnRewarded;
+            GameConstants.DoubleCoinsButton = true;
             GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState(); }
-        // DoubleCoinsButton is set even when no "UI" object is found and no ad is requested.
-        GameConstants.DoubleCoinsButton = true;
     }
     public void viewLastRecording()
     {

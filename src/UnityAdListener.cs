@@ -58,6 +58,7 @@ public class UnityAdListener : MonoBehaviour
         else
         {
             Debug.LogWarning("unity Unable to show ad. The ad placement zone {0} is not ready.");
+            ClearRewardPurpose();
         }
     }
 
@@ -72,5 +73,21 @@ public class UnityAdListener : MonoBehaviour
             Debug.Log("unity ad reward given");
             GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().GaveReward();
         }
+        else if (result != ShowResult.Finished)
+        {
+            ClearRewardPurpose();
+        }
+    }
+
+    /// <summary>
+    /// A rewarded view that does not finish pays nothing, so the purpose its caller set is dropped
+    /// and the next rewarded view pays free coins.
+    /// </summary>
+    void ClearRewardPurpose()
+    {
+        GameConstants.CharacterUnlockButton = false;
+        GameConstants.DoubleCoinsButton = false;
+        GameConstants.PinUpCheck = false;
+        GameConstants.PinUpButtonClick = false;
     }
 }

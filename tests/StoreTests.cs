@@ -221,6 +221,36 @@ public class StoreTests
 		TestScene.NoErrors();
 	}
 
+	/// <summary>A screen's script whose own start is another job's: only the handler called runs.</summary>
+	static T Closed<T>() where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	[Fact]
+	public void ARewardedViewThatDoesNotFinishDropsItsPurposeAndTheNextPaysFreeCoins()
+	{
+		Boot();
+		// A skipped fighter unlock, a failed stand-up, the result screen's double coins with no ad ready.
+		MonetizationStandIn.MakeReady(Rewarded, ShowResult.Skipped);
+		Closed<UserProfileData>().UnlockPlayerWithAdds();
+		Engine.RunFrame();
+		MonetizationStandIn.MakeReady(Rewarded, ShowResult.Failed);
+		Closed<PinUpDialogListener>().StandUp();
+		Engine.RunFrame();
+		DefaultVersusModeAfterBattleScreen result = DefaultVersusModeAfterBattleScreen.Share = Closed<DefaultVersusModeAfterBattleScreen>();
+		result.coinLabel = new GameObject("Coins", typeof(Text)).GetComponent<Text>();
+		result.coinLabel.text = "40";
+		result.WatchVideoAdsClicked();
+		MonetizationStandIn.MakeReady(Rewarded, ShowResult.Finished);
+		HeaderMenuListener.Share.WatchVideoAdsClicked();
+		Engine.RunFrame();
+		Assert.Equal("600", CoinsLabel.text);
+		TestScene.NoErrors();
+	}
+
 	[Fact]
 	public void ChangeStateActsOnTheCurrentState()
 	{
