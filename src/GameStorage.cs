@@ -52,17 +52,14 @@ public class GameStorage : MonoBehaviour
 			BinaryFormatter bf = new BinaryFormatter ();
 			// Restricts what the file may rebuild to the list, team and object array types.
 			bf.Binder = new TeamListBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/wcTeamInfo.dat", FileMode.Open);
-			// The file stays open if deserialization throws, since Close is not in a finally
-			// block.
-			GameConstants.wcPlayingTeams = (System.Collections.ArrayList)bf.Deserialize (file);
+			using (FileStream file = File.Open (Application.persistentDataPath + "/wcTeamInfo.dat", FileMode.Open))
+				GameConstants.wcPlayingTeams = (System.Collections.ArrayList)bf.Deserialize (file);
 
 			for (int i = 0; i < GameConstants.wcPlayingTeams.Count; i++) 
 			{
 				// For Debug purpose
 				var t = (tournamentTeam)GameConstants.wcPlayingTeams [i];
 			}
-			file.Close();
 
 		}
 			
@@ -95,15 +92,14 @@ public class GameStorage : MonoBehaviour
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Binder = new TeamListBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/wcSuper8TeamInfo.dat", FileMode.Open);
-			GameConstants.wcKOTeams = (System.Collections.ArrayList)bf.Deserialize (file);
+			using (FileStream file = File.Open (Application.persistentDataPath + "/wcSuper8TeamInfo.dat", FileMode.Open))
+				GameConstants.wcKOTeams = (System.Collections.ArrayList)bf.Deserialize (file);
 
 			for (int i = 0; i < GameConstants.wcKOTeams.Count; i++) 
 			{
 				// For Debug purpose
 				var t = (tournamentTeam)GameConstants.wcKOTeams [i];
 			}
-			file.Close();
 
 		}
 
@@ -138,15 +134,14 @@ public class GameStorage : MonoBehaviour
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Binder = new TeamListBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/wcSFTeamInfo.dat", FileMode.Open);
-			GameConstants.wcSFTeams = (System.Collections.ArrayList)bf.Deserialize (file);
+			using (FileStream file = File.Open (Application.persistentDataPath + "/wcSFTeamInfo.dat", FileMode.Open))
+				GameConstants.wcSFTeams = (System.Collections.ArrayList)bf.Deserialize (file);
 
 			for (int i = 0; i < GameConstants.wcSFTeams.Count; i++) 
 			{
 				// For Debug purpose
 				var t = (tournamentTeam)GameConstants.wcSFTeams [i];
 			}
-			file.Close();
 
 		}
 
@@ -179,15 +174,14 @@ public class GameStorage : MonoBehaviour
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Binder = new TeamListBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/wcfinalTeamInfo.dat", FileMode.Open);
-			GameConstants.wcFinalTeams = (System.Collections.ArrayList)bf.Deserialize (file);
+			using (FileStream file = File.Open (Application.persistentDataPath + "/wcfinalTeamInfo.dat", FileMode.Open))
+				GameConstants.wcFinalTeams = (System.Collections.ArrayList)bf.Deserialize (file);
 
 			for (int i = 0; i < GameConstants.wcFinalTeams.Count; i++) 
 			{
 				// For Debug purpose
 				var t = (tournamentTeam)GameConstants.wcFinalTeams [i];
 			}
-			file.Close();
 
 		}
 

@@ -64,6 +64,7 @@ public class TextureSwitcher : MonoBehaviour
                 index = 0;
                 // crowd must hold at least one texture, or this throws.
                 CrowdMat.mainTexture = crowd[index];
+                index++;
             }
 
         }

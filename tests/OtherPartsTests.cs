@@ -52,8 +52,13 @@ public class OtherPartsTests
 		Assert.Equal(new[] { "England5" }, Names(GameConstants.wcFinalTeams));
 
 		ArrayList final = GameConstants.wcFinalTeams;
-		GameStorage.wcFinalSave(new ArrayList { new Hashtable { { "x", 1 } } });
-		Assert.Throws<SerializationException>(() => GameStorage.wcFinalLoad());
+		// Each refused file is closed again: the next save of its list goes through.
+		foreach (var (save, load) in new (System.Action<ArrayList>, System.Action)[] { (GameStorage.wcSave, GameStorage.wcLoad), (GameStorage.wcS8Save, GameStorage.wcS8Load), (GameStorage.wcS4Save, GameStorage.wcSFLoad), (GameStorage.wcFinalSave, GameStorage.wcFinalLoad) })
+		{
+			save(new ArrayList { new Hashtable { { "x", 1 } } });
+			Assert.Throws<SerializationException>(load);
+			save(new ArrayList());
+		}
 		Assert.Same(final, GameConstants.wcFinalTeams);
 	}
 
@@ -97,10 +102,11 @@ public class OtherPartsTests
 		TestScene.Reset();
 		new GameObject("GA").AddComponent<GameAnalyticsManager>();
 		SceneManager.RegisterScene("Menu", () => { });
+		Application.systemLanguage = SystemLanguage.Unknown;
 		SceneManager.LoadScene("Menu");
 		Engine.RunFrame();
 		Assert.NotNull(GameObject.Find("GA"));
-		Assert.Equal("English", GameAnalyticsManager.deviceLanaguage);
+		Assert.Equal("Unknown", GameAnalyticsManager.deviceLanaguage);
 		Assert.True(GameAnalyticsManager.isUserPlayingFirstTime());
 		Application.Quit();
 		Assert.False(GameAnalyticsManager.isUserPlayingFirstTime());
@@ -151,6 +157,8 @@ public class OtherPartsTests
 		crowd.Celebrate();
 		Engine.Run(0.6f);
 		Assert.Same(a, crowdMat.mainTexture);
+		Engine.Run(0.5f);
+		Assert.Same(b, crowdMat.mainTexture);
 		TestScene.NoErrors();
 	}
 

@@ -35,7 +35,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; }
 		/// <summary>Settable by the host (stand-in only); default reachable over a local network.</summary>
 		public static NetworkReachability internetReachability { get; set; }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		/// <summary>The device's language: settable by the host (stand-in only); default English.</summary>
+		public static SystemLanguage systemLanguage { get; set; }
 		public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
 		/// <summary>Stand-in only: the last URL given to OpenURL.</summary>
 		public static string LastOpenedURL { get; private set; }
@@ -57,6 +58,7 @@ namespace UnityEngine
 		{
 			platform = RuntimePlatform.Android;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			systemLanguage = SystemLanguage.English;
 			LastOpenedURL = null;
 		}
 		static Application() { Reset(); }
