@@ -102,6 +102,7 @@ public class StoreTests
 			MainMenuListener.Share.AdsBlock();
 			Engine.RunFrame();
 			Assert.False(MainMenuListener.Share.DisableAdButton.activeSelf);
+			Assert.Null(AdvertisementStandIn.Banner);
 			Assert.Equal("You Disabled All Ads!", Object.FindObjectOfType<AlertDialogManager>().descriptionLabel.text);
 			Assert.Contains(Analytics.Events, e => e.name == "InAppPurchases" && e.data.ContainsKey(IAPGameConstants.noAdsKey));
 
@@ -156,6 +157,20 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void PaidUnlockAllLevelsAndModesAreStoredWithNoMenuOfThemOpen()
+	{
+		Boot();
+		foreach (System.Action buy in new System.Action[] { IAPGameConstants.IAP_Unlevels, IAPGameConstants.IAP_UnlockModes })
+		{
+			StoreStandIn.PayNext();
+			buy();
+		}
+		Assert.Equal(30, GameConstants.getUnlockedItems());
+		Assert.Equal(1, GameConstants.GetUnlockMode());
+		TestScene.NoErrors();
+	}
+
+	[Fact]
 	public void LoadingMenuDestroysItsWholeMenu()
 	{
 		TestScene.Reset();
@@ -203,6 +218,36 @@ public class StoreTests
 		Assert.Equal(600, GameConstants.getCoins());
 		Assert.Equal("600", CoinsLabel.text);
 		Assert.True(AdConstants.sawRewardedAd);
+		TestScene.NoErrors();
+	}
+
+	/// <summary>A screen's script whose own start is another job's: only the handler called runs.</summary>
+	static T Closed<T>() where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	[Fact]
+	public void ARewardedViewThatDoesNotFinishDropsItsPurposeAndTheNextPaysFreeCoins()
+	{
+		Boot();
+		// A skipped fighter unlock, a failed stand-up, the result screen's double coins with no ad ready.
+		MonetizationStandIn.MakeReady(Rewarded, ShowResult.Skipped);
+		Closed<UserProfileData>().UnlockPlayerWithAdds();
+		Engine.RunFrame();
+		MonetizationStandIn.MakeReady(Rewarded, ShowResult.Failed);
+		Closed<PinUpDialogListener>().StandUp();
+		Engine.RunFrame();
+		DefaultVersusModeAfterBattleScreen result = DefaultVersusModeAfterBattleScreen.Share = Closed<DefaultVersusModeAfterBattleScreen>();
+		result.coinLabel = new GameObject("Coins", typeof(Text)).GetComponent<Text>();
+		result.coinLabel.text = "40";
+		result.WatchVideoAdsClicked();
+		MonetizationStandIn.MakeReady(Rewarded, ShowResult.Finished);
+		HeaderMenuListener.Share.WatchVideoAdsClicked();
+		Engine.RunFrame();
+		Assert.Equal("600", CoinsLabel.text);
 		TestScene.NoErrors();
 	}
 
