@@ -186,6 +186,29 @@ public class BattleGUI : UFEScreen
         this.player2.totalLife = player2.lifePoints;
         this.player2.wonRounds = 0;
 
+        // After a tag swap the fighter who stayed goes on with the life he had, and a fighter
+        // coming back with the life he tagged out with; a partner's first entry starts full.
+        if (GameConstants.NewTagSwitch)
+        {
+            GameConstants.NewTagSwitch = false;
+            if (GameConstants.TagOp)
+            {
+                player1.currentLifePoints = GameConstants.lifePointsOp2;
+                if (GameConstants.TagCounterOp > 1)
+                {
+                    player2.currentLifePoints = GameConstants.TagCounterOp % 2 == 0 ? GameConstants.lifePointsE1 : GameConstants.lifePointsE2;
+                }
+            }
+            else
+            {
+                player2.currentLifePoints = GameConstants.lifePointsOp;
+                if (GameConstants.TagCounter > 1)
+                {
+                    player1.currentLifePoints = GameConstants.TagCounter % 2 == 0 ? GameConstants.lifePointsP1 : GameConstants.lifePointsP2;
+                }
+            }
+        }
+
         AudioClip stageMusic = GetStageMusic(stage);
         if (stageMusic != null)
         {
@@ -452,6 +475,7 @@ public class BattleGUI : UFEScreen
                     {
 
                         ControlsScript.Share.KillCurrentMove();
+                        return;
                     }
 
 
@@ -459,6 +483,7 @@ public class BattleGUI : UFEScreen
                     {
                         
                             ControlsScript.Share.KillCurrentMove();
+                            return;
                         
                     }
                 }
@@ -772,6 +797,7 @@ public class BattleGUI : UFEScreen
                 if (!GameConstants.Tag)
                 {
                     switchcamera = false;
+                    DefaultBattleGUI.Share.Camera.SetActive(true);
                 }
             }
         }
@@ -813,9 +839,7 @@ public class BattleGUI : UFEScreen
            
             if (basicMove == BasicMoveReference.MoveForward)
             {
-                // Player 2 also takes its tilt sign from player 1's facing, so both fighters tilt
-                // the stage the same way on screen.
-                if (ControlsScript.Share1.mirror == -1)
+                if (ControlsScript.Share.mirror == -1)
                 {
                     iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", (i + 3), "time", 0.6F, "easetype", "linear"));
                 }
@@ -827,7 +851,7 @@ public class BattleGUI : UFEScreen
 
             if (basicMove == BasicMoveReference.MoveBack)
             {
-                if (ControlsScript.Share1.mirror == -1)
+                if (ControlsScript.Share.mirror == -1)
                 {
                     iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i - 3, "time", 0.6F, "easetype", "linear"));
                 }
@@ -1301,6 +1325,7 @@ public class BattleGUI : UFEScreen
         GameObject.Find("Player1").transform.GetChild(0).gameObject.SetActive(false);
 
         Player2Object.transform.SetParent(RestartPos2.transform);
+        Destroy(PlayerPartnerB2);
         if (GameConstants.TagCounter % 2 == 0)
         {
             PlayerPartnerB2 = Instantiate(Resources.Load("Players/" + (GameConstants.getCurrentPlayer() - 16)), DefaultBattleGUI.Share.PlayerPartnerPos.transform.GetChild(0).transform) as GameObject;
@@ -1330,6 +1355,7 @@ public class BattleGUI : UFEScreen
         GameObject.Find("Player2").transform.GetChild(0).gameObject.SetActive(false);
 
         Player1Object.transform.SetParent(RestartPos1.transform);
+        Destroy(EnemyPartnerB2);
         if (GameConstants.TagCounterOp % 2 == 0)
         {
             EnemyPartnerB2 = Instantiate(Resources.Load("Players/" + UFEBridgeScript.instance.enemyIndex), DefaultBattleGUI.Share.EnemyPartnerPos.transform.GetChild(0).transform) as GameObject;
@@ -1362,14 +1388,18 @@ public class BattleGUI : UFEScreen
     {
         UFE.SetCPU(2, true);
         UFE.config.lockInputs = false;
+        GameConstants.CFButtons.SetActive(true);
+        GameConstants.Tag = false;
         if (GameConstants.TagCounter % 2 == 0)
         {
             UFE.SetPlayer1(UFE.config.characters[GameConstants.getCurrentPlayer2()]);
+            UFE.config.player1Character.lifePoints = GameConstants.getHealthPartner(GameConstants.getCurrentPlayer2());
             GameConstants.lifePointsP1 = ControlsScript.Share1.myInfo.currentLifePoints;
         }
         else
         {
             UFE.SetPlayer1(UFE.config.characters[GameConstants.getCurrentPlayer()]);
+            UFE.config.player1Character.lifePoints = GameConstants.getHealth(GameConstants.getCurrentPlayer());
             GameConstants.lifePointsP2 = ControlsScript.Share1.myInfo.currentLifePoints;
         }
 
@@ -1394,6 +1424,8 @@ public class BattleGUI : UFEScreen
         UFE.SetCPU(2, true);
         UFE.config.lockMovements = false;
         UFE.config.lockInputs = false;
+        GameConstants.CFButtons.SetActive(true);
+        GameConstants.Tag = false;
         if (GameConstants.TagCounterOp % 2 == 0)
         {
             UFE.SetPlayer2(UFE.config.characters[UFEBridgeScript.instance.enemy2Index]);

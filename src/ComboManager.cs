@@ -97,7 +97,11 @@ public class ComboManager : MonoBehaviour
 		
 		if(CurrentGauge2 <= 1)
 		{
-			if(GameConstants.MapLevelNo%5==0 && GameConstants.MapLevelNo!=0){
+			if(UFE.gameMode==GameMode.DailyChallenge)
+			{
+				OppGaugeVar=(float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints/2 * Time.deltaTime;
+			}
+			else if(GameConstants.MapLevelNo%5==0 && GameConstants.MapLevelNo!=0){
 				OppGaugeVar = UFE.config.player2Character.currentGaugePoints + ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints/(float)(18/(GameConstants.MapLevelNo/5)) * Time.deltaTime) ;
 			}
 			else if(GameConstants.MapLevelNo>0 && GameConstants.MapLevelNo<=5){
@@ -119,10 +123,6 @@ public class ComboManager : MonoBehaviour
 				OppGaugeVar=(float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints/4 * Time.deltaTime;
 			}
 
-			else if(UFE.gameMode==GameMode.DailyChallenge)
-			{
-				OppGaugeVar=(float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints/2 * Time.deltaTime;
-			}
 			else{
 				OppGaugeVar=(float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints/10 * Time.deltaTime;
 
@@ -162,7 +162,7 @@ public class ComboManager : MonoBehaviour
 			if(UFE.gameMode != GameMode.MapMode || GameConstants.MapLevelNo >=1 ||
 			(GameConstants.getCurrentPlayer()-16) >= 3)
 			{
-			UFE.config.player1Character.currentGaugePoints = UFE.config.player1Character.currentGaugePoints +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer()+1)/0.4f) * Time.deltaTime);
+			UFE.config.player1Character.currentGaugePoints = UFE.config.player1Character.currentGaugePoints +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.4f) * Time.deltaTime);
 			}
 		}
 		if(CurrentGauge1 <= 1)
@@ -170,7 +170,7 @@ public class ComboManager : MonoBehaviour
 			if(UFE.gameMode != GameMode.MapMode || GameConstants.MapLevelNo >= 1 ||
 			(GameConstants.getCurrentPlayer()-16) >= 3)
 			{
-			UFE.config.player1Character.currentGaugePoints1 = UFE.config.player1Character.currentGaugePoints1 +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer()+1)/0.5f) * Time.deltaTime);
+			UFE.config.player1Character.currentGaugePoints1 = UFE.config.player1Character.currentGaugePoints1 +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.5f) * Time.deltaTime);
 			}
 		}
 		if(CurrentGauge3 <= 1)
@@ -178,7 +178,7 @@ public class ComboManager : MonoBehaviour
 			if(UFE.gameMode != GameMode.MapMode || GameConstants.MapLevelNo >=1 ||
 			(GameConstants.getCurrentPlayer()-16) >= 3)
 			{
-			UFE.config.player1Character.currentGaugePoints2 = UFE.config.player1Character.currentGaugePoints2 +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer()+1)/0.6f) * Time.deltaTime);
+			UFE.config.player1Character.currentGaugePoints2 = UFE.config.player1Character.currentGaugePoints2 +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.6f) * Time.deltaTime);
 			}
 		}
 		if(CurrentGauge2 <= 1)

@@ -169,6 +169,9 @@ public class FightTests
 		UFE.OnBasicMove(BasicMoveReference.MoveBack, ControlsScript.Share1.myInfo);
 		Engine.Run(0.7f);
 		Assert.Equal(27f, stage.eulerAngles.y, 2);
+		UFE.OnBasicMove(BasicMoveReference.MoveForward, ControlsScript.Share.myInfo);   // player 2 faces left
+		Engine.Run(0.7f);
+		Assert.Equal(24f, stage.eulerAngles.y, 2);
 		UFE.OnHit(null, Move("Combo2"), ControlsScript.Share.myInfo);
 		Assert.Equal("Combo_Low", GameObject.FindGameObjectWithTag("RingRig1").GetComponent<Animator>().PlayedState);
 		TestScene.NoErrors();
@@ -181,6 +184,9 @@ public class FightTests
 		Engine.Run(1f);
 		UFE.OnMove(Move("Combo4", 2), ControlsScript.Share1.myInfo);
 		Assert.Equal(1f, UFE.config.player1Character.currentGaugePoints1);
+		Assert.False(DefaultBattleGUI.Share.Camera.activeSelf);
+		UFE.OnBasicMove(BasicMoveReference.Idle, ControlsScript.Share1.myInfo);
+		Assert.True(DefaultBattleGUI.Share.Camera.activeSelf);
 		GameObject[] attack = ComboManager.Share.AttackButtons;
 		Assert.True(attack[0].activeSelf && !attack[1].activeSelf);
 		UFE.OnButton(ButtonPress.Button1, ControlsScript.Share1.myInfo);
@@ -237,12 +243,42 @@ public class FightTests
 	}
 
 	[Fact]
+	public void TagSwapsKeepEachFightersLifeGiveBackTheControlsAndCameraAndLeaveOneModelAtTheCorner()
+	{
+		DefaultBattleGUI gui = Fight(3);
+		GameConstants.setHealth(24, 900);
+		Engine.Run(1f);
+		ControlsScript.Share1.myInfo.currentLifePoints = 700f;
+		ControlsScript.Share.myInfo.currentLifePoints = 250f;
+		string Swap(ControlsScript side)
+		{
+			UFE.OnMove(Move("DashBackTag"), side.myInfo);
+			Engine.Run(3.2f);
+			Assert.True(GameConstants.CFButtons.activeSelf);
+			Func<ControlsScript, string> life = c => c.myInfo.currentLifePoints + "/" + c.myInfo.lifePoints;
+			return life(ControlsScript.Share1) + " " + life(ControlsScript.Share);
+		}
+		Assert.Equal("900/900 250/1750", Swap(ControlsScript.Share1));   // the partner comes in with his stored health
+		UFE.OnBasicMove(BasicMoveReference.Idle, ControlsScript.Share1.myInfo);
+		Assert.True(gui.Camera.activeSelf);
+		Assert.Equal("700/1000 250/1750", Swap(ControlsScript.Share1));   // fighter 1 comes back as he left
+		Assert.Equal(1, gui.PlayerPartnerPos.transform.GetChild(0).childCount);
+		Assert.Equal("700/1000 1750/1750", Swap(ControlsScript.Share));
+		Assert.Equal("700/1000 1750/1750", Swap(ControlsScript.Share));   // above 80 % the AI's tag is cancelled
+		ControlsScript.Share.myInfo.currentLifePoints = 1000f;
+		GameConstants.MapLevelNo = 2;   // and on levels 1-2
+		Assert.Equal("700/1000 1000/1750", Swap(ControlsScript.Share));
+		Assert.Equal(1, GameConstants.TagCounterOp);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
 	public void StaminaFillsTheGaugesAndAFullGaugeShowsItsComboButtonUntilItIsEmptied()
 	{
 		Fight(2);
 		ComboManager combo = ComboManager.Share;
 		GameConstants.unlockComboSelect(0, 2);
-		GameConstants.setStamina(GameConstants.getCurrentPlayer() + 1, 14f);   // the gauges read this id: 14 / 0.4 = 35 a second
+		GameConstants.setStamina(GameConstants.getCurrentPlayer(), 14f);   // 14 / 0.4 = 35 a second
 		Engine.Run(1f);
 		Assert.InRange(UFE.config.player1Character.currentGaugePoints, 30f, 40f);
 		Assert.InRange(UFE.config.player1Character.currentGaugePoints1, 24f, 32f);
@@ -257,6 +293,15 @@ public class FightTests
 		Assert.False(button.activeSelf);
 		combo.SliderSet(0.5f);
 		Assert.Equal(0.5f, combo.ComboSlider.value);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void DailyChallengeOpponentsGaugeFillsAtTheDailyRate()
+	{
+		Fight(2, GameMode.DailyChallenge);
+		Engine.Run(1.7f);
+		Assert.InRange(UFE.config.player2Character.currentGaugePoints, 30f, 40f);   // 70 / 2 a second from 0.7 s
 		TestScene.NoErrors();
 	}
 
