@@ -91,9 +91,10 @@ public class TutorialManager : MonoBehaviour
             }
         }
 
-        // Exactly one of INIT or ActiveFalse is started per fight.
+        // Exactly one of INIT or ActiveFalse is started per fight. The level 2 (tag) tutorial
+        // needs the tag unlocked.
         bool tutorialStarted = false;
-        if (GameConstants.MapLevelNo == 1 || GameConstants.MapLevelNo == 2)
+        if (GameConstants.MapLevelNo == 1 || (GameConstants.MapLevelNo == 2 && GameConstants.isItemUnlocked("tag")))
         {
 
             if (GameConstants.tutorialOn && UFE.gameMode == GameMode.MapMode)
@@ -211,7 +212,8 @@ public class TutorialManager : MonoBehaviour
             {
                 if (!BlockEnable)
                 {
-                    if (Player.transform.GetComponent<ControlsScript>().currentMove != null)
+                    // attackButtonUsed is set as BlockedOpponent starts, so it starts only once.
+                    if (!attackButtonUsed && Player.transform.GetComponent<ControlsScript>().currentMove != null)
                     {
                         Debug.Log("currentMove....  " + Player.transform.GetComponent<ControlsScript>().currentMove.name);
                         if (Player.transform.GetComponent<ControlsScript>().currentMove.name == "PunchStandingLight")
@@ -339,9 +341,12 @@ public class TutorialManager : MonoBehaviour
         if (GameConstants.MapLevelNo == 2)
         {
             yield return new WaitForSeconds(1f);
-            // The child index comes from the previous combo sequence number and must exist under
-            // CFButtons.
-            CFButtons.transform.GetChild(GameConstants.getunlockComboSelect(GameConstants.comboSeqNo - 1)).gameObject.SetActive(false);
+            // Hides the button of the combo in the slot before comboSeqNo; ComboManager keeps combo
+            // n at ComboButtons[n - 1].
+            if (GameConstants.getunlockComboSelect(GameConstants.comboSeqNo - 1) != 0)
+            {
+                ComboManager.Share.ComboButtons[GameConstants.getunlockComboSelect(GameConstants.comboSeqNo - 1) - 1].SetActive(false);
+            }
             ComboManager.Share.ComboSlider.value = 0f;
             UFE.config.player1Character.currentGaugePoints = 0f;
             // On level 2 the opponent resumes and the fight continues after the tutorial is gone.

@@ -324,13 +324,15 @@ public class FightTests
 		Assert.Equal("Block", t.ButtonName);
 		Assert.True(t.BasicButtons[1].activeSelf && t.TutorialButtonText[1].enabled);
 		me.currentMove = Move("PunchStandingLight");
-		Engine.RunFrame();
+		Engine.Run(0.5f);
 		me.currentMove = null;
-		Engine.Run(1.1f);
+		Engine.Run(0.6f);
 		Assert.True(t.BlockEnable && t.TutorialButtonText[5].enabled);
 		me.currentBasicMove = BasicMoveReference.BlockingHighPose;
 		Engine.RunFrame();
 		Assert.Equal("Combo", t.ButtonName);
+		Engine.Run(0.5f);
+		Assert.False(UFE.GetCPU(2) || t.TutorialButtonText[5].enabled);
 		Assert.Equal(500f, UFE.config.player1Character.currentGaugePoints);
 		Assert.True(gui.player1GUI.gaugeMeter.enabled);
 		ControlsScript.Share.currentSubState = SubStates.Stunned;
@@ -346,7 +348,16 @@ public class FightTests
 	public void SecondLevelTutorialEndsWithTheTagAndTheOpponentFightsOn()
 	{
 		Fight(2);
-		GameConstants.tutorialOn = true;   // as the entrance leaves it
+		GameConstants.tutorialOn = true;   // as the entrance leaves it; "tag" is still locked
+		Engine.Run(0.5f);
+		Assert.False(TutorialManager.Share.gameObject.activeSelf);
+		Assert.True(GameObject.FindGameObjectWithTag("BlockButton").transform.GetChild(0).gameObject.activeSelf);
+
+		Fight(2);
+		GameConstants.tutorialOn = true;
+		GameConstants.unlockItem("tag");
+		GameConstants.unlockComboSelect(0, 2);
+		GameConstants.unlockComboSelect(1, 3);
 		TutorialManager t = TutorialManager.Share;
 		Engine.Run(0.5f);
 		Assert.Equal("TagPress", t.ButtonName);
@@ -357,6 +368,7 @@ public class FightTests
 		Assert.False(GameConstants.tutorialOn);
 		Engine.Run(3.1f);
 		Assert.True(UFE.GetCPU(2));
+		Assert.True(ComboManager.Share.ComboButtons[2].activeSelf);   // combo 3's button stays
 		Engine.Run(2f);
 		Assert.False(t.gameObject.activeSelf);
 		TestScene.NoErrors();
