@@ -57,6 +57,8 @@ public class BackAndForth : MonoBehaviour
         {
             GetComponent<Animator>().enabled = false;
             stop = true;
+            // Ends the tutorial's pause, or the End invoked below would never run.
+            Time.timeScale = 1;
 
             if (trigger)
             {

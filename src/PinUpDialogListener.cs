@@ -43,14 +43,13 @@ public class PinUpDialogListener : MonoBehaviour
 
 	public void Close()
 	{
-		// After StandUp, the ad flow owns the outcome, so a timeout must not force the pin.
-		if (GameConstants.PinUpButtonClick != true)
+		// A finished ad after StandUp has closed the dialog already, so a timeout here means no
+		// reward came: the pin goes on.
+		Time.timeScale = 1;
+		ControlsScript.Share1.DontPinUp();
+		if (transform.root.gameObject != null)
 		{
-			ControlsScript.Share1.DontPinUp();
-			if (transform.root.gameObject != null)
-			{
-				Destroy(transform.root.gameObject);
-			}
+			Destroy(transform.root.gameObject);
 		}
 	}
 
@@ -67,6 +66,7 @@ public class PinUpDialogListener : MonoBehaviour
 	{
 		if (transform.root.gameObject != null)
 		{
+			Time.timeScale = 1;
 			ControlsScript.Share1.DontPinUp();
 			Destroy(transform.root.gameObject);
 		}

@@ -417,6 +417,16 @@ public class FightTests
 		Assert.True(GameConstants.TagButton.activeSelf);
 		Engine.Run(0.3f);
 		Assert.Null(GameObject.Find("PinMeter"));
+
+		PlayerPrefs.SetInt("KickOutPlay", 1);   // a new player's first pin pauses for the hint
+		meter = Meter();
+		Engine.RunFrame();
+		meter.SendMessage("OnTriggerEnter2D", meter.trig.GetComponent<BoxCollider2D>());
+		Assert.Equal(0f, Time.timeScale);
+		meter.StopMeter();
+		Engine.Run(0.3f);
+		Assert.Null(GameObject.Find("PinMeter"));
+		Assert.Equal(1f, Time.timeScale);
 		TestScene.NoErrors();
 	}
 
@@ -453,10 +463,13 @@ public class FightTests
 	{
 		Fight(2);
 		PinUpDialogListener dialog = PinDialog();
+		dialog.StandUp();   // no ad is ready
+		Engine.RunFrame();
 		if (closeButton) dialog.CloseButton();
 		else dialog.fillImg.GetComponent<Image>().fillAmount = 0f;
 		Engine.RunFrame();
 		Assert.True(ControlsScript.Share1.isDead);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("VersusModeAfterBattleScreen", UFE.currentScreenName);
 		Assert.Null(GameObject.Find("PinUpDialog"));
 		TestScene.NoErrors();
