@@ -225,8 +225,8 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour
 
     public void SkipCutscene()
 	{
-        // This enters the ramp walk directly and does not stop the running Delay coroutine.
-        StartCoroutine("RampWalk");
+        // Skips the whole intro; StartGame's teardown also ends the running Delay coroutine.
+        StartGame();
 	}
 
     IEnumerator RampWalk()

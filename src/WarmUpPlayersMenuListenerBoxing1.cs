@@ -200,9 +200,11 @@ public class WarmUpPlayersMenuListenerBoxing1 : MonoBehaviour
         player1.transform.position = new Vector3(0, -50, 0);
         PlayerPartner.transform.position = new Vector3(0, -50, 0);
 
-        Cam1.GetComponent<Animator>().Play("EnvironmentShow", -1, 0);
-        // skipButton1 can cut this wait short. If it has already picked a route, rand is no longer
-        // zero when this wait ends, so no second walk-in starts.
+        if (!EnemyEntrance)
+        {
+            Cam1.GetComponent<Animator>().Play("EnvironmentShow", -1, 0);
+        }
+        // skipButton1 stops this coroutine during the wait and does what follows it itself.
         yield return new WaitForSeconds(6);
         if (!EnemyEntrance)
         {
@@ -554,6 +556,7 @@ public class WarmUpPlayersMenuListenerBoxing1 : MonoBehaviour
     /// </summary>
     public void skipButton1()
     {
+        StopAllCoroutines();
         if (!EnemyEntrance)
         {
             BackgroundMusicController.instance.gameObject.GetComponent<AudioSource>().clip = BackgroundMusicController.instance.cutSceneMusic1;

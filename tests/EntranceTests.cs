@@ -103,6 +103,23 @@ public class EntranceTests
 		TestScene.NoErrors();
 	}
 
+	[Fact]
+	public void EnemyPassFliesOverTheVenueAndRollsItsOwnWalkInAfterThePlayersTeamWasSkipped()
+	{
+		var w = Entrance<WarmUpPlayersMenuListenerBoxing1>(Cutscene);
+		Engine.Run(3f);
+		w.skipButton1();
+		Engine.RunFrame();
+		w.skipButton2();
+		w.skipButton3();
+		Engine.RunFrame();
+		Assert.Equal("EnvironmentShow3", w.Cam1.GetComponent<Animator>().PlayedState);
+		Engine.Run(3.1f);   // the player's pass would have ended its flyover now
+		Assert.Equal(0, w.rand);
+		Assert.Equal("Crowd", BackgroundMusicController.instance.GetComponent<AudioSource>().clip.name);
+		TestScene.NoErrors();
+	}
+
 	static void Tunnel(WarmUpPlayersMenuListenerBoxing w)
 	{
 		w.materialsArray = new Material[4];
@@ -134,16 +151,14 @@ public class EntranceTests
 	}
 
 	[Fact]
-	public void SkipCutsceneGoesStraightToTheRampWalk()
+	public void SkipCutsceneStartsTheFightAtOnce()
 	{
 		var w = Entrance<WarmUpPlayersMenuListenerBoxing>(Tunnel);
 		Engine.RunFrame();
 		w.SkipCutscene();
 		Engine.RunFrame();
-		Assert.False(w.Cam1.activeSelf);
-		Assert.True(w.Cam2.activeSelf);
-		Assert.Equal("Entrance", w.player1.GetComponent<Animator>().PlayedState);
-		Assert.False(w.player2.activeSelf);
+		Assert.Equal("Fighter 3", ControlsScript.Share.myInfo.characterName);
+		Assert.Null(Object.FindObjectOfType<WarmUpPlayersMenuListenerBoxing>());
 		TestScene.NoErrors();
 	}
 }
