@@ -168,6 +168,9 @@ public class FightTests
 		UFE.OnBasicMove(BasicMoveReference.MoveBack, ControlsScript.Share1.myInfo);
 		Engine.Run(0.7f);
 		Assert.Equal(27f, stage.eulerAngles.y, 2);
+		UFE.OnBasicMove(BasicMoveReference.MoveForward, ControlsScript.Share.myInfo);   // player 2 faces left
+		Engine.Run(0.7f);
+		Assert.Equal(24f, stage.eulerAngles.y, 2);
 		UFE.OnHit(null, Move("Combo2"), ControlsScript.Share.myInfo);
 		Assert.Equal("Combo_Low", GameObject.FindGameObjectWithTag("RingRig1").GetComponent<Animator>().PlayedState);
 		TestScene.NoErrors();
@@ -180,6 +183,9 @@ public class FightTests
 		Engine.Run(1f);
 		UFE.OnMove(Move("Combo4", 2), ControlsScript.Share1.myInfo);
 		Assert.Equal(1f, UFE.config.player1Character.currentGaugePoints1);
+		Assert.False(DefaultBattleGUI.Share.Camera.activeSelf);
+		UFE.OnBasicMove(BasicMoveReference.Idle, ControlsScript.Share1.myInfo);
+		Assert.True(DefaultBattleGUI.Share.Camera.activeSelf);
 		GameObject[] attack = ComboManager.Share.AttackButtons;
 		Assert.True(attack[0].activeSelf && !attack[1].activeSelf);
 		UFE.OnButton(ButtonPress.Button1, ControlsScript.Share1.myInfo);
@@ -236,12 +242,42 @@ public class FightTests
 	}
 
 	[Fact]
+	public void TagSwapsKeepEachFightersLifeGiveBackTheControlsAndCameraAndLeaveOneModelAtTheCorner()
+	{
+		DefaultBattleGUI gui = Fight(3);
+		GameConstants.setHealth(24, 900);
+		Engine.Run(1f);
+		ControlsScript.Share1.myInfo.currentLifePoints = 700f;
+		ControlsScript.Share.myInfo.currentLifePoints = 250f;
+		string Swap(ControlsScript side)
+		{
+			UFE.OnMove(Move("DashBackTag"), side.myInfo);
+			Engine.Run(3.2f);
+			Assert.True(GameConstants.CFButtons.activeSelf);
+			Func<ControlsScript, string> life = c => c.myInfo.currentLifePoints + "/" + c.myInfo.lifePoints;
+			return life(ControlsScript.Share1) + " " + life(ControlsScript.Share);
+		}
+		Assert.Equal("900/900 250/1750", Swap(ControlsScript.Share1));   // the partner comes in with his stored health
+		UFE.OnBasicMove(BasicMoveReference.Idle, ControlsScript.Share1.myInfo);
+		Assert.True(gui.Camera.activeSelf);
+		Assert.Equal("700/1000 250/1750", Swap(ControlsScript.Share1));   // fighter 1 comes back as he left
+		Assert.Equal(1, gui.PlayerPartnerPos.transform.GetChild(0).childCount);
+		Assert.Equal("700/1000 1750/1750", Swap(ControlsScript.Share));
+		Assert.Equal("700/1000 1750/1750", Swap(ControlsScript.Share));   // above 80 % the AI's tag is cancelled
+		ControlsScript.Share.myInfo.currentLifePoints = 1000f;
+		GameConstants.MapLevelNo = 2;   // and on levels 1-2
+		Assert.Equal("700/1000 1000/1750", Swap(ControlsScript.Share));
+		Assert.Equal(1, GameConstants.TagCounterOp);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
 	public void StaminaFillsTheGaugesAndAFullGaugeShowsItsComboButtonUntilItIsEmptied()
 	{
 		Fight(2);
 		ComboManager combo = ComboManager.Share;
 		GameConstants.unlockComboSelect(0, 2);
-		GameConstants.setStamina(GameConstants.getCurrentPlayer() + 1, 14f);   // the gauges read this id: 14 / 0.4 = 35 a second
+		GameConstants.setStamina(GameConstants.getCurrentPlayer(), 14f);   // 14 / 0.4 = 35 a second
 		Engine.Run(1f);
 		Assert.InRange(UFE.config.player1Character.currentGaugePoints, 30f, 40f);
 		Assert.InRange(UFE.config.player1Character.currentGaugePoints1, 24f, 32f);
@@ -256,6 +292,15 @@ public class FightTests
 		Assert.False(button.activeSelf);
 		combo.SliderSet(0.5f);
 		Assert.Equal(0.5f, combo.ComboSlider.value);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void DailyChallengeOpponentsGaugeFillsAtTheDailyRate()
+	{
+		Fight(2, GameMode.DailyChallenge);
+		Engine.Run(1.7f);
+		Assert.InRange(UFE.config.player2Character.currentGaugePoints, 30f, 40f);   // 70 / 2 a second from 0.7 s
 		TestScene.NoErrors();
 	}
 
@@ -278,13 +323,15 @@ public class FightTests
 		Assert.Equal("Block", t.ButtonName);
 		Assert.True(t.BasicButtons[1].activeSelf && t.TutorialButtonText[1].enabled);
 		me.currentMove = Move("PunchStandingLight");
-		Engine.RunFrame();
+		Engine.Run(0.5f);
 		me.currentMove = null;
-		Engine.Run(1.1f);
+		Engine.Run(0.6f);
 		Assert.True(t.BlockEnable && t.TutorialButtonText[5].enabled);
 		me.currentBasicMove = BasicMoveReference.BlockingHighPose;
 		Engine.RunFrame();
 		Assert.Equal("Combo", t.ButtonName);
+		Engine.Run(0.5f);
+		Assert.False(UFE.GetCPU(2) || t.TutorialButtonText[5].enabled);
 		Assert.Equal(500f, UFE.config.player1Character.currentGaugePoints);
 		Assert.True(gui.player1GUI.gaugeMeter.enabled);
 		ControlsScript.Share.currentSubState = SubStates.Stunned;
@@ -300,7 +347,16 @@ public class FightTests
 	public void SecondLevelTutorialEndsWithTheTagAndTheOpponentFightsOn()
 	{
 		Fight(2);
-		GameConstants.tutorialOn = true;   // as the entrance leaves it
+		GameConstants.tutorialOn = true;   // as the entrance leaves it; "tag" is still locked
+		Engine.Run(0.5f);
+		Assert.False(TutorialManager.Share.gameObject.activeSelf);
+		Assert.True(GameObject.FindGameObjectWithTag("BlockButton").transform.GetChild(0).gameObject.activeSelf);
+
+		Fight(2);
+		GameConstants.tutorialOn = true;
+		GameConstants.unlockItem("tag");
+		GameConstants.unlockComboSelect(0, 2);
+		GameConstants.unlockComboSelect(1, 3);
 		TutorialManager t = TutorialManager.Share;
 		Engine.Run(0.5f);
 		Assert.Equal("TagPress", t.ButtonName);
@@ -311,6 +367,7 @@ public class FightTests
 		Assert.False(GameConstants.tutorialOn);
 		Engine.Run(3.1f);
 		Assert.True(UFE.GetCPU(2));
+		Assert.True(ComboManager.Share.ComboButtons[2].activeSelf);   // combo 3's button stays
 		Engine.Run(2f);
 		Assert.False(t.gameObject.activeSelf);
 		TestScene.NoErrors();
@@ -359,6 +416,16 @@ public class FightTests
 		Assert.True(GameConstants.TagButton.activeSelf);
 		Engine.Run(0.3f);
 		Assert.Null(GameObject.Find("PinMeter"));
+
+		PlayerPrefs.SetInt("KickOutPlay", 1);   // a new player's first pin pauses for the hint
+		meter = Meter();
+		Engine.RunFrame();
+		meter.SendMessage("OnTriggerEnter2D", meter.trig.GetComponent<BoxCollider2D>());
+		Assert.Equal(0f, Time.timeScale);
+		meter.StopMeter();
+		Engine.Run(0.3f);
+		Assert.Null(GameObject.Find("PinMeter"));
+		Assert.Equal(1f, Time.timeScale);
 		TestScene.NoErrors();
 	}
 
@@ -395,10 +462,13 @@ public class FightTests
 	{
 		Fight(2);
 		PinUpDialogListener dialog = PinDialog();
+		dialog.StandUp();   // no ad is ready
+		Engine.RunFrame();
 		if (closeButton) dialog.CloseButton();
 		else dialog.fillImg.GetComponent<Image>().fillAmount = 0f;
 		Engine.RunFrame();
 		Assert.True(ControlsScript.Share1.isDead);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("VersusModeAfterBattleScreen", UFE.currentScreenName);
 		Assert.Null(GameObject.Find("PinUpDialog"));
 		TestScene.NoErrors();
