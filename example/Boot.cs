@@ -9,10 +9,11 @@ public static class Boot
 	/// <summary>The prefabs and blank art that the boot path and the main menu load, and UFE's roster.</summary>
 	public static void RegisterAssets()
 	{
-		// Players/<n>: fighter n's model (ids 17..30 show Players/1..14; opponent ids 0..16 their own number).
+		// Players/<n>: fighter n's model, named by its number as the game reads it (ids 17..30 show
+		// Players/1..14; opponent ids 0..16 their own number).
 		for (int n = 0; n <= 16; n++)
 		{
-			string name = "Player" + n;
+			string name = n.ToString();
 			Resources.Register("Players/" + n, () => Child(null, name, typeof(Animator)));
 			Resources.Register("CharacterAvatar/" + n, new Sprite { name = "Avatar" + n });
 		}
@@ -37,7 +38,8 @@ public static class Boot
 		Resources.Register("Prefabs/UFE Bridge", () =>
 		{
 			GameObject bridge = new GameObject("UFE Bridge");
-			bridge.AddComponent<CharacterSelectionScreen>().selectableCharacters = UFE.config.characters;
+			// Its selectable fighters are UFE's roster itself, filled in when it wakes, not a copy made at boot.
+			bridge.AddComponent<CharacterSelectionScreen>();
 			bridge.AddComponent<StageSelectionScreen>();
 			return bridge;
 		});
@@ -100,6 +102,8 @@ public static class Boot
 		h.Stage = Child(null, "Stage");
 		h.StageDisabledObjects = Child(h.Stage, "Crowd");
 		h.ringsRigged = new[] { Child(h.Stage, "Ring1"), Child(h.Stage, "Ring2"), Child(h.Stage, "Ring3") };
+		// The ring's ground sound, which the mode menu mutes while sound is off.
+		Child(h.Stage, "GroundPos", typeof(AudioSource)).tag = "GroundPos";
 
 		GameObject music = Child(null, "BackgroundMusicController", typeof(AudioSource));
 		BackgroundMusicController bm = music.AddComponent<BackgroundMusicController>();

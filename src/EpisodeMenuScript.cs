@@ -34,13 +34,13 @@ public class EpisodeMenuScript : MonoBehaviour
     {
 
         // Unlock rules used throughout this menu: 5 unlocked items open locks[1] (Infinite
-        // Battle), 10 open locks[2] (KO). locks[0] is the daily challenge and is driven by
-        // LateUpdate.
-        if(GameConstants.getUnlockedItems() >= 5)
+        // Battle), 10 open locks[2] (KO), the unlock-all flag opens both. locks[0] is the daily
+        // challenge and is driven by LateUpdate.
+        if(GameConstants.getUnlockedItems() >= 5 || GameConstants.GetUnlockMode() == 1)
         {
             locks[1].SetActive(false);
         }
-        if (GameConstants.getUnlockedItems() >= 10)
+        if (GameConstants.getUnlockedItems() >= 10 || GameConstants.GetUnlockMode() == 1)
         {
             locks[2].SetActive(false);
         }
@@ -111,6 +111,7 @@ public class EpisodeMenuScript : MonoBehaviour
     {
         UFEBridgeScript.state = UFEBridgeScript.MenuState.MAP_MENU;
         GameConstants.mode = GameConstants.GameMode.MAP;
+        GameConstants.modeId = 1;
         UFE.gameMode = GameMode.MapMode;
         UFE.SetCPU(1, false);
         UFE.SetCPU(2, true);
@@ -129,10 +130,7 @@ public class EpisodeMenuScript : MonoBehaviour
         if (GameConstants.getUnlockedItems() >= 10 || GameConstants.GetUnlockMode() == 1)
         {
             GameConstants.modeId = 4;
-            UFE.SetCPU(1, false);
-            UFE.SetCPU(2, true);
-            UFE.gameMode = GameMode.KnockoutMode;
-            Instantiate(Resources.Load("Menus/SuddenDeathTournament"));
+            UFEBridgeScript.instance.GoToKnockoutModeScreen();
             Destroy(transform.root.gameObject);
         }
         else
@@ -232,6 +230,10 @@ public class EpisodeMenuScript : MonoBehaviour
             else if (modeNum == 2 || modeNum == 3)
             {
                 Instantiate(Resources.Load("Menus/ComboSelectionMenu"));
+            }
+            else
+            {
+                UFEBridgeScript.instance.GoToKnockoutModeScreen();
             }
             Destroy(Player);
         }

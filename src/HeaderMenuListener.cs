@@ -14,8 +14,15 @@ public class HeaderMenuListener : MonoBehaviour {
 	public GameObject StageDisabledObjects;
 	public GameObject[] ringsRigged;
 	void Awake(){
-		// Other scripts reach the header through Share, which holds the most recently awoken
-		// instance.
+		// Other scripts reach the header through Share, the header on screen. The home button's
+		// reloaded boot scene brings a second header, which goes with its duplicate camera: the
+		// header on screen keeps Share and takes that scene's ring.
+		if (Share != null) {
+			Share.Stage = Stage;
+			Share.StageDisabledObjects = StageDisabledObjects;
+			Share.ringsRigged = ringsRigged;
+			return;
+		}
 		Share = this;
 	}
 	/// <summary>

@@ -32,4 +32,10 @@ public class LevelsMenuListener : MonoBehaviour
 	{
 		GameConstants.setUnlockedItems(30);
 	}
+
+	/// <summary>The unlock-all-levels button: buys the levels; the store opens them.</summary>
+	public void UnlockAllLevelsButton()
+	{
+		IAPGameConstants.IAP_Unlevels();
+	}
 }

@@ -130,6 +130,7 @@ public class MainMenuListener : MonoBehaviour
 		UFE.SetSoundFX(Enalble);
 		UFE.SetMusic(Enalble);
 		ControllerScript.toggleSoundOnOff(Enalble);
+		BackgroundMusicController.instance.play();
 	}
 	public void exitButton()
 	{
@@ -139,6 +140,7 @@ public class MainMenuListener : MonoBehaviour
     {
         UFEBridgeScript.state = UFEBridgeScript.MenuState.MAP_MENU;
         GameConstants.mode = GameConstants.GameMode.MAP;
+        GameConstants.modeId = 1;
         UFE.gameMode = GameMode.MapMode;
         UFE.SetCPU(1, false);
         UFE.SetCPU(2, true);
@@ -156,10 +158,7 @@ public class MainMenuListener : MonoBehaviour
     }
     public void GoToCareerModeScreen()
     {
-        UFE.SetCPU(1, false);
-        UFE.SetCPU(2, true);
-        UFE.gameMode = GameMode.KnockoutMode;
-        Instantiate(Resources.Load("Menus/SuddenDeathTournament"));
+        UFEBridgeScript.instance.GoToKnockoutModeScreen();
         Destroy(transform.root.gameObject);    
     }
 	public void editPlayerButtonClicked()
@@ -180,6 +179,7 @@ public class MainMenuListener : MonoBehaviour
         // Wipes every PlayerPrefs key, including the tutorial, rate-us and daily challenge dates.
         // The daily challenge then falls back to its defaults.
         PlayerPrefs.DeleteAll();
+        HeaderMenuListener.Share.updateCoins();
 	    
     }
 	public void RateUsButtonClicked()
@@ -225,9 +225,10 @@ public class MainMenuListener : MonoBehaviour
     {
 
         // The same gate as the mode menu: the levels unlocked in Level Mode (nothing stores a
-        // per-player "LEVELSUNLOCKED" count).
-        if (GameConstants.getUnlockedItems() >= 5)
+        // per-player "LEVELSUNLOCKED" count) or the bought unlock-all modes.
+        if (GameConstants.getUnlockedItems() >= 5 || GameConstants.GetUnlockMode() == 1)
         {
+            HeaderMenuListener.Share.Stage.SetActive(true);
             GameConstants.PlayerStamina = GameConstants.getStamina(GameConstants.getCurrentPlayer());
             GameConstants.Totalwins = 0;
             GameConstants.PlayFirstTime = true;
@@ -236,18 +237,18 @@ public class MainMenuListener : MonoBehaviour
             UFE.gameMode = GameMode.MultiEnimies;
 
 
-            // Player 14 starts against enemy index 2, and every other player starts against index
-            // 1.
-            if(GameConstants.getCurrentPlayer() == 14)
+            // The first pair of InfinitePairs, as the mode menu picks it: an enemy who is the
+            // player's fighter or partner (id minus 16) is taken from row 7 instead.
+            GameConstants.enemyIndexUpdate = 0;
+            UFEBridgeScript.instance.enemyIndex = GameConstants.InfinitePairs[GameConstants.enemyIndexUpdate, 0];
+            UFEBridgeScript.instance.enemy2Index = GameConstants.InfinitePairs[GameConstants.enemyIndexUpdate, 1];
+            if (GameConstants.getCurrentPlayer() - 16 == UFEBridgeScript.instance.enemyIndex || GameConstants.getCurrentPlayer2() - 16 == UFEBridgeScript.instance.enemyIndex)
             {
-                GameConstants.enemyIndexUpdate = 2;
-                UFEBridgeScript.instance.enemyIndex = GameConstants.enemyIndexUpdate;
-
+                UFEBridgeScript.instance.enemyIndex = GameConstants.InfinitePairs[7, 0];
             }
-            else
+            if (GameConstants.getCurrentPlayer() - 16 == UFEBridgeScript.instance.enemy2Index || GameConstants.getCurrentPlayer2() - 16 == UFEBridgeScript.instance.enemy2Index)
             {
-                GameConstants.enemyIndexUpdate = 1;
-                UFEBridgeScript.instance.enemyIndex = GameConstants.enemyIndexUpdate;
+                UFEBridgeScript.instance.enemy2Index = GameConstants.InfinitePairs[7, 1];
             }
 
             UFEBridgeScript.instance.selectMyPlayer();

@@ -152,6 +152,7 @@ public class UFEBridgeScript : MonoBehaviour {
 		UFE.SetCPU(1, false);
 		UFE.SetCPU(2, true);
 		UFE.gameMode = GameMode.KnockoutMode;
+		GameConstants.modeId = 4;
 		
 		// The opponent is taken from the current knockout match number.
 		enemyIndex	=	UFEGameConstants.getKnockoutMatchNumber();
@@ -169,6 +170,7 @@ public class UFEBridgeScript : MonoBehaviour {
 		UFE.SetCPU(1, false);
 		UFE.SetCPU(2, true);
 		UFE.gameMode = GameMode.MapMode;
+		GameConstants.modeId = 1;
 		
 		if (BackgroundMusicController.instance.MapMenus != null) {
             Instantiate(Resources.Load("Menus/LevelsMenu"));

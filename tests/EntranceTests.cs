@@ -53,7 +53,7 @@ public class EntranceTests
 		Assert.InRange(w.rand, 1, 4);
 		Assert.Equal("CutScene1", BackgroundMusicController.instance.GetComponent<AudioSource>().clip.name);
 		Engine.Run(44f);
-		Assert.Equal("Fighter 1", ControlsScript.Share1.myInfo.characterName);
+		Assert.Equal("You", ControlsScript.Share1.myInfo.characterName);
 		Assert.Equal("Fighter 3", ControlsScript.Share.myInfo.characterName);
 		Assert.Null(AdvertisementStandIn.Banner);
 		Assert.Null(Object.FindObjectOfType<WarmUpPlayersMenuListenerBoxing1>());

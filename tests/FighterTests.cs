@@ -116,7 +116,7 @@ public class FighterTests
 	{
 		UserProfileData u = OpenProfile();
 		GameConstants.setHealth(18, 1750);
-		Assert.Equal("Player1(Clone)", u.Player.name);
+		Assert.Equal("1(Clone)", u.Player.name);
 		Assert.True(u.locks[0].transform.parent.parent.GetComponent<Animator>().enabled);
 		Assert.False(u.locks[0].activeSelf);
 		Assert.True(u.locks[1].activeSelf);
@@ -126,7 +126,7 @@ public class FighterTests
 
 		// A right-to-left mouse swipe brings fighter 2: locked, priced, his own bars, sliding in.
 		Swipe(600f, 100f);
-		Assert.Equal("Player2(Clone)", u.Player.name);
+		Assert.Equal("2(Clone)", u.Player.name);
 		Assert.True(u.LOCK.activeSelf);
 		Assert.True(u.buyButton.activeSelf);
 		Assert.False(u.okButton.activeSelf);
@@ -137,13 +137,13 @@ public class FighterTests
 
 		// The partner tab shows partner 8 (free); a left-to-right touch swipe wraps to partner 14.
 		u.ItemButtonClicked(Tab(u, 1));
-		Assert.Equal("Player8(Clone)", u.Player.name);
+		Assert.Equal("8(Clone)", u.Player.name);
 		Assert.False(u.LOCK.activeSelf);
 		Assert.True(u.okButton.activeSelf);
 		Assert.True(Tab(u, 1).transform.GetChild(0).gameObject.activeSelf);
 		Assert.False(Tab(u, 0).transform.GetChild(0).gameObject.activeSelf);
 		Swipe(100f, 600f, touch: true);
-		Assert.Equal("Player14(Clone)", u.Player.name);
+		Assert.Equal("14(Clone)", u.Player.name);
 		Assert.Equal("2500", u.itemCost.text);
 		Assert.Equal("Avatar14", Tab(u, 1).transform.GetChild(1).GetComponent<Image>().sprite.name);
 		TestScene.NoErrors();
@@ -273,7 +273,7 @@ public class FighterTests
 		v.UpdateBtnPartner();
 		Engine.RunFrame();
 		UpdateMenuScript m = UpdateMenuScript.Share;
-		Assert.Equal("Player8(Clone)", m.Player.name);
+		Assert.Equal("8(Clone)", m.Player.name);
 		m.addStamina();
 		Assert.Equal(33f, GameConstants.getStaminaPartner(24));
 		Assert.Equal(33f / 70f, v.ownPartnerGauge.fillAmount, 4);
@@ -291,7 +291,7 @@ public class FighterTests
 
 		v.UpdateBtn();
 		Engine.RunFrame();
-		Assert.Equal("Player1(Clone)", UpdateMenuScript.Share.Player.name);
+		Assert.Equal("1(Clone)", UpdateMenuScript.Share.Player.name);
 		UpdateMenuScript.Share.addPower();
 		Assert.Equal(1100, GameConstants.getHealth(17));
 		Assert.Equal(1100f / 1750f, v.ownhealth.fillAmount, 4);
@@ -313,7 +313,7 @@ public class FighterTests
 		Engine.RunFrame();
 		UpdateMenuScript m = UpdateMenuScript.Share;
 		Assert.Null(GameObject.Find("PlayerSelectionMenu(Clone)"));
-		Assert.Equal("Player1(Clone)", m.Player.name);
+		Assert.Equal("1(Clone)", m.Player.name);
 		Assert.Equal(1000f / 1750f, m.ownPower.fillAmount, 4);
 
 		m.addStamina();                        // full bar: refused

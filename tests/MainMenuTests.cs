@@ -39,7 +39,7 @@ public class MainMenuTests
 		Assert.Equal("You", header.playerName.text);
 		Assert.Equal("Avatar1", header.PlayerAvatar.sprite.name);
 		Transform preview = menu.PlayerPostion.transform.GetChild(0);
-		Assert.Equal("Player1(Clone)", preview.name);
+		Assert.Equal("1(Clone)", preview.name);
 		Assert.Equal("Idle", preview.GetComponent<Animator>().PlayedState);
 		Assert.Equal("Karatte", preview.GetComponent<Animator>().runtimeAnimatorController.name);
 		AudioSource music = BackgroundMusicController.instance.GetComponent<AudioSource>();
@@ -174,7 +174,7 @@ public class MainMenuTests
 		Engine.RunFrame();
 		Assert.NotNull(Find("Game"));
 		Assert.Equal(GameMode.MultiEnimies, UFE.gameMode);
-		Assert.Equal("Fighter 1", UFE.config.player1Character.characterName);
+		Assert.Equal("You", UFE.config.player1Character.characterName);
 		Assert.Null(Find("MainMenu(Clone)"));
 		Assert.False(UFEBridgeScript.instance.HeaderMenu.activeSelf);
 		Assert.Equal(4, GameConstants.getMaximumInfinteLevelPlayed());
@@ -199,6 +199,7 @@ public class MainMenuTests
 			Assert.False(PlayerPrefs.HasKey(key), key);
 		Assert.Equal(500, GameConstants.getCoins());
 		Assert.Equal("You", GameConstants.getPlayerName());
+		Assert.Equal("500", HeaderMenuListener.Share.coinsLabel.text);
 		TestScene.NoErrors();
 	}
 
@@ -216,6 +217,58 @@ public class MainMenuTests
 		Find(holder).SendMessage(handler);
 		Assert.Equal(url, Application.LastOpenedURL);
 		Assert.Equal(analyticsEvent, Analytics.Events.Select(e => e.name).SingleOrDefault());
+		TestScene.NoErrors();
+	}
+
+	// ---------- home, sound, infinite battle and knockout entries: the state after each step ----------
+
+	[Fact]
+	public void AfterHomeTheHeaderOnScreenTakesRefreshesAndTheNewRing()
+	{
+		Open();
+		HeaderMenuListener.Share.homeButtonClicked();
+		Engine.Run(1f);
+		HeaderMenuListener shown = UFEBridgeScript.instance.HeaderMenu.GetComponent<HeaderMenuListener>();
+		HeaderMenuListener.Share.addCoinsButtonClicked();
+		Assert.Equal("600", shown.coinsLabel.text);
+		Assert.True(shown.Stage != null && shown.StageDisabledObjects != null && shown.ringsRigged[2] != null);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void SoundOffOutlivesARestartAndTheMenuMusicFollowsTheSwitch()
+	{
+		// The last run stored sound off; the engine starts anew.
+		MainMenuListener menu = Open(() => { UFE.SetMusic(false); ControllerScript.toggleSoundOnOff(false); UFE.Reset(); });
+		AudioSource music = BackgroundMusicController.instance.GetComponent<AudioSource>();
+		Assert.True(menu.musicToggle.isOn);
+		Assert.False(UFE.config.music || music.isPlaying);
+		menu.SoundOnOff(false);
+		Assert.True(music.isPlaying);
+		menu.SoundOnOff(true);
+		Assert.False(music.isPlaying);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void InfiniteBattleAfterUnlockAllModesFightsTheFirstPairInTheRing()
+	{
+		Open(() => GameConstants.SetUnlockMode(1)).multiEnemiesButtonClicked();
+		Engine.RunFrame();
+		Assert.True(HeaderMenuListener.Share.Stage.activeSelf);
+		// The first pair (1, 8) is the player's own team (17, 24): row 7 stands in.
+		Assert.Equal((15, 16), (UFEBridgeScript.instance.enemyIndex, UFEBridgeScript.instance.enemy2Index));
+		Assert.Equal("Fighter 15", UFE.config.player2Character.characterName);
+		TestScene.NoErrors();
+	}
+
+	[Theory]
+	[InlineData("quickStartButtonClicked", 1, 0)]
+	[InlineData("GoToCareerModeScreen", 4, 3)]
+	public void MapAndKnockoutEntriesSetTheirModeAndTheKnockoutOpponent(string handler, int mode, int enemy)
+	{
+		Open(() => { UFEGameConstants.setKnockoutMatchNumber(3); GameConstants.modeId = 3; }).SendMessage(handler);
+		Assert.Equal((mode, enemy), (GameConstants.modeId, UFEBridgeScript.instance.enemyIndex));
 		TestScene.NoErrors();
 	}
 }

@@ -151,7 +151,7 @@ public class ModeTests
 		EpisodeMenuScript menu = Open<EpisodeMenuScript>("Menus/EpisodeMenu");
 		Assert.Equal(!open, menu.locks[1].activeSelf);
 		Assert.True(menu.locks[2].activeSelf);
-		Assert.NotNull(menu.PlayerPostion.transform.Find("Player1(Clone)"));
+		Assert.NotNull(menu.PlayerPostion.transform.Find("1(Clone)"));
 		menu.comboSelectionMenu(3);
 		Engine.RunFrame();
 		Assert.Equal(open, Find("ComboSelectionMenu") != null);
@@ -385,7 +385,7 @@ public class ModeTests
 		VersusMenuListener v = Find("VersusMenu").GetComponent<VersusMenuListener>();
 		Assert.Equal((4, 11), (UFEBridgeScript.instance.enemyIndex, UFEBridgeScript.instance.enemy2Index));
 		Assert.Equal("Fighter 4", v.player2Name.text);
-		Assert.Equal("Player4(Clone)", GameObject.FindGameObjectWithTag("Player2").name);
+		Assert.Equal("4(Clone)", GameObject.FindGameObjectWithTag("Player2").name);
 		Assert.Equal(450, UFE.config.characters[4].lifePoints);
 		Assert.Equal(450, UFE.config.characters[11].lifePoints);
 		Assert.Equal(450 / 1750f, v.enemyHealth.fillAmount, 4);
@@ -437,7 +437,7 @@ public class ModeTests
 		v.changeEnemyIndexDown();
 		Engine.RunFrame();
 		Assert.Equal("Fighter 4", v.player2Name.text);
-		Assert.Equal("Player4(Clone)", GameObject.FindGameObjectWithTag("Player2").name);
+		Assert.Equal("4(Clone)", GameObject.FindGameObjectWithTag("Player2").name);
 		UFEBridgeScript.instance.enemyIndex = 0;
 		v.changeEnemyIndexUp();
 		Engine.RunFrame();
@@ -501,6 +501,56 @@ public class ModeTests
 		Assert.True(UFE.GetCPU(2));
 		Assert.NotNull(Find("LevelsMenu"));
 		Assert.NotNull(Find("KnockoutDialog"));
+		TestScene.NoErrors();
+	}
+
+	// ---------- 16, 22. unlock-all modes, sound off, map and knockout entries ----------
+
+	[Fact]
+	public void UnlockAllModesOpensTheLocksAndInfiniteWithSoundOffMutesTheRing()
+	{
+		Start();
+		GameConstants.SetUnlockMode(1);
+		ControllerScript.toggleSoundOnOff(false);
+		EpisodeMenuScript menu = Open<EpisodeMenuScript>("Menus/EpisodeMenu");
+		Assert.False(menu.locks[1].activeSelf || menu.locks[2].activeSelf);
+		menu.multiEnemiesButtonClicked();
+		Engine.RunFrame();
+		Assert.NotNull(GameObject.Find("Game"));
+		Assert.Equal(0f, GameObject.FindGameObjectWithTag("GroundPos").GetComponent<AudioSource>().volume);
+		TestScene.NoErrors();
+	}
+
+	[Theory]
+	[InlineData("EpisodeMenu(Clone)", "quickStartButtonClicked", 1)]
+	[InlineData("EpisodeMenu(Clone)", "GoToCareerModeScreen", 4)]
+	[InlineData("EpisodeMenu(Clone)", "comboSelectionMenu", 4)]
+	[InlineData("Main Camera", "GoToMapModeScreen", 1)]
+	[InlineData("Main Camera", "GoToKnockoutModeScreen", 4)]
+	public void MapAndKnockoutEntriesSetTheirModeAndTheKnockoutOpponent(string holder, string handler, int mode)
+	{
+		Start(10);
+		UFEGameConstants.setKnockoutMatchNumber(3);
+		GameConstants.modeId = 3;
+		Open<EpisodeMenuScript>("Menus/EpisodeMenu");
+		GameObject.Find(holder).SendMessage(handler, 4);
+		Engine.RunFrame();
+		Assert.Equal(mode, GameConstants.modeId);
+		Assert.Equal(mode == 4, Find("SuddenDeathTournament") != null);
+		if (mode == 4) Assert.Equal(3, UFEBridgeScript.instance.enemyIndex);
+		TestScene.NoErrors();
+	}
+
+	[Fact]
+	public void LevelsMenuUnlockAllButtonBuysTheLevels()
+	{
+		Start();
+		LevelsMenuListener levels = Open<LevelsMenuListener>("Menus/LevelsMenu");
+		UnityEngine.Purchasing.StoreStandIn.PayNext();
+		levels.UnlockAllLevelsButton();
+		Engine.RunFrame();
+		Assert.Equal(30, GameConstants.getUnlockedItems());
+		Assert.False(levels.unlockLevelBtn.activeSelf);
 		TestScene.NoErrors();
 	}
 }

@@ -342,7 +342,7 @@ public class ResultTests
 		MiniWarmUpMenuListener w = WarmUp(1);
 		DefaultBattleGUI gui = DefaultBattleGUI.Share;
 		Assert.Equal("Entry", w.Player.GetComponent<Animator>().PlayedState);
-		Assert.Equal(("Player2(Clone)", "Player9(Clone)"), (w.PlayerPosition.transform.GetChild(0).name, w.PartnerPosition.transform.GetChild(0).name));
+		Assert.Equal(("2(Clone)", "9(Clone)"), (w.PlayerPosition.transform.GetChild(0).name, w.PartnerPosition.transform.GetChild(0).name));
 		Assert.False(gui.victories.activeSelf || gui.tagButtonDummy.activeSelf || GameConstants.CFButtons.activeSelf);
 		Assert.Equal((1, 1), (GameConstants.getMatchesWon(), GameConstants.getTotalMatches()));
 		Engine.Run(4f);

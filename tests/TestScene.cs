@@ -13,9 +13,9 @@ static class TestScene
 	public static void Reset()
 	{
 		Engine.Reset();
+		PlayerPrefs.DeleteAll();
 		UFE.Reset();
 		ControlFreak2.CF2Input.ResetState();
-		PlayerPrefs.DeleteAll();
 		// The game's static state as the first test found it, as in a new process.
 		if (initial == null)
 		{

@@ -22,7 +22,9 @@
 //   other Start*Screen ends the match (destroys "Game").
 // - Events: public static delegate fields; the host or a test fires them as the engine would,
 //   e.g. UFE.OnMove(move, ControlsScript.Share1.myInfo).
-// - UFE.Reset() (stand-in only) forgets all of the above; tests call it after Engine.Reset().
+// - UFE.Reset() (stand-in only) forgets all of the above but the music and sound settings, which
+//   SetMusic / SetSoundFX store in PlayerPrefs and a new config reads back, as a new start does;
+//   tests call it after Engine.Reset() and PlayerPrefs.DeleteAll().
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,8 +41,9 @@ public class UFEConfig
 	public StorageMode stageMusicStorage = StorageMode.Referenced;
 	public bool lockInputs;
 	public bool lockMovements;
-	public bool music = true;
-	public bool soundfx = true;
+	// The engine keeps the music and sound settings in the stored prefs and reads them back at start.
+	public bool music = PlayerPrefs.GetInt("Music", 1) == 1;
+	public bool soundfx = PlayerPrefs.GetInt("SoundFX", 1) == 1;
 
 	static CharacterInfoEditor.CharacterInfo[] NewRoster(int count)
 	{
@@ -129,10 +132,11 @@ public static class UFE
 	public static void SetMusic(bool on)
 	{
 		config.music = on;
+		PlayerPrefs.SetInt("Music", on ? 1 : 0);
 		if (!on) Runner().music.Stop();
 		else if (Runner().music.clip != null) Runner().music.Play();
 	}
-	public static void SetSoundFX(bool on) { config.soundfx = on; }
+	public static void SetSoundFX(bool on) { config.soundfx = on; PlayerPrefs.SetInt("SoundFX", on ? 1 : 0); }
 	public static void PlayMusic(AudioClip music)
 	{
 		AudioSource source = Runner().music;
