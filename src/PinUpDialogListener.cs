@@ -43,13 +43,16 @@ public class PinUpDialogListener : MonoBehaviour
 
 	public void Close()
 	{
-		// A finished ad after StandUp has closed the dialog already, so a timeout here means no
-		// reward came: the pin goes on.
-		Time.timeScale = 1;
-		ControlsScript.Share1.DontPinUp();
-		if (transform.root.gameObject != null)
+		// After StandUp, the ad flow owns the outcome until the view ends; a view that did not
+		// finish clears PinUpButtonClick, so the timeout then lets the pin proceed.
+		if (GameConstants.PinUpButtonClick != true)
 		{
-			Destroy(transform.root.gameObject);
+			Time.timeScale = 1;
+			ControlsScript.Share1.DontPinUp();
+			if (transform.root.gameObject != null)
+			{
+				Destroy(transform.root.gameObject);
+			}
 		}
 	}
 

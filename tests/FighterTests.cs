@@ -244,7 +244,7 @@ public class FighterTests
 		Assert.Equal(1, u.PlayerPostion.transform.childCount);
 		Assert.False(u.LOCK.activeSelf);
 		Swipe(600f, 100f);                 // back on the player tab: fighter 2
-		Assert.Equal("Player2(Clone)", u.Player.name);
+		Assert.Equal("2(Clone)", u.Player.name);
 		TestScene.NoErrors();
 	}
 
@@ -376,7 +376,7 @@ public class FighterTests
 		u.UpdateMenu();
 		Engine.RunFrame();
 		UpdateMenuScript m = UpdateMenuScript.Share;
-		Assert.Equal("Player2(Clone)", m.Player.name);
+		Assert.Equal("2(Clone)", m.Player.name);
 		GameConstants.updateCoins(50);
 		m.addPower();
 		Assert.Equal(1100, GameConstants.getHealth(18));

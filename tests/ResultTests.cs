@@ -396,7 +396,7 @@ public class ResultTests
 			Engine.Run(0.3f);
 			MiniWarmUpMenuListener w = GameObject.FindObjectOfType<MiniWarmUpMenuListener>();
 			int enemy = GameConstants.InfinitePairs[row, 0], partner = GameConstants.InfinitePairs[row, 1];
-			Assert.Equal(("Player" + enemy + "(Clone)", "Player" + partner + "(Clone)", "Fighter " + enemy), (w.Player.name, w.Partner.name, ControlsScript.Share.myInfo.characterName));
+			Assert.Equal((enemy + "(Clone)", partner + "(Clone)", "Fighter " + enemy), (w.Player.name, w.Partner.name, ControlsScript.Share.myInfo.characterName));
 			Engine.Run(4f);
 		}
 		Assert.Equal(2, GameConstants.Totalwins);
