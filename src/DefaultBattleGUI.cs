@@ -60,8 +60,8 @@ public class DefaultBattleGUI : BattleGUI
 			GameConstants.Totalwins++;
 			// Rows 0 to 6 in turn; row 7 only stands in for an enemy who clashes with the player's team.
 			GameConstants.enemyIndexUpdate = (GameConstants.enemyIndexUpdate + 1) % 7;
-			UFEBridgeScript.instance.enemyIndex = InfiniteEnemy(0);
-			UFEBridgeScript.instance.enemy2Index = InfiniteEnemy(1);
+			UFEBridgeScript.instance.enemyIndex = GameConstants.InfiniteEnemy(0);
+			UFEBridgeScript.instance.enemy2Index = GameConstants.InfiniteEnemy(1);
 			UFEBridgeScript.instance.selectMyPlayer();
 			UFEBridgeScript.instance.selectEnemy();
 			UFEBridgeScript.instance.fightMenuCalled();
@@ -69,12 +69,5 @@ public class DefaultBattleGUI : BattleGUI
 			return;
 		}
 		base.OnGameEnd(winner, loser);
-	}
-
-	/// <summary>Enemy (slot 0) or partner (slot 1) of the current infinite pair; row 7's when he is the player's fighter or partner.</summary>
-	static int InfiniteEnemy(int slot)
-	{
-		int enemy = GameConstants.InfinitePairs[GameConstants.enemyIndexUpdate, slot];
-		return enemy == GameConstants.getCurrentPlayer() - 16 || enemy == GameConstants.getCurrentPlayer2() - 16 ? GameConstants.InfinitePairs[7, slot] : enemy;
 	}
 }

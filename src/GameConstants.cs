@@ -24,6 +24,13 @@ public static class GameConstants
 	/// <summary>Infinite mode pairs; row 7 (fighters 15 and 16) stands in when a pair clashes with the player's team.</summary>
 	public static int[,] InfinitePairs = { {1, 8}, {2, 9}, {3, 10}, {4, 11}, {5, 12}, {6, 13}, {7, 14}, {15, 16} };
 
+	/// <summary>Enemy (slot 0) or partner (slot 1) of the infinite pair at enemyIndexUpdate; row 7's when he is the player's fighter or partner.</summary>
+	public static int InfiniteEnemy(int slot)
+	{
+		int enemy = InfinitePairs[enemyIndexUpdate, slot];
+		return enemy == getCurrentPlayer() - 16 || enemy == getCurrentPlayer2() - 16 ? InfinitePairs[7, slot] : enemy;
+	}
+
 	// ---------- Session state ----------
 	public static GameMode mode = GameMode.MAP;
 	/// <summary>1 level mode, 2 daily challenge, 3 infinite, 4 knockout.</summary>

@@ -237,19 +237,10 @@ public class MainMenuListener : MonoBehaviour
             UFE.gameMode = GameMode.MultiEnimies;
 
 
-            // The first pair of InfinitePairs, as the mode menu picks it: an enemy who is the
-            // player's fighter or partner (id minus 16) is taken from row 7 instead.
+            // The first pair of InfinitePairs, as the mode menu picks it.
             GameConstants.enemyIndexUpdate = 0;
-            UFEBridgeScript.instance.enemyIndex = GameConstants.InfinitePairs[GameConstants.enemyIndexUpdate, 0];
-            UFEBridgeScript.instance.enemy2Index = GameConstants.InfinitePairs[GameConstants.enemyIndexUpdate, 1];
-            if (GameConstants.getCurrentPlayer() - 16 == UFEBridgeScript.instance.enemyIndex || GameConstants.getCurrentPlayer2() - 16 == UFEBridgeScript.instance.enemyIndex)
-            {
-                UFEBridgeScript.instance.enemyIndex = GameConstants.InfinitePairs[7, 0];
-            }
-            if (GameConstants.getCurrentPlayer() - 16 == UFEBridgeScript.instance.enemy2Index || GameConstants.getCurrentPlayer2() - 16 == UFEBridgeScript.instance.enemy2Index)
-            {
-                UFEBridgeScript.instance.enemy2Index = GameConstants.InfinitePairs[7, 1];
-            }
+            UFEBridgeScript.instance.enemyIndex = GameConstants.InfiniteEnemy(0);
+            UFEBridgeScript.instance.enemy2Index = GameConstants.InfiniteEnemy(1);
 
             UFEBridgeScript.instance.selectMyPlayer();
             UFEBridgeScript.instance.selectEnemy();
