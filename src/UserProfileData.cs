@@ -98,7 +98,9 @@ public class UserProfileData : MonoBehaviour
 		status.text = string.Empty;
 		buyButton.SetActive(false);
 		okButton.SetActive(true);
+		updateButton.SetActive(true);
 		LOCK.SetActive(false);
+		RAWIMAGE.GetComponent<RawImage> ().color = new Color32 (255,255,255, 255);
 		// Must run before the lock loop below so time-limited unlocks are already reflected in the
 		// lock icons.
 		GameConstants.unlockLimitedItems();

@@ -243,6 +243,8 @@ public class FighterTests
 		Assert.False(u.unlockBtn.activeSelf);
 		Assert.Equal(1, u.PlayerPostion.transform.childCount);
 		Assert.False(u.LOCK.activeSelf);
+		Assert.True(u.updateButton.activeSelf);
+		Assert.Equal(Color.white, u.RAWIMAGE.GetComponent<RawImage>().color);
 		Swipe(600f, 100f);                 // back on the player tab: fighter 2
 		Assert.Equal("2(Clone)", u.Player.name);
 		TestScene.NoErrors();
