@@ -224,8 +224,9 @@ public class BattleGUI : UFEScreen
         camPos = GameObject.FindGameObjectWithTag("CamPosTag").transform;
          
 
-        // New, empty anchors are created on every game start. DestroyAll removes them together
-        // with the partner models.
+        // New, empty anchors are created on every game start; the last start's anchors go first.
+        Destroy(PlayerPartnerPosB);
+        Destroy(EnemyPartnerPosB);
         PlayerPartnerPosB = new GameObject("PlayerPartnerPosB");
         EnemyPartnerPosB = new GameObject("EnemyPartnerPosB");
 

@@ -81,6 +81,9 @@ public class CutSceneCamera : MonoBehaviour
 			float currentRotationAngle = transform.eulerAngles.y;
 			float currentHeight =  transform.position.y ;
 
+			// Damp the rotation around the y-axis
+			currentRotationAngle = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+
 			// Damp the height
 			currentHeight = Mathf.Lerp (currentHeight, wantedHeight, heightDamping * Time.deltaTime);
 
@@ -108,8 +111,7 @@ public class CutSceneCamera : MonoBehaviour
 				timeSpan = distance;
 			}
 
-			// The camera sits exactly distance behind the target along the current yaw, which is
-			// never damped.
+			// The camera sits exactly distance behind the target along the damped yaw.
 			transform.position -= currentRotation * Vector3.forward * distance;
 
 			// Set the height of the camera
@@ -122,7 +124,8 @@ public class CutSceneCamera : MonoBehaviour
 
 
 	/// <summary>
-	/// A damping of 20 makes the height catch up almost within a frame at normal frame rates.
+	/// A damping of 20 makes the height and the swing catch up almost within a frame at normal
+	/// frame rates.
 	/// </summary>
 	public void increaseDamping()
 	{

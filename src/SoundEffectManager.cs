@@ -88,12 +88,9 @@ public class SoundEffectManager : MonoBehaviour {
 
     public void stopHeartBeatSound()
     {
-        // Stop is skipped when sound is off; a beat started before sound was turned off keeps
-        // playing.
-        if (ControllerScript.isSoundOn())
-        {
-            heartBeatSound.Stop();
-        }
+        // Stops whatever the sound setting is now, so a beat started before sound was turned off
+        // ends too.
+        heartBeatSound.Stop();
     }
 
     public void playPlayerDeathSound()

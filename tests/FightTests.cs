@@ -233,6 +233,7 @@ public class FightTests
 		Assert.False(GameConstants.CFButtons.activeSelf);
 		Assert.Equal("TurnAndRun", gui.PlayerPartnerAnimB.PlayedState);
 		Engine.Run(3.2f);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<GameObject>(), o => o.name == "PlayerPartnerPosB");   // the restart's anchor alone
 		Assert.Equal("Fighter 8", ControlsScript.Share1.myInfo.characterName);
 		Assert.Equal(1200f, GameConstants.lifePointsP1);
 		Assert.Equal(1, GameConstants.TagCounter);
@@ -475,20 +476,21 @@ public class FightTests
 	}
 
 	[Fact]
-	public void FightCameraFollowsItsTargetFromBehindAtItsHeight()
+	public void FightCameraSwingsRoundToFaceItsTargetAtItsHeight()
 	{
 		TestScene.Reset();
 		Transform target = Obj(null, "Fighter").transform;
 		target.position = new Vector3(2f, 1f, 5f);
+		target.rotation = Quaternion.Euler(0f, 90f, 0f);   // the fighter faces +x
 		CutSceneCamera cam = Obj(null, "Camera").AddComponent<CutSceneCamera>();
 		cam.target = target;
 		CutSceneCamera.cameraState = CutSceneCamera.GameCameraState.PLAYING;
 		Engine.RunFrame();
 		Assert.Equal(CutSceneCamera.GameCameraState.OWN_FOCUS, CutSceneCamera.cameraState);
-		Engine.Run(3f);
+		Engine.Run(5f);
 		Vector3 p = cam.transform.position;
-		Assert.Equal(2f, p.x, 3);
-		Assert.Equal(-5f, p.z, 3);
+		Assert.Equal(12f, p.x, 2);
+		Assert.Equal(5f, p.z, 2);
 		Assert.Equal(6f, p.y, 1);
 		Assert.True((cam.transform.rotation * Vector3.forward - (target.position - p).normalized).sqrMagnitude < 1E-4f);
 		TestScene.NoErrors();

@@ -13,6 +13,12 @@ namespace UnityEngine
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		/// <summary>Lerp along the shorter way round the circle, in degrees.</summary>
+		public static float LerpAngle(float a, float b, float t)
+		{
+			float delta = (float)(((b - a) % 360.0 + 540.0) % 360.0 - 180.0);
+			return a + delta * Clamp01(t);
+		}
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
