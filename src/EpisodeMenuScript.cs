@@ -202,8 +202,13 @@ public class EpisodeMenuScript : MonoBehaviour
             Destroy(GameObject.FindGameObjectWithTag("Player1"));
 
             Destroy(transform.root.gameObject);
+            Destroy(GameObject.FindGameObjectWithTag("PlayerPartner"));
         }
-        Destroy(GameObject.FindGameObjectWithTag("PlayerPartner"));
+        else
+        {
+            AlertDialogManager.descriptionText = "You have to first complete 5 levels in Level Mode to unlock Infinite Battle";
+            Instantiate(Resources.Load("SubMenus/AlertDialog"));
+        }
 
 	}
 	public void ComingSoon()

@@ -27,12 +27,13 @@ public class GenericSingletonClass<T> : MonoBehaviour where T : Component
     public virtual void Awake()
     {
         DontDestroyOnLoad(gameObject);
-        // A later copy destroys itself, so only the first instance survives scene loads.
+        // A later copy destroys itself, so only the first instance survives scene loads; the
+        // instance that Instance already found before its Awake is that first one.
         if (instance == null)
         {
             instance = this as T;
         }
-        else
+        else if (instance != this)
         {
             Destroy(gameObject);
         }

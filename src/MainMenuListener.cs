@@ -85,7 +85,7 @@ public class MainMenuListener : MonoBehaviour
         anim.runtimeAnimatorController = Resources.Load("Players/Karatte") as RuntimeAnimatorController;
         Player.transform.localRotation = Quaternion.Euler(0, 180, 0);
         anim.Play("Idle");
-        if (AdConstants.shouldBannerShowInMatch == 1)
+        if (AdConstants.shouldBannerShowInMatch == 1 && adController != null)
         {
             GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ShowBannerAd();
         }

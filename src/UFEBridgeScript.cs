@@ -66,7 +66,8 @@ public class UFEBridgeScript : MonoBehaviour {
 			Destroy (this.gameObject);
 		}
 		
-		InstantiateUFEBridge();
+		// A copy from a reloaded boot scene hands the bridge to the instance it stays under.
+		instance.InstantiateUFEBridge();
 
         // A returning player goes through mainMenuCalled, which rebuilds the bridge. The first run
         // opens the main menu directly and stores the first-play flags.

@@ -53,6 +53,7 @@ public class UpdateMenuScript : MonoBehaviour
             else
             {
                 Debug.Log("HEREEEEEEEEEEEEEEEEEEEE");
+                i = UserProfileData.Share.buttonNumber;
                 Player = Instantiate(Resources.Load("Players/" + UserProfileData.Share.buttonNumber)) as GameObject;
             }
 

@@ -19,14 +19,15 @@ public class UpdatePlayerScript : MonoBehaviour
 	{
 		UFEBridgeScript.instance.setCameraToInitialPosition ();
 
-		// Button 0 reads the current player at index current + 1; any other button reads index
-		// buttonNumber + 16, the same index the purchase methods write to.
+		// Button 0 stands for the current player, whose number the purchase methods then use; any
+		// button reads index buttonNumber + 16, the same index the purchase methods write to.
 		if (UserProfileData.Share.buttonNumber == 0) 
 		{
 			Debug.Log ("//////////////////////Button == 0");
 
-			life = GameConstants.getHealth(GameConstants.getCurrentPlayer() + 1);
-			stamina = GameConstants.getStamina(GameConstants.getCurrentPlayer() + 1);
+			UserProfileData.Share.buttonNumber = GameConstants.getCurrentPlayer() - 16;
+			life = GameConstants.getHealth(GameConstants.getCurrentPlayer());
+			stamina = GameConstants.getStamina(GameConstants.getCurrentPlayer());
 		}
 		else 
 		{

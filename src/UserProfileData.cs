@@ -129,9 +129,8 @@ public class UserProfileData : MonoBehaviour
         Player.transform.localScale = new Vector3(4000, 4000, 4000);
 		Animator playerAnimator = Player.GetComponent<Animator>();
 		playerAnimator.runtimeAnimatorController = Resources.Load("Players/Karatte") as RuntimeAnimatorController;
-		// Blend here is current_player - 1, while ItemButtonClicked and the swipe path use the
-		// unshifted number.
-		playerAnimator.SetFloat("Blend", current_player - 1);
+		// Blend is the fighter's number, as ItemButtonClicked and the swipe path set it.
+		playerAnimator.SetFloat("Blend", current_player);
 		playerAnimator.Play("PlayAction");
 		Player.transform.localRotation = Quaternion.Euler (0, 90, 0);
 		// The lock icon's grandparent is the fighter's button; its Animator marks the current

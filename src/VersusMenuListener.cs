@@ -142,9 +142,8 @@ public class VersusMenuListener : MonoBehaviour
 		enemyHealth.fillAmount = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].lifePoints / 1750f;
 		enemyGauge.fillAmount = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 70f;
 		
-		// The partner bars read the first enemy's values, not enemy2Index.
-		enemyPartnerHealth.fillAmount = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].lifePoints / 1750f;
-		enemyPartnerGauge.fillAmount = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 70f;	
+		enemyPartnerHealth.fillAmount = UFE.config.characters[UFEBridgeScript.instance.enemy2Index].lifePoints / 1750f;
+		enemyPartnerGauge.fillAmount = UFE.config.characters[UFEBridgeScript.instance.enemy2Index].maxGaugePoints / 70f;	
 		BackgroundMusicController.instance.GetComponent<AudioSource>().clip=BackgroundMusicController.instance.BMSound;
 		BackgroundMusicController.instance.play();
 

@@ -379,6 +379,7 @@ public class FighterTests
 		Engine.RunFrame();
 		UpdateMenuScript m = UpdateMenuScript.Share;
 		Assert.Equal("2(Clone)", m.Player.name);
+		Assert.Equal(1f, m.Player.GetComponent<Animator>().GetFloat("Blend"));   // fighter 2's action, as the versus route plays it
 		GameConstants.updateCoins(50);
 		m.addPower();
 		Assert.Equal(1100, GameConstants.getHealth(18));

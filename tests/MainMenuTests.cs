@@ -49,6 +49,11 @@ public class MainMenuTests
 		Assert.Same(menu.TutorialImage.transform, menu.PlayButton.transform.parent);
 		Assert.True(menu.DisableAdButton.activeSelf);
 		Assert.False(HeaderMenuListener.Share.Stage.activeSelf);
+		// A scene without the ad controller: the banner is skipped and the rest still set up.
+		Object.Destroy(GameObject.FindGameObjectWithTag("UI"));
+		Engine.RunFrame();
+		Object.Instantiate(Resources.Load("Menus/MainMenu"));
+		Engine.RunFrame();
 		TestScene.NoErrors();
 	}
 
@@ -100,13 +105,14 @@ public class MainMenuTests
 	[InlineData(true)]
 	public void HomeButtonReopensTheMainMenuUnlessCharactersLoad(bool loading)
 	{
-		Open().editPlayerButtonClicked();
+		Open(() => PlayerPrefs.SetInt("FirstPlay", 2)).editPlayerButtonClicked();   // a returning player
 		Engine.RunFrame();
 		Assert.Null(Find("MainMenu(Clone)"));
 		if (loading) MenuManager.state = MenuManager.MenuState.LOADING_CHARACTERS;
 		HeaderMenuListener.Share.homeButtonClicked();
 		Engine.Run(1f);
 		Assert.Equal(!loading, Find("MainMenu(Clone)") != null);
+		Assert.Single(Object.FindObjectsOfType<GameObject>(), o => o.name == "UFE Bridge(Clone)");
 		Assert.Equal(loading, Find("PlayerSelectionMenu(Clone)") != null);
 		MenuManager.state = MenuManager.MenuState.MAIN_MENU;
 		TestScene.NoErrors();

@@ -157,7 +157,17 @@ public class ModeTests
 		Engine.RunFrame();
 		Assert.Equal(open, Find("ComboSelectionMenu") != null);
 		Assert.Equal(!open, menu.gameObject.activeSelf);
-		if (!open) Assert.Equal("You have to first complete 5 levels in Level Mode to unlock Infinite Battle", Alert());
+		if (!open)
+		{
+			string locked = "You have to first complete 5 levels in Level Mode to unlock Infinite Battle";
+			Assert.Equal(locked, Alert());
+			// The infinite battle button says the same and leaves the team in the scene.
+			GameObject partner = new GameObject("Partner") { tag = "PlayerPartner" };
+			menu.multiEnemiesButtonClicked();
+			Engine.RunFrame();
+			Assert.Equal(locked, Alert());
+			Assert.True(partner != null);
+		}
 		TestScene.NoErrors();
 	}
 

@@ -226,6 +226,9 @@ public class OtherPartsTests
 		ui.AddComponent<UnityAdListener>();
 		ui.AddComponent<AdController>();
 		new GameObject("Panel").AddComponent<TESTING>();
+		// The scene's analytics object, reached through Instance before its own Awake has run.
+		new GameObject("AnalyticsManager", typeof(AnalyticsManager));
+		GenericSingletonClass<AnalyticsManager>.Instance.rateus();
 	}
 
 	[Fact]
@@ -236,6 +239,7 @@ public class OtherPartsTests
 		SceneManager.RegisterScene("Second", DebugScene);
 		SceneManager.LoadScene("First");
 		Engine.RunFrame();
+		Assert.True(GameObject.Find("AnalyticsManager") != null);
 		TESTING panel = Object.FindObjectOfType<TESTING>();
 
 		MonetizationStandIn.MakeReady(AdConstants.unityVideoID, ShowResult.Finished);
