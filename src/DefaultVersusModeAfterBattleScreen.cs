@@ -94,7 +94,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
     }
     void Start()
     {
-        if (AdConstants.shouldBannerShowInMatch == 1)
+        if (AdConstants.shouldBannerShowInMatch == 1 && GameObject.FindGameObjectWithTag("UI") != null)
         {
             GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ShowBannerAd();
         }

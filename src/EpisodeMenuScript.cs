@@ -151,7 +151,7 @@ public class EpisodeMenuScript : MonoBehaviour
             }
             GameConstants.PlayerStamina = GameConstants.getStamina(GameConstants.getCurrentPlayer());
 
-            if (AdConstants.shouldBannerShowInMatch == 1)
+            if (AdConstants.shouldBannerShowInMatch == 1 && GameObject.FindGameObjectWithTag("UI") != null)
             {
                 GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().HideBannerAd();
             }
