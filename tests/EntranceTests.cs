@@ -7,7 +7,7 @@ using static Build;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-/// <summary>Jobs 23–24: the entrance cut-scenes before a fight, from their prefab's start to the match.</summary>
+/// <summary>The entrance cut-scenes before a fight, from their prefab's start to the match.</summary>
 public class EntranceTests
 {
 	/// <summary>The versus menu's state (player 1 picked, enemy 3 chosen, the four fighters shown, tagged), then the entrance prefab.</summary>

@@ -100,7 +100,7 @@ static class Build
 	}
 }
 
-/// <summary>Jobs 25–29: the battle screen on the engine's events, combo gauges, tutorial, pin meter, camera and sound.</summary>
+/// <summary>The battle screen on the engine's events, combo gauges, tutorial, pin meter, camera and sound.</summary>
 public class FightTests
 {
 	static MoveInfo Move(string name, int number = 0) { return new MoveInfo { name = name, movenumber = number }; }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.Monetization;
 using UnityEngine.Purchasing;
 
-/// <summary>Jobs 9–15: the profile (browse, buy, ads, unlock all, upgrades), the upgrade menu and panel.</summary>
+/// <summary>The profile (browse, buy, ads, unlock all, upgrades), the upgrade menu and panel.</summary>
 public class FighterTests
 {
 	/// <summary>Adds script T to go and gives each of its empty public GameObject / component fields a child of its own.</summary>

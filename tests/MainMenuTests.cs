@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Analytics;
 
-/// <summary>Jobs 2–8: the main menu, the header, sound, navigation, infinite battle, reset, links.</summary>
+/// <summary>The main menu, the header, sound, navigation, infinite battle, reset, links.</summary>
 public class MainMenuTests
 {
 	/// <summary>Boots with the stores setUp leaves (a first run when none) and the menus the main menu opens.</summary>

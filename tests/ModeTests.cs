@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.Analytics;
 using I2.Loc;
 
-/// <summary>Jobs 16–22: mode select, daily challenge, levels, combo loadout and preview, versus menu, fight start.</summary>
+/// <summary>Mode select, daily challenge, levels, combo loadout and preview, versus menu, fight start.</summary>
 public class ModeTests
 {
 	static MoveInfo[] moves;
@@ -141,7 +141,7 @@ public class ModeTests
 		return dialog.GetComponent<AlertDialogManager>().descriptionLabel.text;
 	}
 
-	// ---------- 16. mode select ----------
+	// ---------- mode select ----------
 
 	[Theory]
 	[InlineData(4, false)]
@@ -216,7 +216,7 @@ public class ModeTests
 		TestScene.NoErrors();
 	}
 
-	// ---------- 17. daily challenge ----------
+	// ---------- daily challenge ----------
 
 	[Fact]
 	public void DailyChallengeDueRollsTheEnemiesOnceAndStartsTheDailyFight()
@@ -263,7 +263,7 @@ public class ModeTests
 		TestScene.NoErrors();
 	}
 
-	// ---------- 18. levels ----------
+	// ---------- levels ----------
 
 	[Fact]
 	public void OnlyAnUnlockedLevelIsPlayedAndUnlockAllOpensThemAll()
@@ -285,7 +285,7 @@ public class ModeTests
 		TestScene.NoErrors();
 	}
 
-	// ---------- 19. combo loadout ----------
+	// ---------- combo loadout ----------
 
 	[Fact]
 	public void ComboLoadoutStoresTheSlotsAndRestoresThemOnReopening()
@@ -356,7 +356,7 @@ public class ModeTests
 		TestScene.NoErrors();
 	}
 
-	// ---------- 20. combo preview ----------
+	// ---------- combo preview ----------
 
 	[Fact]
 	public void ComboPreviewPlaysTheMoveAndSellsTheCombo()
@@ -389,7 +389,7 @@ public class ModeTests
 		TestScene.NoErrors();
 	}
 
-	// ---------- 21. versus menu ----------
+	// ---------- versus menu ----------
 
 	[Fact]
 	public void QuickStartVersusMenuShowsTheLevelsOpponentsAndSellsPower()
@@ -454,7 +454,7 @@ public class ModeTests
 		TestScene.NoErrors();
 	}
 
-	// ---------- 22. enemy preview and fight start ----------
+	// ---------- enemy preview and fight start ----------
 
 	[Fact]
 	public void EnemyPreviewCyclesAndSkipsThePlayersFighter()
@@ -534,7 +534,7 @@ public class ModeTests
 		TestScene.NoErrors();
 	}
 
-	// ---------- 16, 22. unlock-all modes, sound off, map and knockout entries ----------
+	// ---------- unlock-all modes, sound off, map and knockout entries ----------
 
 	[Fact]
 	public void UnlockAllModesOpensTheLocksAndInfiniteWithSoundOffMutesTheRing()

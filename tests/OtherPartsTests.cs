@@ -10,7 +10,7 @@ using UnityEngine.Monetization;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>Jobs 35–40: world-cup storage and tournament draw, achievements, scene helpers, debug panel, AI settings, touch bridge.</summary>
+/// <summary>World-cup storage and tournament draw, achievements, scene helpers, debug panel, AI settings, touch bridge.</summary>
 public class OtherPartsTests
 {
 	static tournamentTeam Team(string name, int points = 0) { return new tournamentTeam(name, "P", points, 1, true, 2, 1, 0, false); }

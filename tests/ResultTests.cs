@@ -6,7 +6,7 @@ using UnityEngine.Monetization;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 30–31: the result screen the engine shows after a match; infinite mode between and after fights.</summary>
+/// <summary>The result screen the engine shows after a match; infinite mode between and after fights.</summary>
 public class ResultTests
 {
 	// ---- the fight scene and the match ----
@@ -73,7 +73,7 @@ public class ResultTests
 
 	static GameObject Button(DefaultVersusModeAfterBattleScreen s, int i) => s.levelSuccessButtons.transform.GetChild(i).gameObject;
 
-	// ---- job 30: the result screen ----
+	// ---- the result screen ----
 
 	[Fact]
 	public void MapWinOnLevelOnePaysThreeStarsAndUnlocksLevelTwoAndTag()
@@ -336,7 +336,7 @@ public class ResultTests
 		TestScene.NoErrors();
 	}
 
-	// ---- job 31: infinite mode ----
+	// ---- infinite mode ----
 
 	/// <summary>An infinite-mode match won, the run's wins-th: the game starts the next fight, against row 1's 2 and 9, under the warm-up (its Start has run).</summary>
 	static MiniWarmUpMenuListener WarmUp(int wins)

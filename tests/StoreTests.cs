@@ -8,7 +8,7 @@ using UnityEngine.Monetization;
 using UnityEngine.Advertisements;
 using UnityEngine.Analytics;
 
-/// <summary>Jobs 32–34: the store, video ads and the not-enough-coins dialog.</summary>
+/// <summary>The store, video ads and the not-enough-coins dialog.</summary>
 public class StoreTests
 {
 	static string Video => AdConstants.unityVideoID;
@@ -18,7 +18,7 @@ public class StoreTests
 	static int Purchases => Analytics.Events.Count(e => e.name == "InAppPurchases");
 
 	/// <summary>The boot scene (header, the UI object with the ad scripts, Purchaser, main menu) and the
-	/// dialogs these jobs open.</summary>
+	/// dialogs these tests open.</summary>
 	static void Boot()
 	{
 		TestScene.Boot();
@@ -38,7 +38,7 @@ public class StoreTests
 	static void BuyPack(int index) => Shop().buyIAP_Coins(new GameObject(index.ToString()));
 	static IAP_UiManager Shop() => new GameObject("Shop").AddComponent<IAP_UiManager>();
 
-	// ---- job 32: store ----
+	// ---- store ----
 
 	[Fact]
 	public void UnpaidPurchasesAndAnEmptyRestoreChangeNothing()
@@ -130,7 +130,7 @@ public class StoreTests
 	public void EachPaidUnlockAllOpensItsItemsAndHidesItsOffer()
 	{
 		Boot();
-		// The levels and mode menus the last two offers are sold on (their own Start is jobs 16 and 18).
+		// The levels and mode menus the last two offers are sold on (their own Start is tested with the modes).
 		LevelsMenuListener levels = new GameObject("LevelsMenu").AddComponent<LevelsMenuListener>();
 		levels.unlockLevelBtn = new GameObject("UnlockLevels");
 		GameObject menu = new GameObject("EpisodeMenu");
@@ -181,7 +181,7 @@ public class StoreTests
 		Assert.True(root == null);
 	}
 
-	// ---- job 33: video ads ----
+	// ---- video ads ----
 
 	[Fact]
 	public void InterstitialShowsOnlyWhenReadyAndPaysNothing()
@@ -221,7 +221,7 @@ public class StoreTests
 		TestScene.NoErrors();
 	}
 
-	/// <summary>A screen's script whose own start is another job's: only the handler called runs.</summary>
+	/// <summary>A screen's script whose own start is tested elsewhere: only the handler called runs.</summary>
 	static T Closed<T>() where T : Component
 	{
 		GameObject go = new GameObject(typeof(T).Name);
@@ -275,7 +275,7 @@ public class StoreTests
 		TestScene.NoErrors();
 	}
 
-	// ---- job 34: not enough coins ----
+	// ---- not enough coins ----
 
 	/// <summary>As its callers open it: the dialog, then the coins missing, shown when it starts.</summary>
 	static CoinsAlertDialog OpenCoinsDialog(int price)
