@@ -19,7 +19,7 @@ public class CoinsAlertDialog : MonoBehaviour {
 
 	public void WatchVideoAdsClicked()
 	{
-		GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.FREE_COINS,-1, -1);
+		AnalyticsManager.Instance.rewarded_watch(AnalyticsManager.rewardedstate.FREE_COINS,-1, -1);
 		GameObject ui = GameObject.FindGameObjectWithTag ("UI");
 		if (ui != null){
 			AdConstants.currentState = AdConstants.States.OnRewarded;
@@ -36,7 +36,7 @@ public class CoinsAlertDialog : MonoBehaviour {
 
 	public void MoreGamesButtonClicked()
 	{
-		GenericSingletonClass<AnalyticsManager>.Instance.moregames();
+		AnalyticsManager.Instance.moregames();
 		GameObject ui = GameObject.FindGameObjectWithTag ("UI");
 		if (ui != null){
 			AdConstants.currentState = AdConstants.States.OnMoreGames;

@@ -159,7 +159,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
         {
             if (UFEBridgeScript.instance.Category != "me")
             {
-                GenericSingletonClass<AnalyticsManager>.Instance.characterDeath(UFEGameConstants.getKnockoutMatchNumber(), GameConstants.getCurrentPlayer());
+                AnalyticsManager.Instance.characterDeath(UFEGameConstants.getKnockoutMatchNumber(), GameConstants.getCurrentPlayer());
                 GameConstants.MatchesLost = GameConstants.getMatchesLost() + 1;
                 GameConstants.setMatchesLost(GameConstants.MatchesLost);
                 MainButtons.SetActive(true);
@@ -246,12 +246,12 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
             // Levels up to 20 are logged as LEVEL_ENDED and higher ones as HIGH_LEVEL_ENDED.
             if (GameConstants.MapLevelNo <= 20)
             {
-                GenericSingletonClass<AnalyticsManager>.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_ENDED, GameConstants.MapLevelNo);
+                AnalyticsManager.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_ENDED, GameConstants.MapLevelNo);
 
             }
             else
             {
-                GenericSingletonClass<AnalyticsManager>.Instance.LevelStatus(AnalyticsManager.levelState.HIGH_LEVEL_ENDED, GameConstants.MapLevelNo);
+                AnalyticsManager.Instance.LevelStatus(AnalyticsManager.levelState.HIGH_LEVEL_ENDED, GameConstants.MapLevelNo);
             }
 
 
@@ -289,7 +289,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
             else
             {
 
-                GenericSingletonClass<AnalyticsManager>.Instance.characterDeath(GameConstants.MapLevelNo, GameConstants.getCurrentPlayer());
+                AnalyticsManager.Instance.characterDeath(GameConstants.MapLevelNo, GameConstants.getCurrentPlayer());
                 GameConstants.MatchesLost = GameConstants.getMatchesLost() + 1;
                 GameConstants.setMatchesLost(GameConstants.MatchesLost);
 
@@ -333,7 +333,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
             }
             else
             {
-                GenericSingletonClass<AnalyticsManager>.Instance.characterDeath(1, GameConstants.getCurrentPlayer());
+                AnalyticsManager.Instance.characterDeath(1, GameConstants.getCurrentPlayer());
                 GameConstants.MatchesLost = GameConstants.getMatchesLost() + 1;
                 GameConstants.setMatchesLost(GameConstants.MatchesLost);
                 MainButtons.SetActive(true);
@@ -363,7 +363,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
             }
             else
             {
-                GenericSingletonClass<AnalyticsManager>.Instance.characterDeath(2, GameConstants.getCurrentPlayer());
+                AnalyticsManager.Instance.characterDeath(2, GameConstants.getCurrentPlayer());
                 nextBattleButton.SetActive(false);
                 GameConstants.MatchesLost = GameConstants.getMatchesLost() + 1;
                 GameConstants.setMatchesLost(GameConstants.MatchesLost);
@@ -421,7 +421,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
     public void WatchVideoAdsClicked()
     {
 
-        GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.FREE_COINS, -1, -1);
+        AnalyticsManager.Instance.rewarded_watch(AnalyticsManager.rewardedstate.FREE_COINS, -1, -1);
         Debug.Log("Watch Video Ad");
         GameObject adController = GameObject.FindGameObjectWithTag("UI");
         if (adController !=null)
@@ -435,7 +435,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
 
     public void RateUsButtonClicked()
     {
-        GenericSingletonClass<AnalyticsManager>.Instance.rateus();
+        AnalyticsManager.Instance.rateus();
         Application.OpenURL("https://play.google.com/store/apps/details?id=" + AdConstants.packageName);
     }
     /// <summary>

@@ -145,12 +145,12 @@ public class TESTING : MonoBehaviour
 
     public void sendLevelAnalyticsOnStart()
     {
-        GenericSingletonClass<AnalyticsManager>.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_STARTED, anal);
+        AnalyticsManager.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_STARTED, anal);
     }
     public void sendLevelAnalyticsOnEnd()
     {
         // The end event goes out with the current number before it is incremented.
-        GenericSingletonClass<AnalyticsManager>.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_ENDED,anal);
+        AnalyticsManager.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_ENDED,anal);
         addLevel();
     }
     void addLevel()

@@ -28,7 +28,7 @@ public class UnityAdListener : MonoBehaviour
                 // showAd is cleared and the serve logged only when the placement content is a
                 // ShowAdPlacementContent.
                 AdConstants.showAd = false;
-                GenericSingletonClass<AnalyticsManager>.Instance.adsServed("UNITY-VIDEO");
+                AnalyticsManager.Instance.adsServed("UNITY-VIDEO");
             }
         }
         else
@@ -53,7 +53,7 @@ public class UnityAdListener : MonoBehaviour
             // Unlike ShowVideoAd, these run whenever the placement is ready, even if the content
             // cast failed.
             AdConstants.showAd = false;
-            GenericSingletonClass<AnalyticsManager>.Instance.adsServed("UNITY-REWARDED");
+            AnalyticsManager.Instance.adsServed("UNITY-REWARDED");
         }
         else
         {

@@ -193,7 +193,7 @@ public class UpdateMenuScript : MonoBehaviour
                     GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
                     StartCoroutine("Coins", 100);
                     animStamina.SetBool("Flow", true);
-                    GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.POWER_INCREASE,-1,-1);
+                    AnalyticsManager.Instance.rewarded_watch(AnalyticsManager.rewardedstate.POWER_INCREASE,-1,-1);
                 }
                 else
                 {
@@ -254,7 +254,7 @@ public class UpdateMenuScript : MonoBehaviour
                     GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
                     StartCoroutine("Coins", 50);
                     animPower.SetBool("Flow", true);
-                    GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.HEALTH_INCREASE,-1,-1);
+                    AnalyticsManager.Instance.rewarded_watch(AnalyticsManager.rewardedstate.HEALTH_INCREASE,-1,-1);
                 }
                 else
                 {

@@ -347,7 +347,7 @@ public class UserProfileData : MonoBehaviour
 
 	public void unlockItem()
 	{		
-		GenericSingletonClass<AnalyticsManager>.Instance.characterUnlock(buttonNumber);
+		AnalyticsManager.Instance.characterUnlock(buttonNumber);
 		int current_player;
 		// partnerClicked means the partner slot; otherwise the main fighter slot.
 		if(!partnerClicked)
@@ -384,7 +384,7 @@ public class UserProfileData : MonoBehaviour
 			backBtn.SetActive (false);
 
 			UFEBridgeScript.instance.HeaderMenu.SetActive (false);
-			GenericSingletonClass<AnalyticsManager>.Instance.characterUnlock(current_player);
+			AnalyticsManager.Instance.characterUnlock(current_player);
 			// Delayed one second so the unlock module shows before the sound and animation start.
 			Invoke ("UnlockAffect", 1f);
 		} else {
@@ -406,7 +406,7 @@ public class UserProfileData : MonoBehaviour
 
 	public void unlockItemThroughAdd()
 	{
-		GenericSingletonClass<AnalyticsManager>.Instance.characterUnlock(buttonNumber);
+		AnalyticsManager.Instance.characterUnlock(buttonNumber);
 		Debug.Log (".............PPP");
 		// buttonNumber names the fighter shown, the one being unlocked.
 		GameConstants.unlockItem ("Player" + (buttonNumber + 16));

@@ -228,7 +228,7 @@ public class OtherPartsTests
 		new GameObject("Panel").AddComponent<TESTING>();
 		// The scene's analytics object, reached through Instance before its own Awake has run.
 		new GameObject("AnalyticsManager", typeof(AnalyticsManager));
-		GenericSingletonClass<AnalyticsManager>.Instance.rateus();
+		AnalyticsManager.Instance.rateus();
 	}
 
 	[Fact]
@@ -257,7 +257,7 @@ public class OtherPartsTests
 		panel.sendLevelAnalyticsOnStart();
 		panel.sendLevelAnalyticsOnEnd();
 		panel.sendLevelAnalyticsOnStart();
-		AnalyticsManager analytics = GenericSingletonClass<AnalyticsManager>.Instance;
+		AnalyticsManager analytics = AnalyticsManager.Instance;
 		Assert.Equal("AnalyticsManager", analytics.name);
 		Assert.Equal(new[] { "LEVEL_STARTED1", "LEVEL_ENDED1", "LEVEL_STARTED2" },
 			Analytics.Events.Where(e => e.name.StartsWith("LEVEL")).Select(e => e.name + e.data["level"]));
@@ -268,7 +268,7 @@ public class OtherPartsTests
 		Assert.True(panel == null);
 		new GameObject("Copy").AddComponent<AnalyticsManager>();
 		Engine.RunFrame();
-		Assert.Same(analytics, GenericSingletonClass<AnalyticsManager>.Instance);
+		Assert.Same(analytics, AnalyticsManager.Instance);
 		Assert.True(GameObject.Find("Copy") == null);
 		Object.FindObjectOfType<TESTING>().backScene();
 		Engine.RunFrame();
