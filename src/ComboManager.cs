@@ -162,7 +162,7 @@ public class ComboManager : MonoBehaviour
 			if(UFE.gameMode != GameMode.MapMode || GameConstants.MapLevelNo >=1 ||
 			(GameConstants.getCurrentPlayer()-16) >= 3)
 			{
-			UFE.config.player1Character.currentGaugePoints = UFE.config.player1Character.currentGaugePoints +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.4f) * Time.deltaTime);
+			UFE.config.player1Character.currentGaugePoints = UFE.config.player1Character.currentGaugePoints +((GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.4f) * Time.deltaTime);
 			}
 		}
 		if(CurrentGauge1 <= 1)
@@ -170,7 +170,7 @@ public class ComboManager : MonoBehaviour
 			if(UFE.gameMode != GameMode.MapMode || GameConstants.MapLevelNo >= 1 ||
 			(GameConstants.getCurrentPlayer()-16) >= 3)
 			{
-			UFE.config.player1Character.currentGaugePoints1 = UFE.config.player1Character.currentGaugePoints1 +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.5f) * Time.deltaTime);
+			UFE.config.player1Character.currentGaugePoints1 = UFE.config.player1Character.currentGaugePoints1 +((GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.5f) * Time.deltaTime);
 			}
 		}
 		if(CurrentGauge3 <= 1)
@@ -178,7 +178,7 @@ public class ComboManager : MonoBehaviour
 			if(UFE.gameMode != GameMode.MapMode || GameConstants.MapLevelNo >=1 ||
 			(GameConstants.getCurrentPlayer()-16) >= 3)
 			{
-			UFE.config.player1Character.currentGaugePoints2 = UFE.config.player1Character.currentGaugePoints2 +(((float)GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.6f) * Time.deltaTime);
+			UFE.config.player1Character.currentGaugePoints2 = UFE.config.player1Character.currentGaugePoints2 +((GameConstants.getStamina(GameConstants.getCurrentPlayer())/0.6f) * Time.deltaTime);
 			}
 		}
 		if(CurrentGauge2 <= 1)

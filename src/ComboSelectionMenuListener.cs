@@ -243,15 +243,13 @@ public class ComboSelectionMenuListener : MonoBehaviour
             if (finalCells[i].transform.childCount > 1)
             {
                 GameConstants.unlockComboSelect(i, int.Parse(finalCells[i].transform.GetChild(0).name));
-                int result;
-                string s = finalCells[i].transform.GetChild(0).name;
-                Int32.TryParse(s, out result);
-                int finalResult;
-                String sRes = finalCells[i].name;
-                Int32.TryParse(sRes, out finalResult);
-                PlayerMoves[result - 1].movenumber = finalResult + 1;
-                Debug.Log("moveNum in arrayyyyyyy    " + result);
-                Debug.Log("finalCellNo isssssss    " + finalResult);
+                int comboNumber;
+                Int32.TryParse(finalCells[i].transform.GetChild(0).name, out comboNumber);
+                int slotNumber;
+                Int32.TryParse(finalCells[i].name, out slotNumber);
+                PlayerMoves[comboNumber - 1].movenumber = slotNumber + 1;
+                Debug.Log("moveNum in arrayyyyyyy    " + comboNumber);
+                Debug.Log("finalCellNo isssssss    " + slotNumber);
 
                 var Event2 = new Dictionary<string, object>()
                 {

@@ -112,7 +112,7 @@ public class ComboShowListener : MonoBehaviour
         // then gets "MoveReaction" and is assigned to the partner too, so both animators share it.
         overrideController = new AnimatorOverrideController(animator.runtimeAnimatorController);
         overrideController["MoveAction"] = ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1].animationClip;
-        animator.runtimeAnimatorController = (RuntimeAnimatorController)overrideController;
+        animator.runtimeAnimatorController = overrideController;
         animator.Play("MoveAction");
         if (ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1].opponentOverride.Length!=0)
         {
@@ -125,7 +125,7 @@ public class ComboShowListener : MonoBehaviour
             animator2.applyRootMotion = true;
             Debug.Log("index=" + ComboSelectionMenuListener.Share.buttonNumber);
             overrideController["MoveReaction"] = ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber-1].opponentOverride[0].move.animationClip;
-            animator2.runtimeAnimatorController = (RuntimeAnimatorController)overrideController;
+            animator2.runtimeAnimatorController = overrideController;
             animator2.Play("MoveReaction");
         }
         // Replays the move every 2 s, starting after 3 s.

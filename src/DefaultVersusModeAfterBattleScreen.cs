@@ -313,8 +313,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
             // The date is saved and the daily counter reset on both win and loss, so a lost
             // challenge still counts as played today.
             EpisodeMenuScript.Share.dayCheck();
-            string temp = System.Convert.ToString(EpisodeMenuScript.Share.newDate);
-            PlayerPrefs.SetString("PlayDate", temp);
+            PlayerPrefs.SetString("PlayDate", System.Convert.ToString(EpisodeMenuScript.Share.newDate));
             GameConstants.setDailyCounter(0);
             repeatBattleButton.SetActive(false);
             if (UFEBridgeScript.instance.Category == "me")

@@ -19,8 +19,7 @@ public class UnityAdListener : MonoBehaviour
     {
         if (Monetization.IsReady(AdConstants.unityVideoID))
         {
-            ShowAdPlacementContent ad = null;
-            ad = Monetization.GetPlacementContent(AdConstants.unityVideoID) as ShowAdPlacementContent;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent(AdConstants.unityVideoID) as ShowAdPlacementContent;
 
             if (ad != null)
             {
@@ -41,8 +40,7 @@ public class UnityAdListener : MonoBehaviour
     {
         if (Monetization.IsReady(AdConstants.unityRewardedVideoID))
         {
-            ShowAdPlacementContent ad = null;
-            ad = Monetization.GetPlacementContent(AdConstants.unityRewardedVideoID) as ShowAdPlacementContent;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent(AdConstants.unityRewardedVideoID) as ShowAdPlacementContent;
 
             if (ad != null)
             {

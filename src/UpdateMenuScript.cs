@@ -111,8 +111,8 @@ public class UpdateMenuScript : MonoBehaviour
 
         }
         Debug.Log("Rowan..........................." + GameConstants.playerLife);
-        ownPower.fillAmount = (float)GameConstants.playerLife / 1750f;
-        ownGauge.fillAmount = (float)GameConstants.playerStamina / 70f;
+        ownPower.fillAmount = GameConstants.playerLife / 1750f;
+        ownGauge.fillAmount = GameConstants.playerStamina / 70f;
         animStamina = ownGauge.GetComponent<Animator>();
         animPower = ownPower.GetComponent<Animator>();
 
@@ -157,13 +157,13 @@ public class UpdateMenuScript : MonoBehaviour
                         if (VersusMenuListener.Share.updatePlayer)
                         {
                             GameConstants.setStamina(GameConstants.getCurrentPlayer(), GameConstants.playerStamina);
-                            ownGauge.fillAmount = ((float)GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 70f);
+                            ownGauge.fillAmount = (GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 70f);
                             VersusMenuListener.Share.ownGauge.fillAmount = (GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 70f);
                         }
                         else
                         {
                             GameConstants.setStaminaPartner(GameConstants.getCurrentPlayer2(), GameConstants.playerStamina);
-                            ownGauge.fillAmount = ((float)GameConstants.getStaminaPartner(GameConstants.getCurrentPlayer2()) / 70f);
+                            ownGauge.fillAmount = (GameConstants.getStaminaPartner(GameConstants.getCurrentPlayer2()) / 70f);
                             VersusMenuListener.Share.ownPartnerGauge.fillAmount = (GameConstants.getStaminaPartner(GameConstants.getCurrentPlayer2()) / 70f);
                         }
                     }
@@ -172,19 +172,19 @@ public class UpdateMenuScript : MonoBehaviour
                         if (GameConstants.GetButtonNum() == 0)
                         {
                             GameConstants.setStamina(GameConstants.getCurrentPlayer(), GameConstants.playerStamina);
-                            ownGauge.fillAmount = ((float)GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 70f);
+                            ownGauge.fillAmount = (GameConstants.getStamina(GameConstants.getCurrentPlayer()) / 70f);
                         }
                         else
                         {
                             if (UserProfileData.Share.buttonNumber > 7)
                             {
                                 GameConstants.setStaminaPartner(UserProfileData.Share.buttonNumber + 16, GameConstants.playerStamina);
-                                ownGauge.fillAmount = ((float)GameConstants.getStaminaPartner(UserProfileData.Share.buttonNumber + 16) / 70f);
+                                ownGauge.fillAmount = (GameConstants.getStaminaPartner(UserProfileData.Share.buttonNumber + 16) / 70f);
                             }
                             else
                             {
                                 GameConstants.setStamina(UserProfileData.Share.buttonNumber + 16, GameConstants.playerStamina);
-                                ownGauge.fillAmount = ((float)GameConstants.getStamina(UserProfileData.Share.buttonNumber + 16) / 70f);
+                                ownGauge.fillAmount = (GameConstants.getStamina(UserProfileData.Share.buttonNumber + 16) / 70f);
                             }
                         }
 
@@ -219,14 +219,14 @@ public class UpdateMenuScript : MonoBehaviour
                         if (VersusMenuListener.Share.updatePlayer)
                         {
                             GameConstants.setHealth(GameConstants.getCurrentPlayer(), GameConstants.playerLife);
-                            ownPower.fillAmount = ((float)GameConstants.getHealth(GameConstants.getCurrentPlayer()) / 1750f);
-                            VersusMenuListener.Share.ownhealth.fillAmount = (float)(GameConstants.getHealth(GameConstants.getCurrentPlayer()) / 1750f); ;
+                            ownPower.fillAmount = (GameConstants.getHealth(GameConstants.getCurrentPlayer()) / 1750f);
+                            VersusMenuListener.Share.ownhealth.fillAmount = (GameConstants.getHealth(GameConstants.getCurrentPlayer()) / 1750f); ;
                         }
                         else
                         {
                             GameConstants.setHealthPartner(GameConstants.getCurrentPlayer2(), GameConstants.playerLife);
-                            ownPower.fillAmount = ((float)GameConstants.getHealthPartner(GameConstants.getCurrentPlayer2()) / 1750f);
-                            VersusMenuListener.Share.ownPartnerhealth.fillAmount = (float)(GameConstants.getHealthPartner(GameConstants.getCurrentPlayer2()) / 1750f); ;
+                            ownPower.fillAmount = (GameConstants.getHealthPartner(GameConstants.getCurrentPlayer2()) / 1750f);
+                            VersusMenuListener.Share.ownPartnerhealth.fillAmount = (GameConstants.getHealthPartner(GameConstants.getCurrentPlayer2()) / 1750f); ;
                         }
                     }
                     else
@@ -234,19 +234,19 @@ public class UpdateMenuScript : MonoBehaviour
                         if (GameConstants.GetButtonNum() == 0)
                         {
                             GameConstants.setHealth(GameConstants.getCurrentPlayer(), GameConstants.playerLife);
-                            ownPower.fillAmount = ((float)GameConstants.getHealth(GameConstants.getCurrentPlayer()) / 1750f);
+                            ownPower.fillAmount = (GameConstants.getHealth(GameConstants.getCurrentPlayer()) / 1750f);
                         }
                         else
                         {
                             if (UserProfileData.Share.buttonNumber > 7)
                             {
                                 GameConstants.setHealthPartner(UserProfileData.Share.buttonNumber + 16, GameConstants.playerLife);
-                                ownPower.fillAmount = ((float)GameConstants.getHealthPartner(UserProfileData.Share.buttonNumber + 16) / 1750f);
+                                ownPower.fillAmount = (GameConstants.getHealthPartner(UserProfileData.Share.buttonNumber + 16) / 1750f);
                             }
                             else
                             {
                                 GameConstants.setHealth(UserProfileData.Share.buttonNumber + 16, GameConstants.playerLife);
-                                ownPower.fillAmount = ((float)GameConstants.getHealth(UserProfileData.Share.buttonNumber + 16) / 1750f);
+                                ownPower.fillAmount = (GameConstants.getHealth(UserProfileData.Share.buttonNumber + 16) / 1750f);
                             }
                         }
                     }

@@ -116,8 +116,7 @@ public class UserProfileData : MonoBehaviour
 		// stored value of 16 or less would index locks[-1] below.
 		int current_player = GameConstants.getCurrentPlayer() - 16;
 		playerNo = current_player;
-		int current_player2 = GameConstants.getCurrentPlayer2() - 16;
-		partnerNo = current_player2;
+		partnerNo = GameConstants.getCurrentPlayer2() - 16;
 
 		SET.transform.GetChild (0).GetChild(0).gameObject.SetActive (true);
 		SET.transform.GetChild (1).GetChild(0).gameObject.SetActive (false);

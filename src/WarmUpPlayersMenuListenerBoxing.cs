@@ -142,8 +142,7 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour
 
         // The int overload excludes the upper bound, so this picks 1, 2 or 3, one per texture
         // variation.
-        int randomNumber = UnityEngine.Random.Range(1, 4);
-        StageNumber = randomNumber;        
+        StageNumber = Random.Range(1, 4);
 		if (StageNumber == 1)
         {
               // These write to the material assets themselves, so every renderer sharing them
