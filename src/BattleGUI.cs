@@ -50,13 +50,13 @@ public class BattleGUI : UFEScreen
     public Transform camPos;
     public Vector3 camRotation;
 
+    int playerTemp;
     /// <summary>
     /// Holds the stage's current yaw in degrees. It is re-read just before each tilt because
     /// iTween.RotateTo takes an absolute target, and the tilt is meant to be relative to the
     /// present angle.
     /// </summary>
-    int playerTemp;
-    float i;
+    float stageYaw;
     protected PlayerInfo player1 = new PlayerInfo();
     protected PlayerInfo player2 = new PlayerInfo();
 
@@ -513,7 +513,7 @@ public class BattleGUI : UFEScreen
         //----------Stage Shake-----------
         if(Stage != null)
         {
-           i = Stage.transform.rotation.eulerAngles.y;
+           stageYaw = Stage.transform.rotation.eulerAngles.y;
         }
         
 
@@ -560,11 +560,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object0"))
                 {
-                    Transform parentT = ControlsScript.Share1.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share1.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    chair.transform.parent = prop;
+                    chair.transform.parent = leftHand;
                     // Hand-tuned offsets in the left hand's local space. Chair and extinguisher
                     // share one grip, baseball bat and hammer share another, and the guitar has
                     // its own rotation.
@@ -579,11 +579,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object1"))
                 {
-                    Transform parentT = ControlsScript.Share1.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share1.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    fireExt.transform.parent = prop;
+                    fireExt.transform.parent = leftHand;
                     fireExt.transform.localPosition = new Vector3(0.05f, 0.05f, 0.135f);
                     fireExt.transform.localRotation = Quaternion.Euler(-14f, -70f, 19f);
                 }
@@ -595,11 +595,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object2"))
                 {
-                    Transform parentT = ControlsScript.Share1.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share1.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    baseball.transform.parent = prop;
+                    baseball.transform.parent = leftHand;
                     baseball.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
                     baseball.transform.localRotation = Quaternion.Euler(-55.091f, -155.244f, 36.505f);
                 }
@@ -611,11 +611,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object3"))
                 {
-                    Transform parentT = ControlsScript.Share1.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share1.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    hammer.transform.parent = prop;
+                    hammer.transform.parent = leftHand;
                     hammer.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
                     hammer.transform.localRotation = Quaternion.Euler(-55.091f, -155.244f, 36.505f);
                 }
@@ -627,11 +627,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object4"))
                 {
-                    Transform parentT = ControlsScript.Share1.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share1.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    guitar.transform.parent = prop;
+                    guitar.transform.parent = leftHand;
                     guitar.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
                     guitar.transform.localRotation = Quaternion.Euler(52.865f, 21.072f, 64.693f);
                 }
@@ -645,11 +645,11 @@ public class BattleGUI : UFEScreen
                     // turns to 40 when mirrored and to -20 otherwise.
                     if (ControlsScript.Share1.mirror == -1)
                     {
-                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i + 30, "time", 0.5F, "easetype", "linear"));
+                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw + 30, "time", 0.5F, "easetype", "linear"));
                     }
                     else
                     {
-                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i - 30, "time", 0.5F, "easetype", "linear"));
+                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw - 30, "time", 0.5F, "easetype", "linear"));
                     }
                 }
 
@@ -657,11 +657,11 @@ public class BattleGUI : UFEScreen
                 {
                     if (ControlsScript.Share1.mirror == -1)
                     {
-                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i - 30, "time", 0.5F, "easetype", "linear"));
+                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw - 30, "time", 0.5F, "easetype", "linear"));
                     }
                     else
                     {
-                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i + 30, "time", 0.5F, "easetype", "linear"));
+                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw + 30, "time", 0.5F, "easetype", "linear"));
                     }
                 }
 
@@ -684,11 +684,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object0"))
                 {
-                    Transform parentT = ControlsScript.Share.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    chair.transform.parent = prop;
+                    chair.transform.parent = leftHand;
                     chair.transform.localPosition = new Vector3(0.05f, 0.05f, 0.135f);
                     chair.transform.localRotation = Quaternion.Euler(-14f, -70f, 19f);
                 }
@@ -699,11 +699,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object1"))
                 {
-                    Transform parentT = ControlsScript.Share.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    fireExt.transform.parent = prop;
+                    fireExt.transform.parent = leftHand;
                     fireExt.transform.localPosition = new Vector3(0.05f, 0.05f, 0.135f);
                     fireExt.transform.localRotation = Quaternion.Euler(-14f, -70f, 19f);
                 }
@@ -714,11 +714,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object2"))
                 {
-                    Transform parentT = ControlsScript.Share.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    baseball.transform.parent = prop;
+                    baseball.transform.parent = leftHand;
                     baseball.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
                     baseball.transform.localRotation = Quaternion.Euler(-55.091f, -155.244f, 36.505f);
                 }
@@ -729,11 +729,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object3"))
                 {
-                    Transform parentT = ControlsScript.Share.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    hammer.transform.parent = prop;
+                    hammer.transform.parent = leftHand;
                     hammer.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
                     hammer.transform.localRotation = Quaternion.Euler(-55.091f, -155.244f, 36.505f);
                 }
@@ -744,11 +744,11 @@ public class BattleGUI : UFEScreen
                 }
                 if (move.name.StartsWith("Stab") && move.name.EndsWith("Object4"))
                 {
-                    Transform parentT = ControlsScript.Share.transform;
-                    Transform prop = CatchAndStabObject.Share.SearchHierarchyForBone(parentT, "mixamorig:LeftHand");
+                    Transform fighter = ControlsScript.Share.transform;
+                    Transform leftHand = CatchAndStabObject.Share.SearchHierarchyForBone(fighter, "mixamorig:LeftHand");
 
                     CatchAndStabObject.Share.stop = 1;
-                    guitar.transform.parent = prop;
+                    guitar.transform.parent = leftHand;
                     guitar.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
                     guitar.transform.localRotation = Quaternion.Euler(52.865f, 21.072f, 64.693f);
                 }
@@ -760,11 +760,11 @@ public class BattleGUI : UFEScreen
                 {
                     if (ControlsScript.Share.mirror == -1)
                     {
-                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i + 30, "time", 0.5F, "easetype", "linear"));
+                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw + 30, "time", 0.5F, "easetype", "linear"));
                     }
                     else
                     {
-                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i - 30, "time", 0.5F, "easetype", "linear"));
+                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw - 30, "time", 0.5F, "easetype", "linear"));
                     }
                 }
 
@@ -772,11 +772,11 @@ public class BattleGUI : UFEScreen
                 {
                     if (ControlsScript.Share.mirror == -1)
                     {
-                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i - 30, "time", 0.5F, "easetype", "linear"));
+                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw - 30, "time", 0.5F, "easetype", "linear"));
                     }
                     else
                     {
-                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i + 30, "time", 0.5F, "easetype", "linear"));
+                        iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw + 30, "time", 0.5F, "easetype", "linear"));
                     }
                 }
 
@@ -805,7 +805,7 @@ public class BattleGUI : UFEScreen
 
         if (Stage != null)
         {
-            i = Stage.transform.rotation.eulerAngles.y;
+            stageYaw = Stage.transform.rotation.eulerAngles.y;
 
         if (player.playerNum == 1)
         {
@@ -814,11 +814,11 @@ public class BattleGUI : UFEScreen
             {
                 if (ControlsScript.Share1.mirror == -1)
                 {
-                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i + 3, "time", 0.6F, "easetype", "linear"));
+                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw + 3, "time", 0.6F, "easetype", "linear"));
                 }
                 else
                 {
-                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i - 3, "time", 0.6F, "easetype", "linear"));
+                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw - 3, "time", 0.6F, "easetype", "linear"));
                 }
             }
 
@@ -826,11 +826,11 @@ public class BattleGUI : UFEScreen
             {
                 if (ControlsScript.Share1.mirror == -1)
                 {
-                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i - 3, "time", 0.6F, "easetype", "linear"));
+                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw - 3, "time", 0.6F, "easetype", "linear"));
                 }
                 else
                 {
-                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i + 3, "time", 0.6F, "easetype", "linear"));
+                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw + 3, "time", 0.6F, "easetype", "linear"));
                 }
             }
         }
@@ -842,11 +842,11 @@ public class BattleGUI : UFEScreen
             {
                 if (ControlsScript.Share.mirror == -1)
                 {
-                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", (i + 3), "time", 0.6F, "easetype", "linear"));
+                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", (stageYaw + 3), "time", 0.6F, "easetype", "linear"));
                 }
                 else
                 {
-                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", (i - 3), "time", 0.6F, "easetype", "linear"));
+                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", (stageYaw - 3), "time", 0.6F, "easetype", "linear"));
                 }
             }
 
@@ -854,11 +854,11 @@ public class BattleGUI : UFEScreen
             {
                 if (ControlsScript.Share.mirror == -1)
                 {
-                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i - 3, "time", 0.6F, "easetype", "linear"));
+                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw - 3, "time", 0.6F, "easetype", "linear"));
                 }
                 else
                 {
-                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", i + 3, "time", 0.6F, "easetype", "linear"));
+                    iTween.RotateTo(Stage.transform.gameObject, iTween.Hash("y", stageYaw + 3, "time", 0.6F, "easetype", "linear"));
                 }
             }
         }

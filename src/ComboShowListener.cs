@@ -17,7 +17,7 @@ public class ComboShowListener : MonoBehaviour
     Animator animator;
     Animator animator2;
     AnimatorOverrideController overrideController;
-    int i, j;
+    int playerNumber, partnerNumber;
     public GameObject buyButton;
     public static ComboShowListener share;
     public GameObject[] comboProps;
@@ -40,14 +40,14 @@ public class ComboShowListener : MonoBehaviour
             buyButton.SetActive(false);
         }
         // Character ids are offset by 16, so a current player of 17 loads "Players/1".
-        i = GameConstants.getCurrentPlayer() - 16;
-        Player = Instantiate(Resources.Load("Players/" + i)) as GameObject;
-        j = GameConstants.getCurrentPlayer2() - 16;
+        playerNumber = GameConstants.getCurrentPlayer() - 16;
+        Player = Instantiate(Resources.Load("Players/" + playerNumber)) as GameObject;
+        partnerNumber = GameConstants.getCurrentPlayer2() - 16;
         // A partner is created only when the move has an opponent override. Every later use of
         // Partner and animator2 sits behind this same check.
         if (ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1].opponentOverride.Length!=0)
         {
-            Partner = Instantiate(Resources.Load("Players/" + j)) as GameObject;
+            Partner = Instantiate(Resources.Load("Players/" + partnerNumber)) as GameObject;
         }
         Player.transform.parent = PlayerPostion.transform;
         Player.transform.localPosition = new Vector3(0, 0f, 0);
@@ -60,48 +60,48 @@ public class ComboShowListener : MonoBehaviour
         // example, "Stab2" gets the baseball prop. Only the digits 0 to 4 add a prop.
         if ((ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.StartsWith("Stab") && (ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.EndsWith("0"))
         {
-            GameObject prop1 = Instantiate(Resources.Load("Patch/Chair1")) as GameObject;
-            Transform h = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
-            prop1.transform.parent = h;
-            prop1.transform.localPosition = new Vector3(0.05f, 0.05f, 0.135f);
-            prop1.transform.localRotation = Quaternion.Euler(-14f, -70f, 19.000f);
-            prop1.transform.localScale = new Vector3(50f, 50f, 50f);
+            GameObject prop = Instantiate(Resources.Load("Patch/Chair1")) as GameObject;
+            Transform leftHand = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
+            prop.transform.parent = leftHand;
+            prop.transform.localPosition = new Vector3(0.05f, 0.05f, 0.135f);
+            prop.transform.localRotation = Quaternion.Euler(-14f, -70f, 19.000f);
+            prop.transform.localScale = new Vector3(50f, 50f, 50f);
         }
         if ((ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.StartsWith("Stab") && (ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.EndsWith("1"))
         {
-            GameObject prop1 = Instantiate(Resources.Load("Patch/fireExt1")) as GameObject;
-            Transform h = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
-            prop1.transform.parent = h;
-            prop1.transform.localPosition = new Vector3(0.05f, 0.05f, 0.135f);
-            prop1.transform.localRotation = Quaternion.Euler(-14f, -70f, 19.000f);
-            prop1.transform.localScale = new Vector3(1f , 1f ,1f);
+            GameObject prop = Instantiate(Resources.Load("Patch/fireExt1")) as GameObject;
+            Transform leftHand = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
+            prop.transform.parent = leftHand;
+            prop.transform.localPosition = new Vector3(0.05f, 0.05f, 0.135f);
+            prop.transform.localRotation = Quaternion.Euler(-14f, -70f, 19.000f);
+            prop.transform.localScale = new Vector3(1f , 1f ,1f);
         }
         if ((ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.StartsWith("Stab") && (ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.EndsWith("2"))
         {
-           GameObject prop1 = Instantiate(Resources.Load("Patch/baseball1")) as GameObject;
-            Transform h = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
-            prop1.transform.parent = h;
-            prop1.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
-            prop1.transform.localRotation = Quaternion.Euler(-55.091f, -155.244f, 36.505f);
-            prop1.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+           GameObject prop = Instantiate(Resources.Load("Patch/baseball1")) as GameObject;
+            Transform leftHand = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
+            prop.transform.parent = leftHand;
+            prop.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
+            prop.transform.localRotation = Quaternion.Euler(-55.091f, -155.244f, 36.505f);
+            prop.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }
         if ((ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.StartsWith("Stab") && (ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.EndsWith("3"))
         {
-            GameObject prop1 = Instantiate(Resources.Load("Patch/hammer1")) as GameObject;
-            Transform h = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
-            prop1.transform.parent = h;
-            prop1.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
-            prop1.transform.localRotation = Quaternion.Euler(-55.091f, -155.244f, 36.505f);
-            prop1.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+            GameObject prop = Instantiate(Resources.Load("Patch/hammer1")) as GameObject;
+            Transform leftHand = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
+            prop.transform.parent = leftHand;
+            prop.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
+            prop.transform.localRotation = Quaternion.Euler(-55.091f, -155.244f, 36.505f);
+            prop.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }
         if ((ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.StartsWith("Stab") && (ComboSelectionMenuListener.Share.PlayerMoves[ComboSelectionMenuListener.Share.buttonNumber - 1]).name.EndsWith("4"))
         {
-            GameObject prop1 = Instantiate(Resources.Load("Patch/guitar1")) as GameObject;
-            Transform h = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
-            prop1.transform.parent = h;
-            prop1.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
-            prop1.transform.localRotation = Quaternion.Euler(52.865f, 21.072f, 64.693f);
-            prop1.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+            GameObject prop = Instantiate(Resources.Load("Patch/guitar1")) as GameObject;
+            Transform leftHand = SearchHierarchyForBone(Player.transform, "mixamorig:LeftHand");
+            prop.transform.parent = leftHand;
+            prop.transform.localPosition = new Vector3(0.05f, 0.301f, -0.083f);
+            prop.transform.localRotation = Quaternion.Euler(52.865f, 21.072f, 64.693f);
+            prop.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }
 
         animator = Player.GetComponent<Animator>();

@@ -35,7 +35,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
     public GameObject Player;
     public GameObject PlayerPostion;
     public GameObject levelSuccessButtons;
-    int randomCoins;
+    int starCoins;
     #region implemented abstract members of UFEScreen
 
     /// <summary>
@@ -379,18 +379,18 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen
     }
     /// <summary>
     /// Coins from stars: 1 gives 20, 2 gives 40 and 3 gives 80, and the doubled label shows twice
-    /// that (3 stars: 80, label 160). Any other count leaves randomCoins unchanged, which is 0 on a
+    /// that (3 stars: 80, label 160). Any other count leaves starCoins unchanged, which is 0 on a
     /// fresh instance.
     /// </summary>
     public IEnumerator StarShow()
     {
         yield return new WaitForSeconds(0);
-        if (starsAchieved == 1) { randomCoins = 20 ; }
-        if (starsAchieved == 2) { randomCoins = 40 ; }
-        if (starsAchieved == 3) { randomCoins = 80; }
-        GameConstants.updateCoins(GameConstants.getCoins() + randomCoins);
-        coinLabel.text = "" + randomCoins;
-        multipleCoinLabel.text = "" + (randomCoins * 2);
+        if (starsAchieved == 1) { starCoins = 20 ; }
+        if (starsAchieved == 2) { starCoins = 40 ; }
+        if (starsAchieved == 3) { starCoins = 80; }
+        GameConstants.updateCoins(GameConstants.getCoins() + starCoins);
+        coinLabel.text = "" + starCoins;
+        multipleCoinLabel.text = "" + (starCoins * 2);
     }
 
     /// <summary>

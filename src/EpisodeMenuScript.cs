@@ -82,9 +82,9 @@ public class EpisodeMenuScript : MonoBehaviour
     {
         UFEBridgeScript.instance.setCameraToInitialPosition();
         // Preview prefabs are indexed by player id minus 16, e.g. player 18 loads "Players/2".
-        int i = GameConstants.getCurrentPlayer() - 16;
+        int playerNumber = GameConstants.getCurrentPlayer() - 16;
 
-        Player = Instantiate(Resources.Load("Players/" + i)) as GameObject;
+        Player = Instantiate(Resources.Load("Players/" + playerNumber)) as GameObject;
         Player.transform.parent = PlayerPostion.transform;
         Player.transform.localPosition = new Vector3(0f,0f,0f);
         Player.transform.localRotation = Quaternion.Euler(0,180,0);

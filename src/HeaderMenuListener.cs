@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class HeaderMenuListener : MonoBehaviour {
 	public Text coinsLabel, playerName;
-	int PLayerAvatarNumber;
+	int playerAvatarNumber;
 	public Image PlayerAvatar;
 	public GameObject destinationCoins;
 	public GameObject OriginCoin;
@@ -64,9 +64,9 @@ public class HeaderMenuListener : MonoBehaviour {
 	public void ChangeAvatar(){
 		// Avatar sprites are numbered from the current player index minus 16; for example, player
 		// 18 loads "CharacterAvatar/2".
-		PLayerAvatarNumber = GameConstants.getCurrentPlayer () - 16;
-		Debug.Log ("number issss " + PLayerAvatarNumber);
-		PlayerAvatar.sprite = Resources.Load<Sprite> ("CharacterAvatar/" + PLayerAvatarNumber);	
+		playerAvatarNumber = GameConstants.getCurrentPlayer () - 16;
+		Debug.Log ("number issss " + playerAvatarNumber);
+		PlayerAvatar.sprite = Resources.Load<Sprite> ("CharacterAvatar/" + playerAvatarNumber);	
 	}
 	public void updateCoins(){
 

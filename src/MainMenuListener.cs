@@ -74,9 +74,9 @@ public class MainMenuListener : MonoBehaviour
         Debug.Log(GameConstants.getCurrentPlayer());
 
         // Same id-minus-16 mapping as the mode menu, e.g. player 18 loads "Players/2".
-        int i = GameConstants.getCurrentPlayer() - 16;
+        int playerNumber = GameConstants.getCurrentPlayer() - 16;
 
-        Player = Instantiate(Resources.Load("Players/" + i)) as GameObject;
+        Player = Instantiate(Resources.Load("Players/" + playerNumber)) as GameObject;
         Player.transform.parent = PlayerPostion.transform;
         Player.transform.localPosition = new Vector3(0f,0f,0f);
         Player.transform.localScale = new Vector3(1400f,1400f,1400f);
@@ -122,14 +122,14 @@ public class MainMenuListener : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Escape))
 			Application.Quit();
 	}
-	public void SoundOnOff(bool Enalble)
+	public void SoundOnOff(bool enable)
 	{
 		// The toggle value means "muted", so it is flipped before being applied to effects, music
 		// and the stored setting.
-		Enalble = !Enalble;
-		UFE.SetSoundFX(Enalble);
-		UFE.SetMusic(Enalble);
-		ControllerScript.toggleSoundOnOff(Enalble);
+		enable = !enable;
+		UFE.SetSoundFX(enable);
+		UFE.SetMusic(enable);
+		ControllerScript.toggleSoundOnOff(enable);
 		BackgroundMusicController.instance.play();
 	}
 	public void exitButton()

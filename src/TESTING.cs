@@ -9,7 +9,7 @@ public class TESTING : MonoBehaviour
     /// Level number sent with analytics. It starts at 1 and rises only after an end event, so a
     /// start and its end share a number (start 1, end 1, start 2).
     /// </summary>
-    int anal = 1;
+    int levelNumber = 1;
   
     public void nextScene()
     {
@@ -145,18 +145,18 @@ public class TESTING : MonoBehaviour
 
     public void sendLevelAnalyticsOnStart()
     {
-        AnalyticsManager.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_STARTED, anal);
+        AnalyticsManager.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_STARTED, levelNumber);
     }
     public void sendLevelAnalyticsOnEnd()
     {
         // The end event goes out with the current number before it is incremented.
-        AnalyticsManager.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_ENDED,anal);
+        AnalyticsManager.Instance.LevelStatus(AnalyticsManager.levelState.LEVEL_ENDED,levelNumber);
         addLevel();
     }
     void addLevel()
     {
 
-        anal = anal + 1;
+        levelNumber = levelNumber + 1;
       
     }
     public void inAppPurchaseForRemoveAds()
@@ -172,8 +172,8 @@ public class TESTING : MonoBehaviour
     {
         // Does nothing when no UI-tagged object exists, unlike the other buttons, which assume
         // one.
-        GameObject gb = GameObject.FindGameObjectWithTag("UI");
-        if (gb != null)
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
+        if (ui != null)
         {
             AdConstants.currentState = AdConstants.States.OnMainMenu;
             GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
@@ -182,8 +182,8 @@ public class TESTING : MonoBehaviour
     }
     public void HalfSummaryState()
     {
-        GameObject gb = GameObject.FindGameObjectWithTag("UI");
-        if (gb != null)
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
+        if (ui != null)
         {
             AdConstants.currentState = AdConstants.States.OnHalfSummaryMenu;
             GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();

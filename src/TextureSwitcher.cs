@@ -49,11 +49,11 @@ public class TextureSwitcher : MonoBehaviour
         
     }
 
-    IEnumerator _SwitchTex(float _S)
+    IEnumerator _SwitchTex(float interval)
     {
         while (true)
         {
-            yield return new WaitForSeconds(_S);
+            yield return new WaitForSeconds(interval);
             if (index < crowd.Length)
             {
                 CrowdMat.mainTexture = crowd[index];

@@ -61,15 +61,15 @@ public class TorunametManagerScript : MonoBehaviour
 
     public void selectRandomTeamsForTournament() 
     {
-        string[] str =  ControllerScript.getArrayOfTeams();
+        string[] teams =  ControllerScript.getArrayOfTeams();
         // Only the first nine teams can be drawn, so the array needs at least nine entries.
         int rnd = Random.Range(0, 9);
-        string s = str[rnd];
+        string team = teams[rnd];
         // Skips teams already drawn and the player's own team, then retries by recursion; if no
         // team is left this never ends.
-        if (!arrayOfTeams.Contains(s) && !s.Equals(ControllerScript.team1))
+        if (!arrayOfTeams.Contains(team) && !team.Equals(ControllerScript.team1))
         {
-            arrayOfTeams.Add(s);
+            arrayOfTeams.Add(team);
             // team2 stores the index, while the list stores the name.
             ControllerScript.team2 = rnd;
             Debug.Log(ControllerScript.team1 + " VS " + ControllerScript.team2);

@@ -12,7 +12,7 @@ public class UpdateMenuScript : MonoBehaviour
     private Vector3 camInit, camFace, camShirt, camLegs;
     public Image ownPower, ownGauge;
 
-    int life, i;
+    int life, fighterNumber;
     float stamina;
 
     Animator animStamina, animPower;
@@ -35,25 +35,25 @@ public class UpdateMenuScript : MonoBehaviour
         {
             if (VersusMenuListener.Share.updatePlayer)
             {
-                i = GameConstants.getCurrentPlayer() - 16;
+                fighterNumber = GameConstants.getCurrentPlayer() - 16;
             }
             else
             {
-                i = GameConstants.getCurrentPlayer2() - 16;
+                fighterNumber = GameConstants.getCurrentPlayer2() - 16;
             }
-            Player = Instantiate(Resources.Load("Players/" + i)) as GameObject;
+            Player = Instantiate(Resources.Load("Players/" + fighterNumber)) as GameObject;
         }
         else
         {
             if (GameConstants.GetButtonNum() == 0)
             {
-                i = GameConstants.getCurrentPlayer() - 16;
-                Player = Instantiate(Resources.Load("Players/" + i)) as GameObject;
+                fighterNumber = GameConstants.getCurrentPlayer() - 16;
+                Player = Instantiate(Resources.Load("Players/" + fighterNumber)) as GameObject;
             }
             else
             {
                 Debug.Log("HEREEEEEEEEEEEEEEEEEEEE");
-                i = UserProfileData.Share.buttonNumber;
+                fighterNumber = UserProfileData.Share.buttonNumber;
                 Player = Instantiate(Resources.Load("Players/" + UserProfileData.Share.buttonNumber)) as GameObject;
             }
 
@@ -66,7 +66,7 @@ public class UpdateMenuScript : MonoBehaviour
 
         animator.runtimeAnimatorController = Resources.Load("Players/Karatte") as RuntimeAnimatorController;
         
-        animator.SetFloat("Blend", i - 1);
+        animator.SetFloat("Blend", fighterNumber - 1);
         animator.Play("PlayAction");
         Player.transform.localRotation = Quaternion.Euler(0f,140f,0f);
 

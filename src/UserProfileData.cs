@@ -15,7 +15,7 @@ public class UserProfileData : MonoBehaviour
 	public GameObject awesomeBtn;
 	string itemName;
 	public int buttonNumber;
-	string name;
+	string playerName;
 	int age;
 	public Material bg;
 	public Material ground;
@@ -248,10 +248,10 @@ public class UserProfileData : MonoBehaviour
 	public void okBtnClicked()
 	{
 		GameConstants.SetButtonNum (buttonNumber);
-		name = nameLabel.text;
+		playerName = nameLabel.text;
 		// An empty name field keeps the previously saved name.
 		if (nameLabel.text != string.Empty) {
-			PlayerPrefs.SetString ("playerName", name);
+			PlayerPrefs.SetString ("playerName", playerName);
 		} else {
 		}
 

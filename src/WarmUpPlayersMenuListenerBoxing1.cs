@@ -110,8 +110,8 @@ public class WarmUpPlayersMenuListenerBoxing1 : MonoBehaviour
         }
         // The upper bound is exclusive for ints, so this picks ring 0, 1 or 2. The loop above
         // hides all three first, so exactly one stays active.
-        int ra = Random.Range(0, 3);
-        HeaderMenuListener.Share.ringsRigged[ra].SetActive(true);
+        int ring = Random.Range(0, 3);
+        HeaderMenuListener.Share.ringsRigged[ring].SetActive(true);
     }
     // Use this for initialization
     void Start ()
@@ -702,10 +702,10 @@ public class WarmUpPlayersMenuListenerBoxing1 : MonoBehaviour
             UI.GetComponent<AdController>().HideBannerAd();
         }
         
-        // The upper bound is exclusive, so ra is 0 or 1. The cage shows in about half of matches,
+        // The upper bound is exclusive, so coinFlip is 0 or 1. The cage shows in about half of matches,
         // and only if a Gate object was found in Start.
-        int ra = Random.Range(0, 2);
-        if(ra == 1 && GameConstants.cageRefrence != null)
+        int coinFlip = Random.Range(0, 2);
+        if(coinFlip == 1 && GameConstants.cageRefrence != null)
         {
             GameConstants.cageRefrence.SetActive(true);
         }
