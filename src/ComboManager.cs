@@ -62,19 +62,19 @@ public class ComboManager : MonoBehaviour
 		AttackButtonParent=GameObject.FindGameObjectWithTag("AttackButtons");
 		if(AttackButtonParent != null)
 			AttackButtonParent.SetActive(true);
-		foreach (Transform ca in CFButtons.transform)
+		foreach (Transform button in CFButtons.transform)
 		{
-			if(ca.name == "ComboButton")
+			if(button.name == "ComboButton")
 			{
-				ComboButtons[comboindex]=ca.gameObject;
+				ComboButtons[comboindex]=button.gameObject;
 				comboindex++;
 			}
 		}
-		foreach (Transform ca in AttackButtonParent.transform)
+		foreach (Transform button in AttackButtonParent.transform)
 		{
-			if(ca.name == "AttackButton")
+			if(button.name == "AttackButton")
 			{
-			AttackButtons[attackindex]=ca.gameObject;
+			AttackButtons[attackindex]=button.gameObject;
 				attackindex++;
 			}
 		}
@@ -83,14 +83,14 @@ public class ComboManager : MonoBehaviour
 		SliderCheck1 = true;
 		SliderCheck2 = true;
 		yield return new WaitForSeconds(0.2f);
-		foreach (GameObject ca in ComboButtons)
+		foreach (GameObject button in ComboButtons)
 		{
-			ca.SetActive(false);
+			button.SetActive(false);
 		}
 		if(GameConstants.MapLevelNo>1){
-			foreach (GameObject ca in AttackButtons)
+			foreach (GameObject button in AttackButtons)
 			{
-				ca.SetActive(false);
+				button.SetActive(false);
 			}
 			AttackButtons[0].SetActive(true);
 		}

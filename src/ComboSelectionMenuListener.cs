@@ -218,11 +218,11 @@ public class ComboSelectionMenuListener : MonoBehaviour
             SelectCells[number - 1].GetComponent<DragAndDropCell>().cellType = DragAndDropCell.CellType.DragOnly;
             SelectCells[number - 1].GetComponent<DragAndDropCell>().enabled = true;
 
-            var Event = new Dictionary<string, object>()
+            var eventValues = new Dictionary<string, object>()
             {
                  {"combonumberunlock", number}
             };
-        Analytics.CustomEvent("ComboNumberUnlock", Event);
+        Analytics.CustomEvent("ComboNumberUnlock", eventValues);
         }
         else
         {
@@ -251,11 +251,11 @@ public class ComboSelectionMenuListener : MonoBehaviour
                 Debug.Log("moveNum in arrayyyyyyy    " + comboNumber);
                 Debug.Log("finalCellNo isssssss    " + slotNumber);
 
-                var Event2 = new Dictionary<string, object>()
+                var eventValues = new Dictionary<string, object>()
                 {
                     {"combdone", int.Parse(finalCells[i].transform.GetChild(0).name)}
                 };
-                Analytics.CustomEvent("CombDone", Event2);
+                Analytics.CustomEvent("CombDone", eventValues);
             }
             else
             {

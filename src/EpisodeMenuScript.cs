@@ -44,8 +44,6 @@ public class EpisodeMenuScript : MonoBehaviour
         {
             locks[2].SetActive(false);
         }
-        GameObject adController = GameObject.FindGameObjectWithTag("UI");
-
         if (AdConstants.shouldBannerShowInMatch == 1)
         {
             UFEBridgeScript.instance.HeaderMenu.SetActive(true);

@@ -209,7 +209,7 @@ public class VersusMenuListener : MonoBehaviour
 	public void nextMatchButtonClicked()
 	{
 		//instantiate to Next Match (Warm-Up Match)
-		GameObject menu= Instantiate(Resources.Load( "SubMenus/WarmUpPlayersMenuBoxing" )) as GameObject;
+		Instantiate(Resources.Load( "SubMenus/WarmUpPlayersMenuBoxing" ));
 		// The fight takes the health bought here or in the upgrade menu.
 		UFE.config.player1Character.lifePoints=GameConstants.getHealth (GameConstants.getCurrentPlayer ());
             // Set to 2 so the tutorial overlay does not show again.

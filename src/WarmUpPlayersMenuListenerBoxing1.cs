@@ -516,7 +516,7 @@ public class WarmUpPlayersMenuListenerBoxing1 : MonoBehaviour
             // The player's team is left standing ringside with its idle clips while the enemy
             // enters.
             player1.transform.parent = PlayerStandOnRingSide.transform;
-            PlayerPartner.transform.parent = PartnerStandOnRingSide.transform.transform;
+            PlayerPartner.transform.parent = PartnerStandOnRingSide.transform;
             player1.transform.localPosition = new Vector3(0, 0, 0);
             PlayerPartner.transform.localPosition = new Vector3(0, 0, 0);
 
@@ -620,7 +620,7 @@ public class WarmUpPlayersMenuListenerBoxing1 : MonoBehaviour
 
 
             player1.transform.parent = PlayerStandOnRingSide.transform;
-            PlayerPartner.transform.parent = PartnerStandOnRingSide.transform.transform;
+            PlayerPartner.transform.parent = PartnerStandOnRingSide.transform;
             player1.transform.localPosition = new Vector3(0, 0, 0);
             PlayerPartner.transform.localPosition = new Vector3(0, 0, 0);
 
